@@ -1,0 +1,17 @@
+internal sealed class FileStreamSource : StreamSource
+{
+    private string path;
+
+    public FileStreamSource(string path)
+    {
+        this.path = path;
+    }
+
+    /// <summary>
+    /// Each call opens a new read-only stream, which the caller must dispose.
+    /// </summary>
+    public System.IO.Stream OpenStream()
+    {
+        return System.IO.File.OpenRead(this.path);
+    }
+}

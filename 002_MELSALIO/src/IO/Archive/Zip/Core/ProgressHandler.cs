@@ -1,0 +1,7 @@
+namespace MELSALIO.IO.Archive.Zip.Core
+{
+    /// <summary>
+    /// Delegate invoked during processing of a file or directory
+    /// </summary>
+    public delegate void ProgressHandler(object sender, ProgressEventArgs e);
+}

@@ -1,0 +1,115 @@
+using System;
+using System.Diagnostics;
+using System.Collections;
+using System.Threading;
+using System.IO;
+
+namespace MELSALIO.IO.File
+{
+  /// <summary>
+  /// Class for launching files asynchronically.
+  /// </summary>
+  public class ProcessLauncher
+  {
+    /// <summary>
+    /// Stub for thread launching.
+    /// </summary>
+    /// <param name="oParam"></param>
+    static private void ThreadLaunch(object oParam)
+    {
+      try
+      {
+        // Anything other than an ArrayList is ignored silently, since the thread has no caller to
+        // report to.
+        if (oParam == null || oParam.GetType() != typeof(ArrayList)) return;
+        
+        ArrayList oList = oParam as ArrayList;
+        if (oList == null || oList.Count < 1) return;
+
+        string strPath = "";
+        string strParams = "";
+
+        if (oList.Count > 0)
+        {
+          // A null first element would throw here and be swallowed by the catch, so a null path
+          // launches nothing.
+          if (oList[0].GetType() != typeof(string)) return; 
+          strPath = oList[0] as string;
+          if (strPath == null) strPath = ""; 
+        }
+        
+        if (oList.Count > 1)
+        {
+          if (oList[1].GetType() != typeof(string)) return;
+          strParams = oList[1] as string;
+          if (strParams == null) strParams = "";
+        }
+
+        if (strPath.Length < 1) return;
+
+        string strCommand = strPath;
+        string strDir = Path.GetDirectoryName(strPath);
+
+        // With no separate arguments, anything after the file name in strPath is split off as
+        // arguments.
+        if (strParams.Length < 1)
+        {
+          // Если в пути указаны параметры, то выделяем их особо.
+          strCommand = strDir + @"\" + Path.GetFileName(strPath); 
+          
+          // Only when the rebuilt command is shorter than the original path is the tail taken as
+          // parameters.
+          if (strCommand.Length < strPath.Length)
+            strParams = strPath.Substring(strCommand.Length);
+        }
+
+        // Start new process
+        Process oProc = new Process();
+        // Shell execution lets documents and URLs open in their associated program, not just
+        // executables.
+        oProc.StartInfo.UseShellExecute = true;
+        oProc.StartInfo.FileName = strCommand;
+        oProc.StartInfo.WorkingDirectory = strDir;
+        oProc.StartInfo.Arguments = strParams;
+        oProc.Start();
+      }
+      catch
+      {
+      }
+    }
+
+    /// <summary>
+    /// Stub for thread launching.
+    /// </summary>
+    /// <param name="strProcess"></param>
+    static public void Launch(string strProcess)
+    {
+      // Starting on a new thread keeps a slow or blocking launch off the UI thread; failures are
+      // swallowed and never reported.
+      Thread oThread = new Thread(new ParameterizedThreadStart(ThreadLaunch));
+      
+      ArrayList oList = new ArrayList();
+      oList.Add(strProcess);
+
+      oThread.Start(oList);
+    }
+
+    
+    /// <summary>
+    /// Stub for thread launching.
+    /// </summary>
+    /// <param name="strProcess"></param>
+    /// <param name="strArgument"></param>
+    static public void Launch(string strProcess, string strArgument)
+    {
+      Thread oThread = new Thread(new ParameterizedThreadStart(ThreadLaunch));
+
+      ArrayList oList = new ArrayList();
+      oList.Add(strProcess);
+      oList.Add(strArgument);
+
+      oThread.Start(oList);
+    }
+    
+  }
+}

@@ -1,0 +1,515 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+/// <summary>
+/// Full screen window.
+/// </summary>
+public sealed class ViewerForm : Form, IWindowListener
+{
+    #region Fields
+
+    private PluginView pluginView;
+    private PlayerView playerView;
+
+    private System.ComponentModel.IContainer components;
+    private ToolStripBar transportToolStrip;
+    private ToolStripButton playToolStripButton;
+    private ToolStripButton pauseToolStripButton;
+    private ToolStripButton stopToolStripButton;
+    private ToolStripSeparator toolStripSeparator1;
+    private ToolStripSeparator toolStripSeparator4;
+    private ToolStripButton exitFullScreenToolStripButton;
+    private ToolStripLabel readingLabel;
+    private ToolStripButton previousToolStripButton;
+    private ToolStripButton nextToolStripButton;
+    private Panel videoWindowPanel;
+    private PositionTrackBar positionTrackBar;
+    private ToolStripLabel volumeLabel;
+    private VolumeTrackBar volumeTrackBar;
+    private ToolStripSeparator toolStripSeparator3;
+
+    #endregion
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="ViewerForm"/> class.
+    /// </summary>
+    public ViewerForm()
+    {
+        this.InitializeComponent();
+        // With overflow off, every item stays on the strip, which ResizePositionTrackBar relies on
+        // when it gives the leftover width to the position bar.
+        this.transportToolStrip.CanOverflow = false;
+        this.transportToolStrip.Padding = new System.Windows.Forms.Padding(1, 0, 1, 0);
+        this.KeyDown += this.HandleKeyDown;
+        this.MouseMove += this.HandleMouseMove;
+        // The form, video panel and toolbar are wired here; the hosted plugin view and its
+        // children are wired separately through HookControlEvents.
+        this.videoWindowPanel.MouseMove += this.HandleMouseMove;
+        this.transportToolStrip.MouseMove += this.HandleMouseMove;
+        this.ApplyLocalization();
+    }
+
+    /// <summary>
+    /// Relocalize controls.
+    /// Function called at construction and when the language changes.
+    /// </summary>
+    public void ApplyLocalization()
+    {
+        this.SuspendLayout();
+        try
+        {
+            // Any failure while reading texts is swallowed and leaves the earlier texts in place;
+            // layout is still resized and resumed after the try.
+            var locale = AppHost.uw;
+            this.exitFullScreenToolStripButton.Text = locale.vb(ResourceStrings.bht(668203181), ResourceStrings.bht(668178054));
+            this.exitFullScreenToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668203202), ResourceStrings.bht(668176545));
+            this.previousToolStripButton.Text = locale.vb(ResourceStrings.bht(668175670), string.Empty);
+            this.previousToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175714), ResourceStrings.bht(668172745));
+            this.playToolStripButton.Text = locale.vb(ResourceStrings.bht(668175519), string.Empty);
+            this.playToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175543), ResourceStrings.bht(668172545));
+            this.pauseToolStripButton.Text = locale.vb(ResourceStrings.bht(668175596), string.Empty);
+            this.pauseToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175367), ResourceStrings.bht(668172605));
+            this.stopToolStripButton.Text = locale.vb(ResourceStrings.bht(668175423), string.Empty);
+            this.stopToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175447), ResourceStrings.bht(668172631));
+            this.nextToolStripButton.Text = locale.vb(ResourceStrings.bht(668185484), string.Empty);
+            this.nextToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668185508), ResourceStrings.bht(668172430));
+            this.readingLabel.Text = locale.vb(ResourceStrings.bht(668185457), ResourceStrings.bht(668174266));
+            this.positionTrackBar.ToolTipText = locale.vb(ResourceStrings.bht(668185261), ResourceStrings.bht(668174312));
+            this.volumeLabel.Text = locale.vb(ResourceStrings.bht(668185286), ResourceStrings.bht(668174176));
+            this.volumeTrackBar.ToolTipText = locale.vb(ResourceStrings.bht(668185328), ResourceStrings.bht(668174139));
+        }
+        catch
+        {
+        }
+        // Label texts change item widths, so the position bar is resized again after relocalizing.
+        this.ResizePositionTrackBar();
+        this.ResumeLayout();
+    }
+
+    /// <summary>
+    /// Raises the <see cref="Form.Shown"/> event.
+    /// </summary>
+    protected override void OnShown(EventArgs e)
+    {
+        base.OnShown(e);
+        // Unhooking first means controls already hooked by AttachHostedControl do not get a second
+        // handler, while child controls added since then are now hooked too.
+        this.HookControlEvents(this.pluginView, false);
+        this.HookControlEvents(this.pluginView, true);
+    }
+
+    /// <summary>
+    /// Raises the <see cref="Form.Closing"/> event.
+    /// </summary>
+    protected override void OnClosing(CancelEventArgs e)
+    {
+        // Removing the plugin view before the form closes keeps it out of this form's control
+        // tree, so it is not disposed with the form.
+        this.DetachHostedControl();
+        base.OnClosing(e);
+    }
+
+    #region Events handlers
+
+    protected void HandleKeyDown(object sender, KeyEventArgs e)
+    {
+        // Leave fullscreen if user presses one of the following:
+        // [Escape], [Alt+Enter], [Alt+F4], [Ctrl+F4], [Alt+X], [Ctrl+X], [Alt+Q], [Ctrl+Q].
+
+        if (e.KeyCode == Keys.Escape ||
+            (e.KeyCode == Keys.F4 && e.Alt) ||
+            (e.KeyCode == Keys.F4 && e.Control) ||
+            (e.KeyCode == Keys.Return && e.Alt) ||
+            (e.KeyCode == Keys.X && e.Alt) ||
+            (e.KeyCode == Keys.Q && e.Alt) ||
+            (e.KeyCode == Keys.X && e.Control) ||
+            (e.KeyCode == Keys.Q && e.Control))
+        {
+            e.Handled = true;
+            this.Close();
+        }
+    }
+
+    protected void HandleMouseMove(object sender, MouseEventArgs e)
+    {
+        // Show bottom toolbar when the mouse goes to the bottom.
+        // Hide the bottom toolbar when the mouse isn't on the toolbar.
+
+        if (!this.transportToolStrip.Visible)
+        {
+            // check if the mouse is near the borders
+            System.Drawing.Point p = e.Location;
+            // A 5-pixel band at either edge opens the toolbar. e.Location is in the sender's own
+            // coordinates, which for the full-window children lie close to the form's.
+            if (p.Y < 5)
+            {
+                // mouse is at the top
+                this.transportToolStrip.Dock = DockStyle.Top;
+                // The width is set before ResizePositionTrackBar because that method reads the
+                // strip width.
+                this.transportToolStrip.Width = this.Width;
+                this.ResizePositionTrackBar();
+                // Brings the strip above the plugin view, which AttachHostedControl also brought
+                // to front.
+                this.transportToolStrip.BringToFront();
+                transportToolStrip.Visible = true;
+                return;
+            }
+
+            if (e.Location.Y > this.Height - 5)
+            {
+                // mouse is at the bottom
+                this.transportToolStrip.Dock = DockStyle.Bottom;
+                this.transportToolStrip.Width = this.Width;
+                this.ResizePositionTrackBar();
+                this.transportToolStrip.BringToFront();
+                transportToolStrip.Visible = true;
+                return;
+            }
+        }
+        else
+        {
+            // check if the mouse is on the toolbar
+            var source = sender as Control;
+            // The sender may be any hooked child, so both the point and the toolbar bounds are
+            // compared in screen coordinates.
+            System.Drawing.Point sp = source != null ? source.PointToScreen(e.Location) : e.Location;
+            System.Drawing.Rectangle rr = this.RectangleToScreen(this.transportToolStrip.Bounds);
+            if (!rr.Contains(sp))
+            {
+                this.transportToolStrip.Visible = false;
+            }
+        }
+    }
+
+    private void OnPreviousClick(object sender, System.EventArgs e)
+    {
+        // playerView stays null until AttachHostedControl runs; until then, clicks do nothing.
+        if (this.playerView != null)
+        {
+            this.playerView.nc(sender, e);
+        }
+    }
+
+    private void OnPlayClick(object sender, System.EventArgs e)
+    {
+        if (this.playerView != null)
+        {
+            this.playerView.nd(sender, e);
+        }
+    }
+
+    private void OnPauseClick(object sender, System.EventArgs e)
+    {
+        if (this.playerView != null)
+        {
+            this.playerView.ne(sender, e);
+        }
+    }
+
+    private void OnStopClick(object sender, System.EventArgs e)
+    {
+        if (this.playerView != null)
+        {
+            this.playerView.ng(sender, e);
+        }
+    }
+
+    private void OnNextClick(object sender, System.EventArgs e)
+    {
+        if (this.playerView != null)
+        {
+            this.playerView.ni(sender, e);
+        }
+    }
+
+    /// <summary>
+    /// Leave full screen.
+    /// </summary>
+    private void OnExitFullScreenClick(object sender, System.EventArgs e)
+    {
+        this.Close();
+    }
+
+    #endregion
+
+    public void AttachHostedControl(PluginView player, PlayerView controller)
+    {
+        try
+        {
+            this.pluginView = player;
+            this.playerView = controller;
+            this.positionTrackBar.alo(this.pluginView);
+            if (this.pluginView != null)
+            {
+                this.HookControlEvents(this.pluginView, true);
+                this.Controls.Add(this.pluginView);
+                this.pluginView.Dock = DockStyle.None;
+                this.pluginView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+                // Example: on a 566x264 form the view is placed at (-1,1) with size 568x262, one
+                // pixel past each side and one pixel in from the top and bottom.
+                this.pluginView.Location = new System.Drawing.Point(-1, 1);
+                this.pluginView.Size = new System.Drawing.Size(this.Width + 2, this.Height - 2);
+                this.pluginView.BringToFront();
+            }
+        }
+        catch
+        {
+        }
+    }
+
+    public void DetachHostedControl()
+    {
+        try
+        {
+            if (this.pluginView != null)
+            {
+                this.HookControlEvents(this.pluginView, false);
+                this.Controls.Remove(this.pluginView);
+            }
+            // The position bar is unlinked even when no view was attached.
+            this.pluginView = null;
+            this.positionTrackBar.alo(null);
+        }
+        catch
+        {
+        }
+    }
+
+    /// <summary>
+    /// Recurses through all descendants. Controls added later are not covered until this runs
+    /// again.
+    /// </summary>
+    private void HookControlEvents(Control ctr, bool show)
+    {
+        if (ctr == null)
+        {
+            return;
+        }
+
+        if (show)
+        {
+            // mouse moves + hotkeys
+            ctr.KeyDown += this.HandleKeyDown;
+            ctr.MouseMove += this.HandleMouseMove;
+        }
+        else
+        {
+            ctr.KeyDown -= this.HandleKeyDown;
+            ctr.MouseMove -= this.HandleMouseMove;
+        }
+
+        for (int i = 0; i < ctr.Controls.Count; i++)
+        {
+            this.HookControlEvents(ctr.Controls[i], show);
+        }
+    }
+
+    private void ResizePositionTrackBar()
+    {
+        // Example: strip 566 and readingLabel ending at 200 give 566-200-6-41-60-6-96-1 = 156.
+        int w = this.transportToolStrip.Width;
+        w = w - this.readingLabel.Bounds.Right;
+        w = w - this.toolStripSeparator4.Width;
+        w = w - this.volumeLabel.Width;
+        w = w - this.volumeTrackBar.Width;
+        w = w - this.toolStripSeparator3.Width;
+        w = w - this.exitFullScreenToolStripButton.Width - 1;
+        // The width never drops below 4, even when the strip is narrower than its fixed items.
+        w = System.Math.Max(4, w);
+        if (w != this.positionTrackBar.Width)
+        {
+            this.positionTrackBar.Width = w;
+        }
+    }
+
+    /// <summary>
+    /// Required method for Designer support - do not modify
+    /// the contents of this method with the code editor.
+    /// </summary>
+    private void InitializeComponent()
+    {
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ViewerForm));
+        this.transportToolStrip = new ToolStripBar();
+        this.previousToolStripButton = new System.Windows.Forms.ToolStripButton();
+        this.playToolStripButton = new System.Windows.Forms.ToolStripButton();
+        this.pauseToolStripButton = new System.Windows.Forms.ToolStripButton();
+        this.stopToolStripButton = new System.Windows.Forms.ToolStripButton();
+        this.nextToolStripButton = new System.Windows.Forms.ToolStripButton();
+        this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+        this.readingLabel = new System.Windows.Forms.ToolStripLabel();
+        this.exitFullScreenToolStripButton = new System.Windows.Forms.ToolStripButton();
+        this.positionTrackBar = new PositionTrackBar();
+        this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
+        this.volumeTrackBar = new VolumeTrackBar();
+        this.volumeLabel = new System.Windows.Forms.ToolStripLabel();
+        this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
+        this.videoWindowPanel = new System.Windows.Forms.Panel();
+        this.transportToolStrip.SuspendLayout();
+        this.SuspendLayout();
+        //
+        // transportToolStrip
+        //
+        this.transportToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+        this.transportToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.previousToolStripButton,
+            this.playToolStripButton,
+            this.pauseToolStripButton,
+            this.stopToolStripButton,
+            this.nextToolStripButton,
+            this.toolStripSeparator1,
+			this.readingLabel,
+            this.exitFullScreenToolStripButton,
+            this.positionTrackBar,
+            this.toolStripSeparator3,
+            this.volumeTrackBar,
+            this.volumeLabel,
+            this.toolStripSeparator4});
+        this.transportToolStrip.Location = new System.Drawing.Point(0, 0);
+        this.transportToolStrip.Name = ResourceStrings.bht(668203256);
+        this.transportToolStrip.Size = new System.Drawing.Size(566, 25);
+        this.transportToolStrip.TabIndex = 0;
+        this.transportToolStrip.Visible = false;
+        //
+        // previousToolStripButton
+        //
+        this.previousToolStripButton.Image = ((System.Drawing.Image)(IconResources.wj()));
+        this.previousToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+        this.previousToolStripButton.Name = ResourceStrings.bht(668203009);
+        this.previousToolStripButton.Size = new System.Drawing.Size(23, 22);
+        this.previousToolStripButton.Click += this.OnPreviousClick;
+        //
+        // playToolStripButton
+        //
+        this.playToolStripButton.Image = ((System.Drawing.Image)(IconResources.wi()));
+        this.playToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+        this.playToolStripButton.Name = ResourceStrings.bht(668203048);
+        this.playToolStripButton.Size = new System.Drawing.Size(23, 22);
+        this.playToolStripButton.Click += this.OnPlayClick;
+        //
+        // pauseToolStripButton
+        //
+        this.pauseToolStripButton.Image = ((System.Drawing.Image)(IconResources.wh()));
+        this.pauseToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+        this.pauseToolStripButton.Name = ResourceStrings.bht(668203071);
+        this.pauseToolStripButton.Size = new System.Drawing.Size(23, 22);
+        this.pauseToolStripButton.Click += this.OnPauseClick;
+        //
+        // stopToolStripButton
+        //
+        this.stopToolStripButton.Image = ((System.Drawing.Image)(IconResources.wk()));
+        this.stopToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+        this.stopToolStripButton.Name = ResourceStrings.bht(668203077);
+        this.stopToolStripButton.Size = new System.Drawing.Size(23, 22);
+        this.stopToolStripButton.Click += this.OnStopClick;
+        //
+        // nextToolStripButton
+        //
+        this.nextToolStripButton.Image = ((System.Drawing.Image)(IconResources.wg()));
+        this.nextToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+        this.nextToolStripButton.Name = ResourceStrings.bht(668203112);
+        this.nextToolStripButton.Size = new System.Drawing.Size(23, 22);
+        this.nextToolStripButton.Click += this.OnNextClick;
+        //
+        // toolStripSeparator1
+        //
+        this.toolStripSeparator1.Name = ResourceStrings.bht(668203135);
+        this.toolStripSeparator1.Size = new System.Drawing.Size(6, 25);
+        //
+        // readingLabel
+        //
+        this.readingLabel.Name = ResourceStrings.bht(668204930);
+        this.readingLabel.Size = new System.Drawing.Size(44, 22);
+        this.readingLabel.Text = ResourceStrings.bht(668174266);
+        //
+        // exitFullScreenToolStripButton
+        //
+        this.exitFullScreenToolStripButton.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+        this.exitFullScreenToolStripButton.Image = ((System.Drawing.Image)(IconResources.vl()));
+        this.exitFullScreenToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+        this.exitFullScreenToolStripButton.Name = ResourceStrings.bht(668204970);
+        this.exitFullScreenToolStripButton.Size = new System.Drawing.Size(96, 22);
+        this.exitFullScreenToolStripButton.Text = ResourceStrings.bht(668178054);
+        this.exitFullScreenToolStripButton.ToolTipText = ResourceStrings.bht(668176545);
+        this.exitFullScreenToolStripButton.Click += this.OnExitFullScreenClick;
+        //
+        // positionTrackBar
+        //
+        this.positionTrackBar.AutoSize = false;
+        this.positionTrackBar.Margin = new System.Windows.Forms.Padding(0);
+        this.positionTrackBar.aek(0.0D);
+        this.positionTrackBar.alo(null);
+        this.positionTrackBar.aei(0.0D);
+        this.positionTrackBar.Name = ResourceStrings.bht(668204977);
+        this.positionTrackBar.Size = new System.Drawing.Size(140, 25);
+        this.positionTrackBar.aem(0.0D);
+        //
+        // toolStripSeparator3
+        //
+        this.toolStripSeparator3.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+        this.toolStripSeparator3.Name = ResourceStrings.bht(668204998);
+        this.toolStripSeparator3.Size = new System.Drawing.Size(6, 25);
+        //
+        // volumeTrackBar
+        //
+        this.volumeTrackBar.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+        this.volumeTrackBar.AutoSize = false;
+        this.volumeTrackBar.Margin = new System.Windows.Forms.Padding(0);
+        this.volumeTrackBar.aek(100.0D);
+        this.volumeTrackBar.aei(0.0D);
+        this.volumeTrackBar.Name = ResourceStrings.bht(668205037);
+        this.volumeTrackBar.Size = new System.Drawing.Size(60, 25);
+        this.volumeTrackBar.Text = ResourceStrings.bht(668205044);
+        this.volumeTrackBar.aem(43.0D);
+        //
+        // volumeLabel
+        //
+        this.volumeLabel.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+        this.volumeLabel.Name = ResourceStrings.bht(668204814);
+        this.volumeLabel.Size = new System.Drawing.Size(41, 22);
+        this.volumeLabel.Text = ResourceStrings.bht(668174176);
+        //
+        // toolStripSeparator4
+        //
+        this.toolStripSeparator4.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+        this.toolStripSeparator4.Name = ResourceStrings.bht(668204820);
+        this.toolStripSeparator4.Size = new System.Drawing.Size(6, 25);
+        //
+        // videoWindowPanel
+        //
+        this.videoWindowPanel.BackColor = System.Drawing.Color.Black;
+        this.videoWindowPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+        this.videoWindowPanel.Location = new System.Drawing.Point(0, 0);
+        this.videoWindowPanel.Name = ResourceStrings.bht(668204859);
+        this.videoWindowPanel.Size = new System.Drawing.Size(566, 264);
+        this.videoWindowPanel.TabIndex = 1;
+        //
+        // ViewerForm
+        //
+        this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+        this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        this.ClientSize = new System.Drawing.Size(566, 264);
+        this.Controls.Add(this.videoWindowPanel);
+        this.Controls.Add(this.transportToolStrip);
+        this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.bht(668173954))));
+        this.Name = ResourceStrings.bht(668204875);
+        this.ShowInTaskbar = false;
+        this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+        this.Text = ResourceStrings.bht(668176586);
+        this.transportToolStrip.ResumeLayout(false);
+        this.transportToolStrip.PerformLayout();
+        this.ResumeLayout(false);
+        this.PerformLayout();
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && this.components != null)
+        {
+            this.components.Dispose();
+        }
+        base.Dispose(disposing);
+    }
+}

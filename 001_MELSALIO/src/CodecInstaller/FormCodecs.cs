@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using MELSALIO.Classes.MediaCodecs;
 using MELSALIO.Classes.Localization;
-using MELSALIO.Classes.Messages;
 
 namespace MELSALIO.CodecInstaller
 {
@@ -76,9 +75,9 @@ namespace MELSALIO.CodecInstaller
                     // is swallowed by the empty catch and the row is skipped.
                     CodecInfo oInfo = (CodecInfo)listViewCodecs.Items[x].Tag;
                     CodecStatus eStatus = oInfo.GetStatus();
-                    // A codec reported as Uninstalled or InstalledUs is skipped here, so Install
+                    // A codec reported as InstalledUs or InstalledSomeone is skipped here, so Install
                     // is attempted only for the other statuses.
-                    if (eStatus == CodecStatus.Uninstalled || eStatus == CodecStatus.InstalledUs) continue;
+                    if (eStatus == CodecStatus.InstalledSomeone || eStatus == CodecStatus.InstalledUs) continue;
                     if (oInfo.Install() == false)
                     {
                         String sCaption = Localizer.Main.Get("Messages-Titles-Error", "Error");

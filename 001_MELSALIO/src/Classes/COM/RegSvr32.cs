@@ -145,7 +145,7 @@ namespace MELSALIO.Classes.COM
                 }
 
                 RegistryKey rk_TypeLib;
-                rk_TypeLib = Registry.ClassesRoot.OpenSubKey(@"TypeLib\" + strGUID, false);
+                rk_TypeLib = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"TypeLib\" + strGUID, false);
                 if (null == rk_TypeLib)
                 {
                     return false;

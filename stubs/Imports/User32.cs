@@ -19,8 +19,9 @@ namespace MELSALIO.Imports
 		{
 			if ( IntPtr.Zero == lpPrevWndFunc )
 				return IntPtr.Zero;
-			WindowProc oProc = (WindowProc)Marshal.GetDelegateForFunctionPointer( lpPrevWndFunc, typeof( WindowProc ) );
-			return oProc( hWnd, Msg, wParam, lParam );
+			// Mono hands back the managed delegate that the pointer was made from, whatever its type.
+			Delegate oProc = Marshal.GetDelegateForFunctionPointer( lpPrevWndFunc, typeof( WindowProc ) );
+			return (IntPtr)oProc.DynamicInvoke( hWnd, Msg, wParam, lParam );
 		}
 		
 		/// <summary>
@@ -41,7 +42,7 @@ namespace MELSALIO.Imports
 		}
 		
 		/// <summary>
-		/// Shows, hides, minimizes or restores the managed form behind the handle (SW_* values).
+		/// Hides (SW_HIDE) or shows and restores the managed form behind the handle.
 		/// </summary>
 		public static bool ShowWindow( IntPtr hWnd, int nCmdShow )
 		{
@@ -49,13 +50,14 @@ namespace MELSALIO.Imports
 			if ( null == oForm )
 				return false;
 			bool bWasVisible = oForm.Visible;
-			switch ( nCmdShow ) {
-				case 0: oForm.Hide(); break;
-				case 2: case 6: case 7: oForm.WindowState = FormWindowState.Minimized; break;
-				case 3: oForm.WindowState = FormWindowState.Maximized; break;
-				case 1: case 9: oForm.WindowState = FormWindowState.Normal; oForm.Show(); break;
-				default: oForm.Show(); break;
+			if ( 0 == nCmdShow ) {
+				oForm.Hide();
+				return bWasVisible;
 			}
+			// SW_RESTORE and the other showing commands bring the window back in its normal state.
+			if ( FormWindowState.Minimized == oForm.WindowState )
+				oForm.WindowState = FormWindowState.Normal;
+			oForm.Show();
 			return bWasVisible;
 		}
 		

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 [Serializable]
-public sealed class AppFailure : AppFailureBase {
+public sealed class AppFailure : Exception {
     /// <summary>
     /// Deserialization calls this constructor; without it, restoring a serialized AppFailure
     /// throws.

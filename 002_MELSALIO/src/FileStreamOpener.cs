@@ -1,10 +1,10 @@
-internal sealed class FileStreamOpener : StreamOpener
+internal sealed class FileStreamOpener
 {
     public FileStreamOpener()
     {
     }
 
-    public System.IO.Stream OpenFileOrNull(gx context, string path)
+    public System.IO.Stream OpenFileOrNull(object context, string path)
     {
         System.IO.Stream stream = null;
         // A null path returns null; an empty or missing path throws.

@@ -1,4 +1,4 @@
-internal sealed class FileStreamSource : StreamSource
+internal sealed class FileStreamSource
 {
     private string path;
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using MELSALIO.MediaPlayer.Classes.MP3;
 
 /// <summary>
 /// Derives from <see cref="System.IO.FileStream"/>, but adds all the functions for TagReading.
@@ -15,7 +16,7 @@ internal sealed class TextAwareFileStream : FileStream
 	/// Reads at most lenOfStream bytes, stopping at a terminator, and subtracts the bytes consumed,
 	/// BOM included, from refLength. A found BOM overrides encoding.
 	/// </summary>
-	public string ReadText(int lenOfStream, TextEncodingKind encoding, ref int refLength, bool checkForBOM)
+	public string ReadText(int lenOfStream, TextEncodings encoding, ref int refLength, bool checkForBOM)
 	{
 		if (lenOfStream <= 0)
 			return String.Empty;
@@ -32,20 +33,20 @@ internal sealed class TextAwareFileStream : FileStream
 							
 			if(tempArr[0] == 0xFF && tempArr[1] == 0xfe)
 			{
-				encoding = TextEncodingKind.UTF16;
+				encoding = TextEncodings.UTF_16;
 				// A UTF-16 BOM is two bytes, so step back over the third byte read.
 				base.Position -= 1L;
 				lenOfStream -= 2;
 			}
 			else if(tempArr[0] == 0xfe && tempArr[1] == 0xff)
 			{
-				encoding = TextEncodingKind.UTF16BE;
+				encoding = TextEncodings.UTF_16BE;
 				base.Position -= 1L;
 				lenOfStream -= 2;
 			}
 			else if(tempArr[0] == 0xef && tempArr[1] == 0xbb && tempArr[2] == 0xbf)
 			{
-				encoding = TextEncodingKind.UTF8;
+				encoding = TextEncodings.UTF8;
 				lenOfStream -= 3;
 			}
 			else
@@ -55,7 +56,7 @@ internal sealed class TextAwareFileStream : FileStream
 			}
 		}
 
-		bool unicode = (encoding == TextEncodingKind.UTF16 || encoding == TextEncodingKind.UTF16BE);
+		bool unicode = (encoding == TextEncodings.UTF_16 || encoding == TextEncodings.UTF_16BE);
 		
 		for (; lenOfStream > 0; lenOfStream--)
 		{
@@ -106,13 +107,13 @@ internal sealed class TextAwareFileStream : FileStream
 		return GetEncodingFor(encoding).GetString(memdata.ToArray());
 	}
 
-	public string ReadString(int lenOfStream, TextEncodingKind encoding)
+	public string ReadString(int lenOfStream, TextEncodings encoding)
 	{
 		int dummyLen = 0;
 		return ReadText(lenOfStream, encoding, ref dummyLen,true);
 	}
 
-	public string ReadTextWithoutCount(int lenOfStream, TextEncodingKind encoding, bool checkForBOM)
+	public string ReadTextWithoutCount(int lenOfStream, TextEncodings encoding, bool checkForBOM)
 	{
 		int dummyLen = 0;
 		return ReadText(lenOfStream, encoding, ref dummyLen, checkForBOM);
@@ -165,7 +166,7 @@ internal sealed class TextAwareFileStream : FileStream
 	public bool StartsWithSignature()
 	{
 		
-		string firstBytes = ReadString(3, TextEncodingKind.Ansi);
+		string firstBytes = ReadString(3, TextEncodings.Ascii);
 
 		if (firstBytes == "")
 			return true;
@@ -179,7 +180,7 @@ internal sealed class TextAwareFileStream : FileStream
 		base.Seek(-128, System.IO.SeekOrigin.End);
 		
 
-		string firstBytes = ReadString(3, TextEncodingKind.Ansi);
+		string firstBytes = ReadString(3, TextEncodings.Ascii);
 
 		if (firstBytes == "")
 			return true;
@@ -204,19 +205,19 @@ internal sealed class TextAwareFileStream : FileStream
 	}
 
 	/// <summary>
-	/// Converts the <see cref="TextEncodingKind"/> into <see cref="System.Text.Encoding"/>.
+	/// Converts the <see cref="TextEncodings"/> into <see cref="System.Text.Encoding"/>.
 	/// </summary>
-	public static System.Text.Encoding GetEncodingFor(TextEncodingKind enc)
+	public static System.Text.Encoding GetEncodingFor(TextEncodings enc)
 	{
 		switch(enc)
 		{
-			case TextEncodingKind.UTF16:
+			case TextEncodings.UTF_16:
 				return System.Text.Encoding.Unicode;
 
-			case TextEncodingKind.UTF16BE:
+			case TextEncodings.UTF_16BE:
 				return System.Text.Encoding.GetEncoding("unicodeFFFE");
 
-			case TextEncodingKind.UTF8:
+			case TextEncodings.UTF8:
 				return System.Text.Encoding.UTF8;
 			default:
 				return System.Text.Encoding.Default;

@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using MELSALIO.Classes.Localization;
 using System.IO;
-using MELSALIO.MediaPlayer.Classes.Options;
-using MELSALIO.Classes.Paths;
+using MELSALIO.Explorer.Classes;
 using MELSALIO.MediaPlayer.Classes.Packages;
 
 namespace MELSALIO.MediaPlayer.Applications {

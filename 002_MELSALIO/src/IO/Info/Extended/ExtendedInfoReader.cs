@@ -1,7 +1,5 @@
 using MELSALIO.Classes.OS;
-using OsMain = MELSALIO.Classes.OS.OsVersion.Main;
-using MELSALIO.Classes.Options;
-using MELSALIO.Imports.MediaPlayerCore;
+using static MELSALIO.Imports.MediaPlayerCore;
 using System;
 using System.Collections;
 using MELSALIO.Imports;
@@ -35,9 +33,9 @@ namespace MELSALIO.IO.Info.Extended {
 				// The key map is built once and cached for every later call. On an OS type with no
 				// map it stays null, so each call checks again and returns null.
 				if(null == m_oKeyMap) {
-					if(OsMain.Type == OsTypes.WinXP || OsMain.Type == OsTypes.Win2003) m_oKeyMap = GetKeyMapWinXP();
-					if(OsMain.Type == OsTypes.Win2000) m_oKeyMap = GetKeyMapWin2000();
-					if(OsMain.Type == OsTypes.WinVista) m_oKeyMap = GetKeyMapVista();
+					if(OsVersion.Main.Type == OsTypes.WinXP || OsVersion.Main.Type == OsTypes.Win2003) m_oKeyMap = GetKeyMapWinXP();
+					if(OsVersion.Main.Type == OsTypes.Win2000) m_oKeyMap = GetKeyMapWin2000();
+					if(OsVersion.Main.Type == OsTypes.WinVista) m_oKeyMap = GetKeyMapVista();
 				}
 
 				if(null == m_oKeyMap) return null;

@@ -1,5 +1,4 @@
 using System;
-using MELSALIO.Classes.Options;
 
 namespace MELSALIO.IO.Info.FileVersionInfo {
 	public class FileInfoReader {

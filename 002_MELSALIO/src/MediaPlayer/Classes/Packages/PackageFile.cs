@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using MELSALIO.IO.Archive.Zip;
+using ICSharpCode.SharpZipLib.Zip;
 using MELSALIO.MediaPlayer.Properties;
 
 namespace MELSALIO.MediaPlayer.Classes.Packages

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace MELSALIO.Imports
 {
-    public class ExplorerCore : IDisposable
+    public class MediaPlayerCore : IDisposable
     {
         public enum FileTypes
         {     
@@ -15,8 +15,8 @@ namespace MELSALIO.Imports
             PPM  = 13005
         }
 
-        private static ExplorerCore m_oGlobal = new ExplorerCore();
-        public static ExplorerCore Main { get { return m_oGlobal; } }
+        private static MediaPlayerCore m_oGlobal = new MediaPlayerCore();
+        public static MediaPlayerCore Main { get { return m_oGlobal; } }
 
         IntPtr m_pLibraryHandle = IntPtr.Zero;
         DelegateGetStringValue m_oFuncGetInfo;
@@ -26,12 +26,12 @@ namespace MELSALIO.Imports
         DelegateDocConvertToRTF m_oFuncDocConvertToRTF;
         DelegateDocDestroy m_oFuncDocDestroy;
 
-        public ExplorerCore()
+        public MediaPlayerCore()
         {
             LibraryLoad();
         }
 
-        ~ExplorerCore()
+        ~MediaPlayerCore()
         {
             LibraryFree();
         }
@@ -194,7 +194,7 @@ namespace MELSALIO.Imports
                 m_oFuncDocConvertToRTF = null;
 
                 // Load lib
-                m_pLibraryHandle = Kernel32.LoadLibrary(MELSALIO.Explorer.Classes.Common.TemporaryPathApp + "\\6y.dll");
+                m_pLibraryHandle = Kernel32.LoadLibrary(MELSALIO.Explorer.Classes.Common.TemporaryPathApp + "\\5x.dll");
 
                 if (IntPtr.Zero == m_pLibraryHandle)
                 {

@@ -68,9 +68,6 @@ namespace MELSALIO.IO.File.Searching
             try
             {
                 string strMainFolder = Path.GetDirectoryName(strFilePath);
-                // Strips a trailing backslash (a drive root such as "C:\") so that joining with
-                // "\\" + name gives no doubled separator.
-                if (strMainFolder.EndsWith("\\")) strMainFolder = strMainFolder.Substring(0, strMainFolder.Length - 1);
                 StreamReader oStreamReader = new StreamReader(strFilePath, System.Text.Encoding.Default);
                 if (null == oStreamReader) return false;
                 this.Clear();
@@ -82,15 +79,11 @@ namespace MELSALIO.IO.File.Searching
                     // The check ignores case, so "File1=" and "file1=" are both accepted. Other
                     // keys such as Title or Length are skipped.
                     if (!strLine.ToLower().StartsWith("file")) continue;
-                    string strFile = strLine.Substring(nIndexOfEqualSign + 1, strLine.Length - nIndexOfEqualSign - 1);
-                    // A path with no colon is taken as relative to the playlist's folder.
+                    string strFile = strLine.Substring(nIndexOfEqualSign + 1, strLine.Length - nIndexOfEqualSign - 1).Replace('\\', Path.DirectorySeparatorChar);
+                    // A path with no root is taken as relative to the playlist's folder.
                     // "sub\a.mp3" next to "D:\pl.pls" becomes "D:\sub\a.mp3", and GetFullPath then
                     // resolves any ".." in it.
-                    if (strFile.IndexOf(':') < 0)
-                    {
-                        if (!strFile.StartsWith("\\")) strFile = "\\" + strFile;
-                        strFile = strMainFolder + strFile;
-                    }
+                    if (!Path.IsPathRooted(strFile)) strFile = Path.Combine(strMainFolder, strFile);
                     strFile = EvaluateAbsolutePath(strFile);
                     if (!System.IO.File.Exists(strFile)) continue;
                     FileInfo oFileInfo = new FileInfo();
@@ -115,7 +108,6 @@ namespace MELSALIO.IO.File.Searching
             try
             {
                 string strMainFolder = System.IO.Path.GetDirectoryName(strFilePath);
-                if (strMainFolder.EndsWith("\\")) strMainFolder = strMainFolder.Substring(0, strMainFolder.Length - 1);
                 StreamReader oStreamReader = new StreamReader(strFilePath, System.Text.Encoding.Default);
                 if (null == oStreamReader) return false;
                 this.Clear();
@@ -123,12 +115,8 @@ namespace MELSALIO.IO.File.Searching
                 {
                     string strLine = oStreamReader.ReadLine();
                     if (strLine.StartsWith("#")) continue;
-                    string strFile = strLine;
-                    if (strFile.IndexOf(':') < 0)
-                    {
-                        if (!strFile.StartsWith("\\")) strFile = "\\" + strFile;
-                        strFile = strMainFolder + strFile;
-                    }
+                    string strFile = strLine.Replace('\\', Path.DirectorySeparatorChar);
+                    if (!Path.IsPathRooted(strFile)) strFile = Path.Combine(strMainFolder, strFile);
                     strFile = EvaluateAbsolutePath(strFile);
                     if (!System.IO.File.Exists(strFile)) continue;
                     FileInfo oFileInfo = new FileInfo();
@@ -187,7 +175,7 @@ namespace MELSALIO.IO.File.Searching
         /// in the same folder the result is ".\a.mp3". With no common first part (another drive),
         /// the input is returned unchanged.
         /// </summary>
-        private static string EvaluateRelativePath(string mainDirPath, string absoluteFilePath)
+        internal static string EvaluateRelativePath(string mainDirPath, string absoluteFilePath)
         {
             string[] firstPathParts = mainDirPath.Trim(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar);
             string[] secondPathParts = absoluteFilePath.Trim(Path.DirectorySeparatorChar).Split(Path.DirectorySeparatorChar);

@@ -9,12 +9,12 @@ using MELSALIO.Imports;
 using MELSALIO.Controls.Strips;
 using MELSALIO.IO.File;
 using MELSALIO.MediaPlayer.Classes;
-using MELSALIO.MediaPlayer.Classes.Dirs;
 using MELSALIO.MediaPlayer.Controls;
 using MELSALIO.MediaPlayer.Forms;
 using MELSALIO.MediaPlayer.Forms.Compacts;
 using MELSALIO.MediaPlayer.Properties;
 using MELSALIO.Controls.MediaPlayer.Players;
+using Common = MELSALIO.MediaPlayer.Classes.Common;
 
 namespace MELSALIO.MediaPlayer.Views
 {

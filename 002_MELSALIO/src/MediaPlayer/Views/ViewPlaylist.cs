@@ -10,7 +10,6 @@ using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Classes.Delegates;
 using MELSALIO.Classes.Localization;
 using MELSALIO.MediaPlayer.Controls;
-using MELSALIO.Classes;
 #endregion
 
 namespace MELSALIO.MediaPlayer.Views

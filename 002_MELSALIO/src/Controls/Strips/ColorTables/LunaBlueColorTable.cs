@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using MELSALIO.Resources;
 using MELSALIO.Controls.Strips.ColorTables.Extended;
 using System.Collections.Generic;
 

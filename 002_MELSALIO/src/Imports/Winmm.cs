@@ -15,5 +15,15 @@ namespace MELSALIO.Imports
         /// </summary>
         [DllImport("winmm", EntryPoint = "mciSendString")]
         static extern public Int64 mciSendString(String strCommand, StringBuilder strReturn, Int32 iReturnLength, IntPtr hwndCallback);
+
+        /// <summary>
+        /// The wave output volume: the left channel in the low word, the right one in the high
+        /// word, each 0..0xFFFF. A zero handle means the first device.
+        /// </summary>
+        [DllImport("winmm", EntryPoint = "waveOutGetVolume")]
+        static extern public Int32 waveOutGetVolume(IntPtr hwo, out UInt32 dwVolume);
+
+        [DllImport("winmm", EntryPoint = "waveOutSetVolume")]
+        static extern public Int32 waveOutSetVolume(IntPtr hwo, UInt32 dwVolume);
     }
 }

@@ -1,0 +1,13 @@
+namespace WMPLib
+{
+    /// <summary>
+    /// The player's play states as the int values that WMP.MediaPlayer.PlayState returns (the same
+    /// values as MediaPlayerHost.PlayStates).
+    /// </summary>
+    public static class WMPPlayState
+    {
+        public const int wmppsStopped = 1;
+        public const int wmppsMediaEnded = 8;
+        public const int wmppsReady = 10;
+    }
+}

@@ -226,6 +226,13 @@ namespace MELSALIO.Tests
 		}
 
 		[Fact]
+		public void XmlTextComesBackAsWritten()
+		{
+			foreach (string sText in new[] { "a<b&c", "&lt;", "&amp;gt;" })
+				Assert.Equal(sText, Installer::MELSALIO.Classes.Xml.Xml.StringFromXml(Installer::MELSALIO.Classes.Xml.Xml.StringToXml(sText)));
+		}
+
+		[Fact]
 		public void StatusFollowsTheRegisteredServer()
 		{
 			CodecFileAx oFile = new CodecFileAx { Name = "DivX.ax", Path = m_sVideo, CLSID = VideoClsid };

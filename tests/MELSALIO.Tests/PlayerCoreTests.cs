@@ -30,7 +30,7 @@ namespace MELSALIO.Tests
 				if (f.FieldType == typeof(bool)) f.SetValue(oSaved, !(bool)f.GetValue(oSaved));
 				else if (f.FieldType == typeof(int)) f.SetValue(oSaved, 100 + n);
 				else if (f.FieldType == typeof(double)) f.SetValue(oSaved, n + 0.25);
-				else f.SetValue(oSaved, "Value " + n);
+				else f.SetValue(oSaved, "Rock & <Roll> " + n);
 			}
 			Assert.True(oSaved.ToXmlFile(sFile));
 

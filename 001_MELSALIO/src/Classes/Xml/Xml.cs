@@ -182,9 +182,9 @@ namespace MELSALIO.Classes.Xml
                 return sXml;
             }
             string strText = sXml;
-            strText = strText.Replace("&amp;", "&");
             strText = strText.Replace("&lt;", "<");
             strText = strText.Replace("&gt;", ">");
+            strText = strText.Replace("&amp;", "&");
             return strText;
         }
 

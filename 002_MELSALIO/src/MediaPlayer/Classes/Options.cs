@@ -59,7 +59,7 @@ namespace MELSALIO.MediaPlayer.Classes
 		{
 			try {
                 // The key names must match those written in ToXmlFile exactly.
-                this.Language = MELSALIO.Classes.Xml.GetString(oNode, "Global-Language", "English");
+                this.Language = MELSALIO.Classes.Xml.StringFromXml(MELSALIO.Classes.Xml.GetString(oNode, "Global-Language", "English"));
 				this.PlaylistVisible = MELSALIO.Classes.Xml.GetBool(oNode, "Playlist-Visible", true);
 				this.PlaylistSplitter = MELSALIO.Classes.Xml.GetDouble(oNode, "Playlist-Splitter", 50);
 				this.PlaylistAutoSave = MELSALIO.Classes.Xml.GetBool(oNode, "Playlist-AutoSave", true);
@@ -69,7 +69,7 @@ namespace MELSALIO.MediaPlayer.Classes
 				this.LibraryVisible = MELSALIO.Classes.Xml.GetBool(oNode, "Library-Visible", true);
 				this.LibrarySplitter = MELSALIO.Classes.Xml.GetDouble(oNode, "Library-Splitter", 50);
 				this.LibraryLoadFileInfo = MELSALIO.Classes.Xml.GetBool(oNode, "Library-LoadFileInfo", true);
-				this.LibraryFilters = MELSALIO.Classes.Xml.GetString(oNode, "Library-Filters", "");
+				this.LibraryFilters = MELSALIO.Classes.Xml.StringFromXml(MELSALIO.Classes.Xml.GetString(oNode, "Library-Filters", ""));
 				this.WindowLeft = MELSALIO.Classes.Xml.GetInt(oNode, "Window-Left", int.MinValue);
 				this.WindowTop = MELSALIO.Classes.Xml.GetInt(oNode, "Window-Top", int.MinValue);
 				this.WindowWidth = MELSALIO.Classes.Xml.GetInt(oNode, "Window-Width", int.MinValue);
@@ -79,7 +79,7 @@ namespace MELSALIO.MediaPlayer.Classes
 				this.WindowShowTaskbar = MELSALIO.Classes.Xml.GetBool(oNode, "Window-ShowTaskbar", true);
 				this.CompactLeft = MELSALIO.Classes.Xml.GetInt(oNode, "Compact-Left", int.MinValue);
 				this.CompactTop = MELSALIO.Classes.Xml.GetInt(oNode, "Compact-Top", int.MinValue);
-				this.CompactSkin = MELSALIO.Classes.Xml.GetString(oNode, "Compact-Skin", "");
+				this.CompactSkin = MELSALIO.Classes.Xml.StringFromXml(MELSALIO.Classes.Xml.GetString(oNode, "Compact-Skin", ""));
 				this.ConfirmLibraryDelete1 = MELSALIO.Classes.Xml.GetBool(oNode, "Confirm-Library-Delete1", true);
 				this.ConfirmLibraryDeleteN = MELSALIO.Classes.Xml.GetBool(oNode, "Confirm-Library-DeleteN", true);
 				this.ConfirmPlaylistDelete1 = MELSALIO.Classes.Xml.GetBool(oNode, "Confirm-Playlist-Delete1", true);
@@ -93,7 +93,7 @@ namespace MELSALIO.MediaPlayer.Classes
 		{
 			try {
 				string s = "";
-                s += MELSALIO.Classes.Xml.SetString("Global-Language", this.Language);
+                s += MELSALIO.Classes.Xml.SetString("Global-Language", MELSALIO.Classes.Xml.StringToXml(this.Language));
 				s += MELSALIO.Classes.Xml.SetBool("Playlist-Visible", this.PlaylistVisible);
 				s += MELSALIO.Classes.Xml.SetDouble("Playlist-Splitter", this.PlaylistSplitter);
 				s += MELSALIO.Classes.Xml.SetBool("Playlist-AutoSave", this.PlaylistAutoSave);
@@ -103,7 +103,7 @@ namespace MELSALIO.MediaPlayer.Classes
 				s += MELSALIO.Classes.Xml.SetBool("Library-Visible", this.LibraryVisible);
 				s += MELSALIO.Classes.Xml.SetDouble("Library-Splitter", this.LibrarySplitter);
 				s += MELSALIO.Classes.Xml.SetBool("Library-LoadFileInfo", this.LibraryLoadFileInfo);
-				s += MELSALIO.Classes.Xml.SetString("Library-Filters", this.LibraryFilters);
+				s += MELSALIO.Classes.Xml.SetString("Library-Filters", MELSALIO.Classes.Xml.StringToXml(this.LibraryFilters));
 				s += MELSALIO.Classes.Xml.SetInt("Window-Left", this.WindowLeft);
 				s += MELSALIO.Classes.Xml.SetInt("Window-Top", this.WindowTop);
 				s += MELSALIO.Classes.Xml.SetInt("Window-Width", this.WindowWidth);
@@ -113,7 +113,7 @@ namespace MELSALIO.MediaPlayer.Classes
 				s += MELSALIO.Classes.Xml.SetBool("Window-ShowTaskbar", this.WindowShowTaskbar);
 				s += MELSALIO.Classes.Xml.SetInt("Compact-Left", this.CompactLeft);
 				s += MELSALIO.Classes.Xml.SetInt("Compact-Top", this.CompactTop);
-				s += MELSALIO.Classes.Xml.SetString("Compact-Skin", this.CompactSkin);
+				s += MELSALIO.Classes.Xml.SetString("Compact-Skin", MELSALIO.Classes.Xml.StringToXml(this.CompactSkin));
 				s += MELSALIO.Classes.Xml.SetBool("Confirm-Library-Delete1", this.ConfirmLibraryDelete1);
 				s += MELSALIO.Classes.Xml.SetBool("Confirm-Library-DeleteN", this.ConfirmLibraryDeleteN);
 				s += MELSALIO.Classes.Xml.SetBool("Confirm-Playlist-Delete1", this.ConfirmPlaylistDelete1);

@@ -44,10 +44,16 @@ namespace MELSALIO.Tests
 			try
 			{
 				MediaLibrary oLibrary = new MediaLibrary();
-				oLibrary.AddItems(new MediaItems { new MediaItem(sPath) });
+				File.Copy(sPath, sPath + ".mp3");
+				oLibrary.AddItems(new MediaItems { new MediaItem(sPath), new MediaItem(sPath + ".mp3") });
+				// An item that has its duration (from a playlist, say) still gets its tags.
+				oLibrary[1].Duration = "01:23";
 				MediaInfoSyncLoader oLoader = new MediaInfoSyncLoader(oLibrary);
 				oLoader.Start();
 				oLoader.ProcessSync();
+				oLoader.ProcessSync();
+				Assert.Equal("01:23", oLibrary[1].Duration);
+				Assert.Equal("Song", oLibrary[1].Info.Title);
 
 				MediaItem oItem = oLibrary[0];
 				Assert.Equal("00:10", oItem.Duration);
@@ -58,6 +64,7 @@ namespace MELSALIO.Tests
 			finally
 			{
 				File.Delete(sPath);
+				File.Delete(sPath + ".mp3");
 			}
 		}
 	}

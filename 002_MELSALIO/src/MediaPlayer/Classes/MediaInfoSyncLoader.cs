@@ -50,10 +50,9 @@ namespace MELSALIO.MediaPlayer.Classes {
 
 		private bool ProcessItem(int nIndex) {
 			MediaItem	oItem	= m_oLibrary[nIndex];
-			// Items that already have a duration or tag info are skipped, so repeated scans do not
-			// reread files.
-			if (oItem.Duration.Length > 0) return false;
-			if (null != oItem.Info) return false;
+			// Items that already have both a duration and tag info are skipped, so repeated scans do
+			// not reread files.
+			if (oItem.Duration.Length > 0 && null != oItem.Info) return false;
 			try {
 				if (!System.IO.File.Exists(oItem.Path)) return false;
 

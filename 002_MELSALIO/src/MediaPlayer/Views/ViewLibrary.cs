@@ -190,9 +190,8 @@ namespace MELSALIO.MediaPlayer.Views
                     bool bFilter = (m_arFilterStrings.Count > 0);
                     int nProcessAtTime = m_nFilterProcessAtTime;
 
-                    // The test is >= 0, so one tick handles up to m_nFilterProcessAtTime + 1
-                    // items. With 5000 that is 5001 items.
-                    while (nProcessAtTime >= 0)
+                    // One tick handles up to m_nFilterProcessAtTime items.
+                    while (nProcessAtTime > 0)
                     {
                         // Count is read on every step, so items appended to the library during a
                         // pass are still reached. The timer turns itself off only when the index
@@ -406,7 +405,7 @@ namespace MELSALIO.MediaPlayer.Views
             // A null sender means "rerun the current filter". Add and clear use this to rebuild
             // the view.
             if (null == sender)    
-                sender = m_sFilterPrevious;
+                sFilter = m_sFilterPrevious;
 
             if (null != sender)
             {
@@ -430,8 +429,8 @@ namespace MELSALIO.MediaPlayer.Views
             ShowNoItemsMessage();
 
             // Setting the press time here makes the direct call below, and the ticks after it,
-            // wait for the typing pause before scanning. The exception is a null sender, which is
-            // replaced above by a string and so skips the wait.
+            // wait for the typing pause before scanning. The exception is a null sender (a rerun),
+            // whose direct call skips the wait.
             m_nFilterBoxPressTime = DateTime.Now.Ticks;
             m_nFilterStartIndex = 0;
             m_oTimerFilter.Enabled = true;
@@ -555,14 +554,14 @@ namespace MELSALIO.MediaPlayer.Views
             if (!bChanged)
                 return;
 
+            // The loader is started again, so it can fetch details for the new items.
+            m_oInfoLoader.Start();
+
             // If the running filter pass has not yet reached the old end of the library, it will
             // walk into the new items by itself, so no restart is needed.
             if (m_nFilterStartIndex < nIndexOld)
                 return;
 
-            // The loader is started again, so it can fetch details for the new items before the
-            // filter is rebuilt.
-            m_oInfoLoader.Start();
             OnLibraryFilter(null, null);
         }
 

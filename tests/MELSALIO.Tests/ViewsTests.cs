@@ -1,0 +1,47 @@
+using System.Reflection;
+using MELSALIO.MediaPlayer.Classes;
+using MELSALIO.MediaPlayer.Controls;
+using MELSALIO.MediaPlayer.Views;
+using Xunit;
+
+namespace MELSALIO.Tests
+{
+	public class ViewsTests
+	{
+		static T Field<T>(object oObject, string sName)
+		{
+			return (T)oObject.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oObject);
+		}
+
+		static MediaItems Items(string sPrefix, int nCount)
+		{
+			MediaItems arItems = new MediaItems();
+			for (int i = 0; i < nCount; i++)
+				arItems.Add(new MediaItem("/missing/" + sPrefix + i + ".mp3"));
+			return arItems;
+		}
+
+		[Fact]
+		public void LibraryRerunsItsFilterAtOnceInBatchesAndLoadsAddedItems()
+		{
+			using (ViewLibrary oView = new ViewLibrary())
+			{
+				ListViewLibrary oList = Field<ListViewLibrary>(oView, "listViewItems");
+				MediaInfoAsyncLoader oLoader = Field<MediaInfoAsyncLoader>(oView, "m_oInfoLoader");
+
+				// Adding reruns the filter directly, without the typing pause, one batch of 5000 at a time.
+				oView.OnLibraryAddItems(Items("a", 5001));
+				Assert.Equal(5000, oList.MediaItemsGetCount());
+
+				// Items added while that pass runs still start the loader.
+				lock (oLoader)
+				{
+					oLoader.Stop();
+					oView.OnLibraryAddItems(Items("b", 1));
+					Assert.NotEqual(-1, oLoader.CurrentIndex);
+					oLoader.Active = false;
+				}
+			}
+		}
+	}
+}

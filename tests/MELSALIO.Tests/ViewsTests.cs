@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Controls;
 using MELSALIO.MediaPlayer.Views;
@@ -41,6 +44,26 @@ namespace MELSALIO.Tests
 					Assert.NotEqual(-1, oLoader.CurrentIndex);
 					oLoader.Active = false;
 				}
+			}
+		}
+	
+		[Fact]
+		public void PlaylistReplacesQueuedItemsSavesMediaItemsAndSplitsItsColumns()
+		{
+			using (ViewPlaylist oView = new ViewPlaylist())
+			{
+				ListViewPlaylist oList = Field<ListViewPlaylist>(oView, "listViewItems");
+				int nWidth = oList.Width - SystemInformation.VerticalScrollBarWidth - 4;
+				Assert.Equal(nWidth * 66 / 100, oList.Columns[0].Width);
+
+				// A replacing batch drops what an earlier batch still had queued.
+				oView.OnPlaylistAddItems(Items("old", 3), false, false);
+				oView.OnPlaylistAddItems(Items("new", 2), true, false);
+				object oSaved = null;
+				oView.RequestPlaylistSave += (sender, e) => oSaved = sender;
+				oView.OnPlaylistSave(null, EventArgs.Empty);
+				MediaItems arSaved = Assert.IsType<MediaItems>(oSaved);
+				Assert.Equal(new[] { "new0.mp3", "new1.mp3" }, arSaved.Select(i => i.Title).ToArray());
 			}
 		}
 	}

@@ -105,8 +105,8 @@ namespace MELSALIO.MediaPlayer.Views
 			this.listViewItems.MouseDoubleClick += new MouseEventHandler(this.listViewItems_MouseDoubleClick);
 			this.listViewItems.SelectedItemChanged += new System.EventHandler(this.listViewItems_SelectedItemChanged);
 			this.listViewItems.ColumnWidthChanged += new ColumnWidthChangedEventHandler(listViewItems_ColumnWidthChanged);
-			ResizeListColumns();
 			this.m_bBusy = false;
+			ResizeListColumns();
 
 			this.AllowDrop = true;
 
@@ -691,8 +691,8 @@ namespace MELSALIO.MediaPlayer.Views
 		{
 			try
 			{
-				// Items are queued before the list is cleared. Entries left from an earlier batch
-				// stay in the queue and are still added after the clear.
+				// Replacing the list also drops the entries still queued from an earlier batch.
+				if (bClearList) this.m_oItemsAdd.Clear();
 				this.m_oItemsAdd.AddRange(arItems);
 				if (bClearList) listViewItems.Items.Clear();
 
@@ -854,9 +854,9 @@ namespace MELSALIO.MediaPlayer.Views
 
 
 
-		List<MediaItem> GetAllListItems()
+		MediaItems GetAllListItems()
 		{
-			List<MediaItem> arOut = new List<MediaItem>();
+			MediaItems arOut = new MediaItems();
 			for (int i = 0; i < this.listViewItems.Items.Count; i++)
 				arOut.Add((MediaItem) this.listViewItems.Items[i].Tag);
 

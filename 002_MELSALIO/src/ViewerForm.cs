@@ -3,18 +3,27 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
+using MELSALIO.Classes.Localization;
+using MELSALIO.Controls.Strips;
+using MELSALIO.Controls.Strips.Controls;
+using MELSALIO.MediaPlayer.Classes;
+using MELSALIO.MediaPlayer.Properties;
+using MELSALIO.MediaPlayer.Views;
+
+namespace MELSALIO.MediaPlayer.Forms
+{
 /// <summary>
 /// Full screen window.
 /// </summary>
-public sealed class ViewerForm : Form, IWindowListener
+public sealed class FormFullScreen : Form, ILocalizeWindow
 {
     #region Fields
 
-    private PluginView pluginView;
-    private PlayerView playerView;
+    private MELSALIO.Controls.MediaPlayer.Players.MediaPlayer pluginView;
+    private ViewPlayer playerView;
 
     private System.ComponentModel.IContainer components;
-    private ToolStripBar transportToolStrip;
+    private ToolStripCustom transportToolStrip;
     private ToolStripButton playToolStripButton;
     private ToolStripButton pauseToolStripButton;
     private ToolStripButton stopToolStripButton;
@@ -25,17 +34,17 @@ public sealed class ViewerForm : Form, IWindowListener
     private ToolStripButton previousToolStripButton;
     private ToolStripButton nextToolStripButton;
     private Panel videoWindowPanel;
-    private PositionTrackBar positionTrackBar;
+    private ToolStripSeek positionTrackBar;
     private ToolStripLabel volumeLabel;
-    private VolumeTrackBar volumeTrackBar;
+    private ToolStripVolume volumeTrackBar;
     private ToolStripSeparator toolStripSeparator3;
 
     #endregion
 
     /// <summary>
-    /// Initializes a new instance of the <see cref="ViewerForm"/> class.
+    /// Initializes a new instance of the <see cref="FormFullScreen"/> class.
     /// </summary>
-    public ViewerForm()
+    public FormFullScreen()
     {
         this.InitializeComponent();
         // With overflow off, every item stays on the strip, which ResizePositionTrackBar relies on
@@ -48,37 +57,37 @@ public sealed class ViewerForm : Form, IWindowListener
         // children are wired separately through HookControlEvents.
         this.videoWindowPanel.MouseMove += this.HandleMouseMove;
         this.transportToolStrip.MouseMove += this.HandleMouseMove;
-        this.ApplyLocalization();
+        this.OnLocalize();
     }
 
     /// <summary>
     /// Relocalize controls.
     /// Function called at construction and when the language changes.
     /// </summary>
-    public void ApplyLocalization()
+    public void OnLocalize()
     {
         this.SuspendLayout();
         try
         {
             // Any failure while reading texts is swallowed and leaves the earlier texts in place;
             // layout is still resized and resumed after the try.
-            var locale = AppHost.uw;
-            this.exitFullScreenToolStripButton.Text = locale.vb(ResourceStrings.bht(668203181), ResourceStrings.bht(668178054));
-            this.exitFullScreenToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668203202), ResourceStrings.bht(668176545));
-            this.previousToolStripButton.Text = locale.vb(ResourceStrings.bht(668175670), string.Empty);
-            this.previousToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175714), ResourceStrings.bht(668172745));
-            this.playToolStripButton.Text = locale.vb(ResourceStrings.bht(668175519), string.Empty);
-            this.playToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175543), ResourceStrings.bht(668172545));
-            this.pauseToolStripButton.Text = locale.vb(ResourceStrings.bht(668175596), string.Empty);
-            this.pauseToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175367), ResourceStrings.bht(668172605));
-            this.stopToolStripButton.Text = locale.vb(ResourceStrings.bht(668175423), string.Empty);
-            this.stopToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668175447), ResourceStrings.bht(668172631));
-            this.nextToolStripButton.Text = locale.vb(ResourceStrings.bht(668185484), string.Empty);
-            this.nextToolStripButton.ToolTipText = locale.vb(ResourceStrings.bht(668185508), ResourceStrings.bht(668172430));
-            this.readingLabel.Text = locale.vb(ResourceStrings.bht(668185457), ResourceStrings.bht(668174266));
-            this.positionTrackBar.ToolTipText = locale.vb(ResourceStrings.bht(668185261), ResourceStrings.bht(668174312));
-            this.volumeLabel.Text = locale.vb(ResourceStrings.bht(668185286), ResourceStrings.bht(668174176));
-            this.volumeTrackBar.ToolTipText = locale.vb(ResourceStrings.bht(668185328), ResourceStrings.bht(668174139));
+            var locale = Localizer.Main;
+            this.exitFullScreenToolStripButton.Text = locale.Get(ResourceStrings.Get(668203181), ResourceStrings.Get(668178054));
+            this.exitFullScreenToolStripButton.ToolTipText = locale.Get(ResourceStrings.Get(668203202), ResourceStrings.Get(668176545));
+            this.previousToolStripButton.Text = locale.Get(ResourceStrings.Get(668175670), string.Empty);
+            this.previousToolStripButton.ToolTipText = locale.Get(ResourceStrings.Get(668175714), ResourceStrings.Get(668172745));
+            this.playToolStripButton.Text = locale.Get(ResourceStrings.Get(668175519), string.Empty);
+            this.playToolStripButton.ToolTipText = locale.Get(ResourceStrings.Get(668175543), ResourceStrings.Get(668172545));
+            this.pauseToolStripButton.Text = locale.Get(ResourceStrings.Get(668175596), string.Empty);
+            this.pauseToolStripButton.ToolTipText = locale.Get(ResourceStrings.Get(668175367), ResourceStrings.Get(668172605));
+            this.stopToolStripButton.Text = locale.Get(ResourceStrings.Get(668175423), string.Empty);
+            this.stopToolStripButton.ToolTipText = locale.Get(ResourceStrings.Get(668175447), ResourceStrings.Get(668172631));
+            this.nextToolStripButton.Text = locale.Get(ResourceStrings.Get(668185484), string.Empty);
+            this.nextToolStripButton.ToolTipText = locale.Get(ResourceStrings.Get(668185508), ResourceStrings.Get(668172430));
+            this.readingLabel.Text = locale.Get(ResourceStrings.Get(668185457), ResourceStrings.Get(668174266));
+            this.positionTrackBar.ToolTipText = locale.Get(ResourceStrings.Get(668185261), ResourceStrings.Get(668174312));
+            this.volumeLabel.Text = locale.Get(ResourceStrings.Get(668185286), ResourceStrings.Get(668174176));
+            this.volumeTrackBar.ToolTipText = locale.Get(ResourceStrings.Get(668185328), ResourceStrings.Get(668174139));
         }
         catch
         {
@@ -94,7 +103,7 @@ public sealed class ViewerForm : Form, IWindowListener
     protected override void OnShown(EventArgs e)
     {
         base.OnShown(e);
-        // Unhooking first means controls already hooked by AttachHostedControl do not get a second
+        // Unhooking first means controls already hooked by PlayerSet do not get a second
         // handler, while child controls added since then are now hooked too.
         this.HookControlEvents(this.pluginView, false);
         this.HookControlEvents(this.pluginView, true);
@@ -107,7 +116,7 @@ public sealed class ViewerForm : Form, IWindowListener
     {
         // Removing the plugin view before the form closes keeps it out of this form's control
         // tree, so it is not disposed with the form.
-        this.DetachHostedControl();
+        this.PlayerRemove();
         base.OnClosing(e);
     }
 
@@ -151,7 +160,7 @@ public sealed class ViewerForm : Form, IWindowListener
                 // strip width.
                 this.transportToolStrip.Width = this.Width;
                 this.ResizePositionTrackBar();
-                // Brings the strip above the plugin view, which AttachHostedControl also brought
+                // Brings the strip above the plugin view, which PlayerSet also brought
                 // to front.
                 this.transportToolStrip.BringToFront();
                 transportToolStrip.Visible = true;
@@ -186,10 +195,10 @@ public sealed class ViewerForm : Form, IWindowListener
 
     private void OnPreviousClick(object sender, System.EventArgs e)
     {
-        // playerView stays null until AttachHostedControl runs; until then, clicks do nothing.
+        // playerView stays null until PlayerSet runs; until then, clicks do nothing.
         if (this.playerView != null)
         {
-            this.playerView.nc(sender, e);
+            this.playerView.OnPlayerPrevious(sender, e);
         }
     }
 
@@ -197,7 +206,7 @@ public sealed class ViewerForm : Form, IWindowListener
     {
         if (this.playerView != null)
         {
-            this.playerView.nd(sender, e);
+            this.playerView.OnPlayerPlay(sender, e);
         }
     }
 
@@ -205,7 +214,7 @@ public sealed class ViewerForm : Form, IWindowListener
     {
         if (this.playerView != null)
         {
-            this.playerView.ne(sender, e);
+            this.playerView.OnPlayerPause(sender, e);
         }
     }
 
@@ -213,7 +222,7 @@ public sealed class ViewerForm : Form, IWindowListener
     {
         if (this.playerView != null)
         {
-            this.playerView.ng(sender, e);
+            this.playerView.OnPlayerStop(sender, e);
         }
     }
 
@@ -221,7 +230,7 @@ public sealed class ViewerForm : Form, IWindowListener
     {
         if (this.playerView != null)
         {
-            this.playerView.ni(sender, e);
+            this.playerView.OnPlayerNext(sender, e);
         }
     }
 
@@ -235,13 +244,13 @@ public sealed class ViewerForm : Form, IWindowListener
 
     #endregion
 
-    public void AttachHostedControl(PluginView player, PlayerView controller)
+    public void PlayerSet(MELSALIO.Controls.MediaPlayer.Players.MediaPlayer player, ViewPlayer controller)
     {
         try
         {
             this.pluginView = player;
             this.playerView = controller;
-            this.positionTrackBar.alo(this.pluginView);
+            this.positionTrackBar.MediaPlayer = this.pluginView;
             if (this.pluginView != null)
             {
                 this.HookControlEvents(this.pluginView, true);
@@ -260,7 +269,7 @@ public sealed class ViewerForm : Form, IWindowListener
         }
     }
 
-    public void DetachHostedControl()
+    public void PlayerRemove()
     {
         try
         {
@@ -271,7 +280,7 @@ public sealed class ViewerForm : Form, IWindowListener
             }
             // The position bar is unlinked even when no view was attached.
             this.pluginView = null;
-            this.positionTrackBar.alo(null);
+            this.positionTrackBar.MediaPlayer = null;
         }
         catch
         {
@@ -331,8 +340,7 @@ public sealed class ViewerForm : Form, IWindowListener
     /// </summary>
     private void InitializeComponent()
     {
-        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ViewerForm));
-        this.transportToolStrip = new ToolStripBar();
+        this.transportToolStrip = new ToolStripCustom();
         this.previousToolStripButton = new System.Windows.Forms.ToolStripButton();
         this.playToolStripButton = new System.Windows.Forms.ToolStripButton();
         this.pauseToolStripButton = new System.Windows.Forms.ToolStripButton();
@@ -341,9 +349,9 @@ public sealed class ViewerForm : Form, IWindowListener
         this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
         this.readingLabel = new System.Windows.Forms.ToolStripLabel();
         this.exitFullScreenToolStripButton = new System.Windows.Forms.ToolStripButton();
-        this.positionTrackBar = new PositionTrackBar();
+        this.positionTrackBar = new ToolStripSeek();
         this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
-        this.volumeTrackBar = new VolumeTrackBar();
+        this.volumeTrackBar = new ToolStripVolume();
         this.volumeLabel = new System.Windows.Forms.ToolStripLabel();
         this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
         this.videoWindowPanel = new System.Windows.Forms.Panel();
@@ -368,88 +376,88 @@ public sealed class ViewerForm : Form, IWindowListener
             this.volumeLabel,
             this.toolStripSeparator4});
         this.transportToolStrip.Location = new System.Drawing.Point(0, 0);
-        this.transportToolStrip.Name = ResourceStrings.bht(668203256);
+        this.transportToolStrip.Name = ResourceStrings.Get(668203256);
         this.transportToolStrip.Size = new System.Drawing.Size(566, 25);
         this.transportToolStrip.TabIndex = 0;
         this.transportToolStrip.Visible = false;
         //
         // previousToolStripButton
         //
-        this.previousToolStripButton.Image = ((System.Drawing.Image)(IconResources.wj()));
+        this.previousToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerPrev));
         this.previousToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.previousToolStripButton.Name = ResourceStrings.bht(668203009);
+        this.previousToolStripButton.Name = ResourceStrings.Get(668203009);
         this.previousToolStripButton.Size = new System.Drawing.Size(23, 22);
         this.previousToolStripButton.Click += this.OnPreviousClick;
         //
         // playToolStripButton
         //
-        this.playToolStripButton.Image = ((System.Drawing.Image)(IconResources.wi()));
+        this.playToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerPlay));
         this.playToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.playToolStripButton.Name = ResourceStrings.bht(668203048);
+        this.playToolStripButton.Name = ResourceStrings.Get(668203048);
         this.playToolStripButton.Size = new System.Drawing.Size(23, 22);
         this.playToolStripButton.Click += this.OnPlayClick;
         //
         // pauseToolStripButton
         //
-        this.pauseToolStripButton.Image = ((System.Drawing.Image)(IconResources.wh()));
+        this.pauseToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerPause));
         this.pauseToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.pauseToolStripButton.Name = ResourceStrings.bht(668203071);
+        this.pauseToolStripButton.Name = ResourceStrings.Get(668203071);
         this.pauseToolStripButton.Size = new System.Drawing.Size(23, 22);
         this.pauseToolStripButton.Click += this.OnPauseClick;
         //
         // stopToolStripButton
         //
-        this.stopToolStripButton.Image = ((System.Drawing.Image)(IconResources.wk()));
+        this.stopToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerStop));
         this.stopToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.stopToolStripButton.Name = ResourceStrings.bht(668203077);
+        this.stopToolStripButton.Name = ResourceStrings.Get(668203077);
         this.stopToolStripButton.Size = new System.Drawing.Size(23, 22);
         this.stopToolStripButton.Click += this.OnStopClick;
         //
         // nextToolStripButton
         //
-        this.nextToolStripButton.Image = ((System.Drawing.Image)(IconResources.wg()));
+        this.nextToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerNext));
         this.nextToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.nextToolStripButton.Name = ResourceStrings.bht(668203112);
+        this.nextToolStripButton.Name = ResourceStrings.Get(668203112);
         this.nextToolStripButton.Size = new System.Drawing.Size(23, 22);
         this.nextToolStripButton.Click += this.OnNextClick;
         //
         // toolStripSeparator1
         //
-        this.toolStripSeparator1.Name = ResourceStrings.bht(668203135);
+        this.toolStripSeparator1.Name = ResourceStrings.Get(668203135);
         this.toolStripSeparator1.Size = new System.Drawing.Size(6, 25);
         //
         // readingLabel
         //
-        this.readingLabel.Name = ResourceStrings.bht(668204930);
+        this.readingLabel.Name = ResourceStrings.Get(668204930);
         this.readingLabel.Size = new System.Drawing.Size(44, 22);
-        this.readingLabel.Text = ResourceStrings.bht(668174266);
+        this.readingLabel.Text = ResourceStrings.Get(668174266);
         //
         // exitFullScreenToolStripButton
         //
         this.exitFullScreenToolStripButton.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-        this.exitFullScreenToolStripButton.Image = ((System.Drawing.Image)(IconResources.vl()));
+        this.exitFullScreenToolStripButton.Image = ((System.Drawing.Image)(Resources.ClosePanel));
         this.exitFullScreenToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.exitFullScreenToolStripButton.Name = ResourceStrings.bht(668204970);
+        this.exitFullScreenToolStripButton.Name = ResourceStrings.Get(668204970);
         this.exitFullScreenToolStripButton.Size = new System.Drawing.Size(96, 22);
-        this.exitFullScreenToolStripButton.Text = ResourceStrings.bht(668178054);
-        this.exitFullScreenToolStripButton.ToolTipText = ResourceStrings.bht(668176545);
+        this.exitFullScreenToolStripButton.Text = ResourceStrings.Get(668178054);
+        this.exitFullScreenToolStripButton.ToolTipText = ResourceStrings.Get(668176545);
         this.exitFullScreenToolStripButton.Click += this.OnExitFullScreenClick;
         //
         // positionTrackBar
         //
         this.positionTrackBar.AutoSize = false;
         this.positionTrackBar.Margin = new System.Windows.Forms.Padding(0);
-        this.positionTrackBar.aek(0.0D);
-        this.positionTrackBar.alo(null);
-        this.positionTrackBar.aei(0.0D);
-        this.positionTrackBar.Name = ResourceStrings.bht(668204977);
+        this.positionTrackBar.Maximum = 0.0D;
+        this.positionTrackBar.MediaPlayer = null;
+        this.positionTrackBar.Minimum = 0.0D;
+        this.positionTrackBar.Name = ResourceStrings.Get(668204977);
         this.positionTrackBar.Size = new System.Drawing.Size(140, 25);
-        this.positionTrackBar.aem(0.0D);
+        this.positionTrackBar.Value = 0.0D;
         //
         // toolStripSeparator3
         //
         this.toolStripSeparator3.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-        this.toolStripSeparator3.Name = ResourceStrings.bht(668204998);
+        this.toolStripSeparator3.Name = ResourceStrings.Get(668204998);
         this.toolStripSeparator3.Size = new System.Drawing.Size(6, 25);
         //
         // volumeTrackBar
@@ -457,24 +465,24 @@ public sealed class ViewerForm : Form, IWindowListener
         this.volumeTrackBar.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
         this.volumeTrackBar.AutoSize = false;
         this.volumeTrackBar.Margin = new System.Windows.Forms.Padding(0);
-        this.volumeTrackBar.aek(100.0D);
-        this.volumeTrackBar.aei(0.0D);
-        this.volumeTrackBar.Name = ResourceStrings.bht(668205037);
+        this.volumeTrackBar.Maximum = 100.0D;
+        this.volumeTrackBar.Minimum = 0.0D;
+        this.volumeTrackBar.Name = ResourceStrings.Get(668205037);
         this.volumeTrackBar.Size = new System.Drawing.Size(60, 25);
-        this.volumeTrackBar.Text = ResourceStrings.bht(668205044);
-        this.volumeTrackBar.aem(43.0D);
+        this.volumeTrackBar.Text = ResourceStrings.Get(668205044);
+        this.volumeTrackBar.Value = 43.0D;
         //
         // volumeLabel
         //
         this.volumeLabel.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-        this.volumeLabel.Name = ResourceStrings.bht(668204814);
+        this.volumeLabel.Name = ResourceStrings.Get(668204814);
         this.volumeLabel.Size = new System.Drawing.Size(41, 22);
-        this.volumeLabel.Text = ResourceStrings.bht(668174176);
+        this.volumeLabel.Text = ResourceStrings.Get(668174176);
         //
         // toolStripSeparator4
         //
         this.toolStripSeparator4.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-        this.toolStripSeparator4.Name = ResourceStrings.bht(668204820);
+        this.toolStripSeparator4.Name = ResourceStrings.Get(668204820);
         this.toolStripSeparator4.Size = new System.Drawing.Size(6, 25);
         //
         // videoWindowPanel
@@ -482,22 +490,21 @@ public sealed class ViewerForm : Form, IWindowListener
         this.videoWindowPanel.BackColor = System.Drawing.Color.Black;
         this.videoWindowPanel.Dock = System.Windows.Forms.DockStyle.Fill;
         this.videoWindowPanel.Location = new System.Drawing.Point(0, 0);
-        this.videoWindowPanel.Name = ResourceStrings.bht(668204859);
+        this.videoWindowPanel.Name = ResourceStrings.Get(668204859);
         this.videoWindowPanel.Size = new System.Drawing.Size(566, 264);
         this.videoWindowPanel.TabIndex = 1;
         //
-        // ViewerForm
+        // FormFullScreen
         //
         this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
         this.ClientSize = new System.Drawing.Size(566, 264);
         this.Controls.Add(this.videoWindowPanel);
         this.Controls.Add(this.transportToolStrip);
-        this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.bht(668173954))));
-        this.Name = ResourceStrings.bht(668204875);
+        this.Name = ResourceStrings.Get(668204875);
         this.ShowInTaskbar = false;
         this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-        this.Text = ResourceStrings.bht(668176586);
+        this.Text = ResourceStrings.Get(668176586);
         this.transportToolStrip.ResumeLayout(false);
         this.transportToolStrip.PerformLayout();
         this.ResumeLayout(false);
@@ -512,4 +519,5 @@ public sealed class ViewerForm : Form, IWindowListener
         }
         base.Dispose(disposing);
     }
+}
 }

@@ -614,8 +614,33 @@ namespace MELSALIO.MediaPlayer.Views
 
         #endregion
 
+        /// <summary>
+        /// Hides the parent form while the modal compact window is showing; the compact window's
+        /// buttons come to this panel's handlers.
+        /// </summary>
         private void ViewCompact()
         {
+            Form oForm = ParentForm;
+            try
+            {
+                m_oFormCompact = new FormCompactSmall();
+                m_oFormCompact.Text = "MELSALIO-MediaPlayer";
+                m_oFormCompact.Icon = Resources.SE_MediaPlayer_Main;
+                m_oFormCompact.TopMost = true;
+                m_oFormCompact.RequestPlaylistPrev += OnPlayerPrevious;
+                m_oFormCompact.RequestPlayerPlay += OnPlayerPlay;
+                m_oFormCompact.RequestPlayerPause += OnPlayerPause;
+                m_oFormCompact.RequestPlayerStop += OnPlayerStop;
+                m_oFormCompact.RequestPlaylistNext += OnPlayerNext;
+                m_oFormCompact.RequestOpenFiles += OnPlayerOpenFiles;
+                m_oFormCompact.RequestOpenFolder += OnPlayerOpenFolder;
+                if (null != oForm) oForm.Visible = false;
+                m_oFormCompact.ShowDialog();
+            }
+            catch {}
+
+            m_oFormCompact = null;
+            if (null != oForm) oForm.Visible = true;
         }
 
         /// <summary>

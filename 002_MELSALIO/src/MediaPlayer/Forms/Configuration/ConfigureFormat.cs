@@ -154,7 +154,7 @@ namespace MELSALIO.MediaPlayer.Forms.Configuration
             m_oSkins.Destroy();
             // The built-in skin is always at index 0, which OnLocalize relies on.
             m_oSkins.Add(new SkinInfo("[Default]", "", Properties.Resources.CompactSmallBlack));
-            m_oSkins.AddFromFolder(Application.StartupPath + @"\Skins");
+            m_oSkins.AddFromFolder(Path.Combine(Application.StartupPath, "Skins"));
 
             comboBoxCompactSkin.BeginUpdate();
             comboBoxCompactSkin.Items.Clear();

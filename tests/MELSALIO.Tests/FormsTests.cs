@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using MELSALIO.Classes.Localization;
+using MELSALIO.MediaPlayer.Classes;
+using MELSALIO.MediaPlayer.Forms;
+using MELSALIO.MediaPlayer.Forms.Compacts;
+using MELSALIO.MediaPlayer.Views;
+using Xunit;
+
+namespace MELSALIO.Tests
+{
+	public class FormsTests : IDisposable
+	{
+		private readonly string m_sDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "FormsTests-" + Guid.NewGuid().ToString("N"))).FullName;
+		private readonly Form m_oHost = new Form();
+		private readonly ViewPlayer m_oView = new ViewPlayer { Dock = DockStyle.Fill };
+
+		public FormsTests()
+		{
+			m_oHost.Controls.Add(m_oView);
+			m_oHost.Show();
+		}
+
+		public void Dispose()
+		{
+			m_oView.OnPlayerClose();
+			m_oHost.Dispose();
+			Options.Main = new Options();
+			Directory.Delete(m_sDir, true);
+		}
+
+		private static object Field(object oObject, string sName)
+		{
+			return oObject.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oObject);
+		}
+
+		// Runs oAction once the modal window of type T shows; what it throws is kept for the test.
+		private static Func<Exception> WhenShown<T>(Action<T> oAction) where T : Form
+		{
+			Exception oError = new TimeoutException(typeof(T).Name);
+			Timer oTimer = new Timer { Interval = 100 };
+			oTimer.Tick += delegate
+			{
+				foreach (Form oForm in Application.OpenForms)
+				{
+					if (!(oForm is T) || !oForm.Visible) continue;
+					oTimer.Stop();
+					try { oError = null; oAction((T)oForm); }
+					catch (Exception e) { oError = e; ((T)oForm).Close(); }
+					return;
+				}
+			};
+			oTimer.Start();
+			return () => oError;
+		}
+
+		private string WriteAvi()
+		{
+			// An AVI's main header: 40 frames of 40000 microseconds.
+			string sPath = Path.Combine(m_sDir, "clip.avi");
+			using (BinaryWriter w = new BinaryWriter(File.Create(sPath)))
+			{
+				w.Write("RIFF".ToCharArray()); w.Write(4 + 12 + 64); w.Write("AVI LIST".ToCharArray()); w.Write(4 + 64);
+				w.Write("hdrlavih".ToCharArray()); w.Write(56);
+				foreach (int n in new[] { 40000, 0, 0, 0, 40, 0, 1, 0, 320, 240 }) w.Write(n);
+				w.Write(new byte[16]);
+			}
+			return sPath;
+		}
+
+		[Fact]
+		public void FullScreenButtonsDriveThePlayerAndLeavingPutsItBack()
+		{
+			List<object> arNotices = new List<object>();
+			m_oView.RequestPlayerFullscreen += delegate(object sender, EventArgs e) { arNotices.Add(sender); };
+			Assert.True(m_oView.OnPlayerOpenFile(WriteAvi(), 0));
+			MELSALIO.Controls.MediaPlayer.Players.MediaPlayer oPlayer = m_oView.MediaPlayer;
+
+			Func<Exception> oError = WhenShown<FormFullScreen>(oForm =>
+			{
+				Assert.Same(oForm, oPlayer.Parent);
+				Assert.True(m_oView.IsFullscreen);
+				((ToolStripButton)Field(oForm, "pauseToolStripButton")).PerformClick();
+				Assert.True(oPlayer.IsPaused);
+				((ToolStripButton)Field(oForm, "exitFullScreenToolStripButton")).PerformClick();
+			});
+			m_oView.OnPlayerFullscreen(null, null);
+
+			Assert.Null(oError());
+			Assert.Same(m_oView, oPlayer.Parent);
+			Assert.False(m_oView.IsFullscreen);
+			Assert.Equal(new object[] { true, false }, arNotices);
+		}
+
+		[Fact]
+		public void CompactModeUsesTheBuiltInSkinReachesThePlayerAndKeepsItsPlace()
+		{
+			Options.Main.CompactSkin = "missing.png";
+			Options.Main.CompactLeft = 123;
+			Options.Main.CompactTop = 45;
+			Assert.True(m_oView.OnPlayerOpenFile(WriteAvi(), 0));
+			Assert.True(m_oView.MediaPlayer.Pause());
+
+			Func<Exception> oError = WhenShown<FormCompactSmall>(oForm =>
+			{
+				Assert.False(m_oHost.Visible);
+				Assert.Equal(new Point(123, 45), oForm.Location);
+				Assert.Equal(new Size(200, 32), oForm.Size);
+				MethodInfo oClick = typeof(FormCompactSmall).GetMethod("OnButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic);
+				oClick.Invoke(oForm, new object[] { oForm.Buttons.FindIndex(o => o.Tip == "Play") });
+				Assert.False(m_oView.MediaPlayer.IsPaused);
+				oForm.Location = new Point(150, 60);
+				oClick.Invoke(oForm, new object[] { oForm.Buttons.FindIndex(o => o.Tip == "Normal mode") });
+			});
+			m_oView.OnPlayerCompact(null, null);
+
+			Assert.Null(oError());
+			Assert.True(m_oHost.Visible);
+			Assert.Equal(150, Options.Main.CompactLeft);
+			Assert.Equal(60, Options.Main.CompactTop);
+		}
+
+		[Fact]
+		public void EachOptionsPageWritesItsOptionsFields()
+		{
+			string sSkins = Path.Combine(Application.StartupPath, "Skins");
+			Directory.CreateDirectory(sSkins);
+			using (Bitmap oSkin = new Bitmap(8, 8)) oSkin.Save(Path.Combine(sSkins, "FormsTests.png"), System.Drawing.Imaging.ImageFormat.Png);
+			List<string> arWritten = new List<string>();
+			try
+			{
+				using (FormOptions oForm = new FormOptions())
+				{
+					foreach (string sPage in new[] { "m_oConfigMain", "m_oConfigFormat", "m_oConfigMessages" })
+					{
+						Control oPage = (Control)Field(oForm, sPage);
+						foreach (Control oControl in ((Control)oPage.Controls[0]).Controls)
+						{
+							CheckBox oCheck = oControl as CheckBox;
+							if (null == oCheck) continue;
+							FieldInfo[] arFields = typeof(Options).GetFields();
+							object[] arBefore = Array.ConvertAll(arFields, f => f.GetValue(Options.Main));
+							oCheck.Checked = !oCheck.Checked;
+							for (int i = 0; i < arFields.Length; i++)
+								if (!arBefore[i].Equals(arFields[i].GetValue(Options.Main))) arWritten.Add(arFields[i].Name);
+						}
+					}
+					ComboBox oSkins = (ComboBox)Field(Field(oForm, "m_oConfigFormat"), "comboBoxCompactSkin");
+					oSkins.SelectedIndex = 1;
+					Assert.Equal("FormsTests.png", Options.Main.CompactSkin);
+					oSkins.SelectedIndex = 0;
+					Assert.Equal("", Options.Main.CompactSkin);
+				}
+			}
+			finally
+			{
+				Directory.Delete(sSkins, true);
+			}
+			arWritten.Sort();
+			Assert.Equal(new[] { "ConfirmLibraryDelete1", "ConfirmLibraryDeleteN", "ConfirmPlaylistDelete1", "ConfirmPlaylistDeleteN",
+				"LibraryLoadFileInfo", "PlaylistAutoSave", "WindowShowTaskbar", "WindowShowTray" }, arWritten.ToArray());
+		}
+
+		[Fact]
+		public void LanguageChosenOnTheMainPageRelocalizesOpenWindows()
+		{
+			string sFile = Path.Combine(Application.StartupPath, "FormsTests.Language");
+			File.WriteAllText(sFile, "<language name=\"FormsTests\"><Forms><Options><Title>Optionen</Title></Options><About><Title>Über</Title></About></Forms></language>");
+			FormAbout oAbout = new FormAbout();
+			try
+			{
+				Localizer.LoadLanguages("");
+				using (FormOptions oForm = new FormOptions())
+				{
+					Localizer.Main.Windows.Add(oForm);
+					Localizer.Main.Windows.Add(oAbout);
+					ComboBox oLanguages = (ComboBox)Field(Field(oForm, "m_oConfigMain"), "comboBoxLanguage");
+					oLanguages.SelectedItem = "FormsTests";
+
+					Assert.Equal("FormsTests", Options.Main.Language);
+					Assert.Equal("Optionen", oForm.Text);
+					Assert.Equal("Über", oAbout.Text);
+				}
+			}
+			finally
+			{
+				File.Delete(sFile);
+				oAbout.Dispose();
+				Localizer.Main.Windows.Clear();
+				Localizer.Main.Clear();
+			}
+		}
+	}
+}

@@ -125,6 +125,23 @@ namespace MELSALIO.Tests
 		}
 
 		[Fact]
+		public void CompactModeFollowsADragAlongOneAxis()
+		{
+			using (FormCompactSmall oForm = new FormCompactSmall())
+			{
+				oForm.Show();
+				oForm.Location = new Point(100, 100);
+				// A drag held 10 pixels inside the window, then moved 30 pixels to the right only.
+				typeof(FormCompactBaseRender1).GetField("m_bDragStarted", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oForm, true);
+				typeof(FormCompactBaseRender1).GetField("m_oDragStart", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(oForm, new Point(10, 10));
+				Cursor.Position = new Point(140, 110);
+				typeof(FormCompactBaseRender1).GetMethod("OnMouseMove", BindingFlags.Instance | BindingFlags.NonPublic)
+					.Invoke(oForm, new object[] { new MouseEventArgs(MouseButtons.Left, 0, 30, 10, 0) });
+				Assert.Equal(new Point(130, 100), oForm.Location);
+			}
+		}
+
+		[Fact]
 		public void EachOptionsPageWritesItsOptionsFields()
 		{
 			string sSkins = Path.Combine(Application.StartupPath, "Skins");

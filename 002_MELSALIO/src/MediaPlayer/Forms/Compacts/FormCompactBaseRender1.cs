@@ -283,7 +283,7 @@ namespace MELSALIO.MediaPlayer.Forms.Compacts
             // move main form
             Int32 cx = Control.MousePosition.X;
             Int32 cy = Control.MousePosition.Y;
-            if (m_bDragStarted && cx - m_oDragStart.X != Location.X && cy - m_oDragStart.Y != Location.Y)
+            if (m_bDragStarted && (cx - m_oDragStart.X != Location.X || cy - m_oDragStart.Y != Location.Y))
             {
                 OnSetLocation(cx - m_oDragStart.X, cy - m_oDragStart.Y);
                 bRender = true;

@@ -66,5 +66,32 @@ namespace MELSALIO.Tests
 				Assert.Equal(new[] { "new0.mp3", "new1.mp3" }, arSaved.Select(i => i.Title).ToArray());
 			}
 		}
+	
+		[Fact]
+		public void PlaylistRowAndPlayerPositionAreSavedTogether()
+		{
+			string sFile = System.IO.Path.GetTempFileName();
+			Options.Main.PlaylistAutoSave = true;
+			try
+			{
+				using (ViewPlaylist oPlaylist = new ViewPlaylist())
+				using (ViewPlayer oPlayer = new ViewPlayer())
+				{
+					Options.Main.PlaylistMediaPosition = 0.25;
+					Field<ListViewPlaylist>(oPlaylist, "listViewItems").SelectedIndex = 2;
+					oPlaylist.OnPlaylistOptionsSave(sFile, EventArgs.Empty);
+					Assert.Equal(2.25, Options.Main.PlaylistMediaPosition);
+
+					// Nothing is open, so the player's part is 0 and the row stays.
+					oPlayer.OnPlayerOptionsSave(null, EventArgs.Empty);
+					Assert.Equal(2.0, Options.Main.PlaylistMediaPosition);
+				}
+			}
+			finally
+			{
+				Options.Main = new Options();
+				System.IO.File.Delete(sFile);
+			}
+		}
 	}
 }

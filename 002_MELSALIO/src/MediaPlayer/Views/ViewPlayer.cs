@@ -472,9 +472,10 @@ namespace MELSALIO.MediaPlayer.Views
             {
                 double dPosition = 0.0;
                 // Stores position as a fraction of duration clamped to 0..1, e.g. 30 s of 120 s
-                // gives 0.25; zero duration stores 0.
+                // gives 0.25; zero duration stores 0. It is the fractional part after the row
+                // that the playlist saves, which is kept.
                 if (mediaPlayer1.Duration > 0) dPosition = Math.Min(1.0, Math.Max(0.0, mediaPlayer1.Position / mediaPlayer1.Duration));
-                Options.Main.PlaylistMediaPosition = dPosition;
+                Options.Main.PlaylistMediaPosition = Math.Floor(Options.Main.PlaylistMediaPosition) + dPosition;
             }
             catch {}
         }

@@ -318,9 +318,9 @@ namespace MELSALIO.MediaPlayer.Views
 			{
 				if (Options.Main.PlaylistAutoSave)
 				{
-					// The selected index is saved as a whole number, so on reload the fractional
-					// position is zero and playback opens that row from the start.
-					Options.Main.PlaylistMediaPosition = this.listViewItems.SelectedIndex;
+					// The selected index is saved as the whole part; the fractional part is the
+					// position that the player saves, and is kept.
+					Options.Main.PlaylistMediaPosition = this.listViewItems.SelectedIndex + (Options.Main.PlaylistMediaPosition - Math.Floor(Options.Main.PlaylistMediaPosition));
 
 					path = Application.ExecutablePath + ".Playlist.m3u";
 					if (sender != null && sender.GetType() == typeof(string))

@@ -93,5 +93,20 @@ namespace MELSALIO.Tests
 				System.IO.File.Delete(sFile);
 			}
 		}
+	
+		[Fact]
+		public void PlayerHookHearsTheKeyboard()
+		{
+			using (ViewPlayer oPlayer = new ViewPlayer())
+			{
+				MELSALIO.Classes.Hooks.UserActivityHook oHook = Field<MELSALIO.Classes.Hooks.UserActivityHook>(oPlayer, "m_oHook");
+				int nKeys = 0;
+				oHook.KeyDown += (sender, e) => nKeys++;
+				Message oMessage = Message.Create(IntPtr.Zero, 0x104, (IntPtr)Keys.Return, IntPtr.Zero);
+				oHook.PreFilterMessage(ref oMessage);
+				oPlayer.OnPlayerClose();
+				Assert.Equal(1, nKeys);
+			}
+		}
 	}
 }

@@ -707,7 +707,7 @@ namespace MELSALIO.MediaPlayer.Views
         {
             try
             {
-                m_oHook = new UserActivityHook(true, false);
+                m_oHook = new UserActivityHook(true, true);
                 if (null != m_oHook)
                 {
                     m_oHook.KeyDown += OnHookKeyDown;

@@ -44,6 +44,40 @@ namespace MELSALIO.Controls {
 		private bool								m_bSplitterDrag		= false;
 		private ToolTip								m_oTip				= null;
 		private Strips.ContextMenuStripCustom		m_oContextMenu		= null;
+		private bool								m_bSplitterLine		= false;
+		private System.Drawing.Color[]				m_arSplitterColors	= new System.Drawing.Color[4];
+
+		/// <summary>
+		/// With the line on, the splitter's two long edges are drawn in the first two colors; the
+		/// last two fill it with a gradient. Color.Empty leaves that part as it is.
+		/// </summary>
+		public void SetSplitterLine(bool bLine) {
+			m_bSplitterLine	= bLine;
+			Invalidate();
+		}
+
+		public void SetSplitterColors(System.Drawing.Color oLine1, System.Drawing.Color oLine2, System.Drawing.Color oBack1, System.Drawing.Color oBack2) {
+			m_arSplitterColors	= new System.Drawing.Color[] { oLine1, oLine2, oBack1, oBack2 };
+			Invalidate();
+		}
+
+		protected override void OnPaint(PaintEventArgs e) {
+			base.OnPaint(e);
+			System.Drawing.Rectangle	r	= SplitterRectangle;
+			if (r.Width < 1 || r.Height < 1) return;
+			if (!m_arSplitterColors[2].IsEmpty && !m_arSplitterColors[3].IsEmpty) {
+				using (LinearGradientBrush oBrush = new LinearGradientBrush(r, m_arSplitterColors[2], m_arSplitterColors[3], (Orientation == Orientation.Vertical) ? 0f : 90f))
+					e.Graphics.FillRectangle(oBrush, r);
+			}
+			if (!m_bSplitterLine) return;
+			for (int i = 0; i < 2; i++) {
+				if (m_arSplitterColors[i].IsEmpty) continue;
+				using (System.Drawing.Pen oPen = new System.Drawing.Pen(m_arSplitterColors[i])) {
+					if (Orientation == Orientation.Vertical)	e.Graphics.DrawLine(oPen, (i == 0) ? r.Left : r.Right - 1, r.Top, (i == 0) ? r.Left : r.Right - 1, r.Bottom - 1);
+					else										e.Graphics.DrawLine(oPen, r.Left, (i == 0) ? r.Top : r.Bottom - 1, r.Right - 1, (i == 0) ? r.Top : r.Bottom - 1);
+				}
+			}
+		}
 
 		private void contextMenu_ItemClicked(object sender, ToolStripItemClickedEventArgs e) {
 			if (e.ClickedItem == null || null == e.ClickedItem.Tag) {

@@ -110,6 +110,33 @@ namespace MELSALIO.IO.File
 
       oThread.Start(oList);
     }
-    
+
+    /// <summary>
+    /// The codec tool, CodecInstaller.exe in the program's folder; empty when it is not there.
+    /// </summary>
+    static public string FindToolPath()
+    {
+      string strPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "CodecInstaller.exe");
+      return System.IO.File.Exists(strPath) ? strPath : "";
+    }
+
+    /// <summary>
+    /// Starts a tool at once and gives back its process. A point other than Point.Empty is added
+    /// to the arguments as -cx:X -cy:Y, the screen point the tool centres its window on.
+    /// </summary>
+    static public Process Launch(string strProcess, string strArguments, System.Drawing.Point oCenter, bool bShellExecute)
+    {
+      string strParams = strArguments;
+      if (!oCenter.IsEmpty)
+        strParams += " -cx:" + oCenter.X + " -cy:" + oCenter.Y;
+
+      Process oProc = new Process();
+      oProc.StartInfo.UseShellExecute = bShellExecute;
+      oProc.StartInfo.FileName = strProcess;
+      oProc.StartInfo.WorkingDirectory = Path.GetDirectoryName(strProcess);
+      oProc.StartInfo.Arguments = strParams.Trim();
+      oProc.Start();
+      return oProc;
+    }
   }
 }

@@ -5,15 +5,22 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using MELSALIO.Classes.Localization;
+using MELSALIO.IO.File;
+using MELSALIO.MediaPlayer.Classes;
+using MELSALIO.MediaPlayer.Classes.Delegates;
+using MELSALIO.MediaPlayer.Controls;
+using MELSALIO.MediaPlayer.Forms.Compacts;
+using Players = MELSALIO.Controls.MediaPlayer.Players;
 
-
-public sealed class MainForm : Form, IWindowListener
+namespace MELSALIO.MediaPlayer.Forms {
+public sealed class FormMain : Form, ILocalizeWindow
 {
 	#region Variables
 	
 	
 	private IContainer components;
-	private MainMenuBar menuStrip1;
+	private MELSALIO.Controls.Strips.MenuStripCustom menuStrip1;
 	private ToolStripMenuItem mediaMenu;
 	private ToolStripMenuItem exitToolStripMenuItem;
 	private ToolStripMenuItem toolsMenu;
@@ -33,7 +40,7 @@ public sealed class MainForm : Form, IWindowListener
 	private ToolStripMenuItem openFolderMenuItem;
 	private NotifyIcon notifyIcon1;
 	private ToolStripMenuItem pauseMenuItem;
-	private TrayContextMenu notifyContextMenuStrip;
+	private MELSALIO.Controls.Strips.ContextMenuStripCustom notifyContextMenuStrip;
 	private ToolStripMenuItem showHideAppMenuItem;
 	private ToolStripMenuItem notifyMenuItemPrev;
 	private ToolStripMenuItem notifyMenuItemPlay;
@@ -41,18 +48,18 @@ public sealed class MainForm : Form, IWindowListener
 	private ToolStripMenuItem notifyMenuItemStop;
 	private ToolStripMenuItem notifyMenuItemNext;
 	private ToolStripMenuItem notifyMenuItemExit;
-	private SplitPanel playlistBaseSplit;
-	private SplitPanel playlistSplitMain;
-	private ToolStripBar playlistToolStrip1;
+	private MELSALIO.Controls.SplitContainer playlistBaseSplit;
+	private MELSALIO.Controls.SplitContainer playlistSplitMain;
+	private MELSALIO.Controls.Strips.ToolStripCustom playlistToolStrip1;
 	private ToolStripSplitButton tsplPlaylistButtonAdd;
 	private ToolStripMenuItem tstrPlaylistButtonAddFiles;
 	private ToolStripMenuItem tstrPlaylistButtonAddFolders;
 	private ToolStripButton tstrPlaylistButtonRefresh;
 	private ToolStripSeparator tstrPlaylistSeparatorButtonLeft;
 	private ToolStripLabel tstrPlaylistLabelSearch;
-	private ToolStripBar fileListToolStrip;
-	private ToolStripBar playlistToolStripPosition;
-	private FileListPanel fileListPanel;
+	private MELSALIO.Controls.Strips.ToolStripCustom fileListToolStrip;
+	private MELSALIO.Controls.Strips.ToolStripCustom playlistToolStripPosition;
+	private MELSALIO.MediaPlayer.Views.ViewLibrary fileListPanel;
 	private ToolStripButton tstrPlaylistButtonPrevious;
 	private ToolStripButton tstrPlaylistButtonPlay;
 	private ToolStripButton tstrPlaylistButtonPause;
@@ -61,15 +68,15 @@ public sealed class MainForm : Form, IWindowListener
 	private ToolStripSeparator tstrPlaylistSeparatorControls;
 	private ToolStripSeparator tstrPlaylistSeparatorPosition;
 	private ToolStripLabel tstrPlaylistLabelPosition;
-	private PositionTrackBar tstrPlaylistTrackPosition;
+	private MELSALIO.Controls.Strips.Controls.ToolStripSeek tstrPlaylistTrackPosition;
 	private ToolStripSeparator tstrPlaylistSeparatorVolume;
 	private ToolStripLabel tstrPlaylistLabelVolume;
-	private VolumeTrackBar tstrPlaylistTrackVolume;
+	private MELSALIO.Controls.Strips.Controls.ToolStripVolume tstrPlaylistTrackVolume;
 	private ToolStripButton tstrPlaylistButtonRepeat;
 	private ToolStripButton tstrPlaylistButtonShuffle;
 	private ToolStripButton tstrPlaylistButtonFullMode;
-	private LibraryView libraryView;
-	private PlayerView playerView;
+	private MELSALIO.MediaPlayer.Views.ViewPlaylist libraryView;
+	private MELSALIO.MediaPlayer.Views.ViewPlayer playerView;
 	private ToolStripSeparator tstrPlaylistSeparatorButtonRight;
 	private ToolStripButton fileListButtonFolder;
 	private ToolStripButton tstrPlaylistButtonMiniMode;
@@ -94,7 +101,7 @@ public sealed class MainForm : Form, IWindowListener
 	private ToolStripMenuItem notifyMenuItemOpenFolder;
 	private ToolStripMenuItem externalToolMenuItem;
 	private ToolStripSeparator toolStripSeparator6;
-	private RemotePopup remotePopup;
+	private FormCompactSmall remotePopup;
 	private long restoreTicks;
 	private bool formInit = true;
 	private OpenFileDialog openFileDialog1 = new OpenFileDialog();
@@ -106,7 +113,7 @@ public sealed class MainForm : Form, IWindowListener
 	#endregion
 
 
-	public MainForm()
+	public FormMain()
 	{
 		InitializeComponent();
 		
@@ -127,9 +134,9 @@ public sealed class MainForm : Form, IWindowListener
 		
 		// Registers the form for application-wide notifications, such as language changes, and
 		// then refreshes the listeners so the current state is applied straight away.
-		AppHost.Instance.Listeners().Add(this);
+		Localizer.Main.Windows.Add(this);
 		
-		AppHost.Instance.RefreshListeners();
+		Localizer.Main.LocalizeWindows();
 		
 		// Cleared last, so that every layout event raised above is ignored by the save and resize
 		// handlers.
@@ -147,8 +154,8 @@ public sealed class MainForm : Form, IWindowListener
 	private void InitializeComponent()
 	{
 		this.components = new Container();
-		ComponentResourceManager resources = new ComponentResourceManager(typeof(MainForm));
-		this.menuStrip1 = new MainMenuBar();
+		ComponentResourceManager resources = new ComponentResourceManager(typeof(FormMain));
+		this.menuStrip1 = new MELSALIO.Controls.Strips.MenuStripCustom();
 		this.mediaMenu = new ToolStripMenuItem();
 		this.openFileMenuItem = new ToolStripMenuItem();
 		this.openFolderMenuItem = new ToolStripMenuItem();
@@ -176,7 +183,7 @@ public sealed class MainForm : Form, IWindowListener
 		this.helpMenu = new ToolStripMenuItem();
 		this.aboutMenuItem = new ToolStripMenuItem();
 		this.notifyIcon1 = new NotifyIcon(this.components);
-		this.notifyContextMenuStrip = new TrayContextMenu();
+		this.notifyContextMenuStrip = new MELSALIO.Controls.Strips.ContextMenuStripCustom();
 		this.showHideAppMenuItem = new ToolStripMenuItem();
 		this.toolStripSeparator1 = new ToolStripSeparator();
 		this.notifyMenuItemOpenFiles = new ToolStripMenuItem();
@@ -189,14 +196,14 @@ public sealed class MainForm : Form, IWindowListener
 		this.notifyMenuItemNext = new ToolStripMenuItem();
 		this.toolStripSeparator7 = new ToolStripSeparator();
 		this.notifyMenuItemExit = new ToolStripMenuItem();
-		this.playlistBaseSplit = new SplitPanel();
-		this.fileListPanel = new FileListPanel();
-		this.fileListToolStrip = new ToolStripBar();
+		this.playlistBaseSplit = new MELSALIO.Controls.SplitContainer();
+		this.fileListPanel = new MELSALIO.MediaPlayer.Views.ViewLibrary();
+		this.fileListToolStrip = new MELSALIO.Controls.Strips.ToolStripCustom();
 		this.fileListButtonFolder = new ToolStripButton();
-		this.playlistSplitMain = new SplitPanel();
-		this.libraryView = new LibraryView();
-		this.playerView = new PlayerView();
-		this.playlistToolStrip1 = new ToolStripBar();
+		this.playlistSplitMain = new MELSALIO.Controls.SplitContainer();
+		this.libraryView = new MELSALIO.MediaPlayer.Views.ViewPlaylist();
+		this.playerView = new MELSALIO.MediaPlayer.Views.ViewPlayer();
+		this.playlistToolStrip1 = new MELSALIO.Controls.Strips.ToolStripCustom();
 		this.tsplPlaylistButtonAdd = new ToolStripSplitButton();
 		this.tstrPlaylistButtonAddFiles = new ToolStripMenuItem();
 		this.tstrPlaylistButtonAddFolders = new ToolStripMenuItem();
@@ -214,7 +221,7 @@ public sealed class MainForm : Form, IWindowListener
 		this.tstrPlaylistButtonMiniMode = new ToolStripButton();
 		this.tstrPlaylistSeparatorButtonRight = new ToolStripSeparator();
 		this.tstrPlaylistDropSearch = new ToolStripDropDownButton();
-		this.playlistToolStripPosition = new ToolStripBar();
+		this.playlistToolStripPosition = new MELSALIO.Controls.Strips.ToolStripCustom();
 		this.tstrPlaylistButtonPrevious = new ToolStripButton();
 		this.tstrPlaylistButtonPlay = new ToolStripButton();
 		this.tstrPlaylistButtonPause = new ToolStripButton();
@@ -225,8 +232,8 @@ public sealed class MainForm : Form, IWindowListener
 		this.tstrPlaylistButtonShuffle = new ToolStripButton();
 		this.tstrPlaylistSeparatorPosition = new ToolStripSeparator();
 		this.tstrPlaylistLabelPosition = new ToolStripLabel();
-		this.tstrPlaylistTrackPosition = new PositionTrackBar();
-		this.tstrPlaylistTrackVolume = new VolumeTrackBar();
+		this.tstrPlaylistTrackPosition = new MELSALIO.Controls.Strips.Controls.ToolStripSeek();
+		this.tstrPlaylistTrackVolume = new MELSALIO.Controls.Strips.Controls.ToolStripVolume();
 		this.tstrPlaylistLabelVolume = new ToolStripLabel();
 		this.tstrPlaylistSeparatorVolume = new ToolStripSeparator();
 		this.menuStrip1.SuspendLayout();
@@ -269,14 +276,14 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// openFileMenuItem
 		// 
-		this.openFileMenuItem.Image = IconResources.OpenFilesImage();
+		this.openFileMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.OpenFile16;
 		this.openFileMenuItem.Name = ResourceStrings.Get(668179177);
 		this.openFileMenuItem.Size = new Size(143, 22);
 		this.openFileMenuItem.Text = ResourceStrings.Get(668177213);
 		// 
 		// openFolderMenuItem
 		// 
-		this.openFolderMenuItem.Image = IconResources.OpenFolderImage();
+		this.openFolderMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.OpenFolder16;
 		this.openFolderMenuItem.Name = ResourceStrings.Get(668179185);
 		this.openFolderMenuItem.Size = new Size(143, 22);
 		this.openFolderMenuItem.Text = ResourceStrings.Get(668177279);
@@ -306,14 +313,14 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// miniModeMenuItem
 		// 
-		this.miniModeMenuItem.Image = IconResources.MiniModeImage();
+		this.miniModeMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.CompactMode16;
 		this.miniModeMenuItem.Name = ResourceStrings.Get(668179029);
 		this.miniModeMenuItem.Size = new Size(176, 22);
 		this.miniModeMenuItem.Text = ResourceStrings.Get(668176862);
 		// 
 		// fullModeMenuItem
 		// 
-		this.fullModeMenuItem.Image = IconResources.FullModeImage();
+		this.fullModeMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Fullscreen16;
 		this.fullModeMenuItem.Name = ResourceStrings.Get(668179067);
 		this.fullModeMenuItem.Size = new Size(176, 22);
 		this.fullModeMenuItem.Text = ResourceStrings.Get(668176725);
@@ -358,35 +365,35 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// previousMenuItem
 		// 
-		this.previousMenuItem.Image = IconResources.PreviousImage();
+		this.previousMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPrev;
 		this.previousMenuItem.Name = ResourceStrings.Get(668178694);
 		this.previousMenuItem.Size = new Size(115, 22);
 		this.previousMenuItem.Text = ResourceStrings.Get(668177074);
 		// 
 		// playMenuItem
 		// 
-		this.playMenuItem.Image = IconResources.PlayImage();
+		this.playMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPlay;
 		this.playMenuItem.Name = ResourceStrings.Get(668178735);
 		this.playMenuItem.Size = new Size(115, 22);
 		this.playMenuItem.Text = ResourceStrings.Get(668176932);
 		// 
 		// pauseMenuItem
 		// 
-		this.pauseMenuItem.Image = IconResources.PauseImage();
+		this.pauseMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPause;
 		this.pauseMenuItem.Name = ResourceStrings.Get(668178736);
 		this.pauseMenuItem.Size = new Size(115, 22);
 		this.pauseMenuItem.Text = ResourceStrings.Get(668177004);
 		// 
 		// stopMenuItem
 		// 
-		this.stopMenuItem.Image = IconResources.StopImage();
+		this.stopMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerStop;
 		this.stopMenuItem.Name = ResourceStrings.Get(668178756);
 		this.stopMenuItem.Size = new Size(115, 22);
 		this.stopMenuItem.Text = ResourceStrings.Get(668176788);
 		// 
 		// nextMenuItem
 		// 
-		this.nextMenuItem.Image = IconResources.NextImage();
+		this.nextMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerNext;
 		this.nextMenuItem.Name = ResourceStrings.Get(668178793);
 		this.nextMenuItem.Size = new Size(115, 22);
 		this.nextMenuItem.Text = ResourceStrings.Get(668177151);
@@ -424,7 +431,7 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// externalToolMenuItem
 		// 
-		this.externalToolMenuItem.Image = IconResources.ToolImage();
+		this.externalToolMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Codecs16;
 		this.externalToolMenuItem.Name = ResourceStrings.Get(668178659);
 		this.externalToolMenuItem.Size = new Size(123, 22);
 		this.externalToolMenuItem.Text = ResourceStrings.Get(668178441);
@@ -436,7 +443,7 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// optionsMenuItem
 		// 
-		this.optionsMenuItem.Image = IconResources.OptionsImage();
+		this.optionsMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Options16;
 		this.optionsMenuItem.Name = ResourceStrings.Get(668178477);
 		this.optionsMenuItem.Size = new Size(123, 22);
 		this.optionsMenuItem.Text = ResourceStrings.Get(668178482);
@@ -451,7 +458,7 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// aboutMenuItem
 		// 
-		this.aboutMenuItem.Image = IconResources.AboutImage();
+		this.aboutMenuItem.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Info16;
 		this.aboutMenuItem.Name = ResourceStrings.Get(668178543);
 		this.aboutMenuItem.Size = new Size(115, 22);
 		this.aboutMenuItem.Text = ResourceStrings.Get(668178547);
@@ -497,14 +504,14 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// notifyMenuItemOpenFiles
 		// 
-		this.notifyMenuItemOpenFiles.Image = IconResources.OpenFilesImage();
+		this.notifyMenuItemOpenFiles.Image = global::MELSALIO.MediaPlayer.Properties.Resources.OpenFile16;
 		this.notifyMenuItemOpenFiles.Name = ResourceStrings.Get(668180226);
 		this.notifyMenuItemOpenFiles.Size = new Size(135, 22);
 		this.notifyMenuItemOpenFiles.Text = ResourceStrings.Get(668177213);
 		// 
 		// notifyMenuItemOpenFolder
 		// 
-		this.notifyMenuItemOpenFolder.Image = IconResources.OpenFolderImage();
+		this.notifyMenuItemOpenFolder.Image = global::MELSALIO.MediaPlayer.Properties.Resources.OpenFolder16;
 		this.notifyMenuItemOpenFolder.Name = ResourceStrings.Get(668180266);
 		this.notifyMenuItemOpenFolder.Size = new Size(135, 22);
 		this.notifyMenuItemOpenFolder.Text = ResourceStrings.Get(668177213);
@@ -516,35 +523,35 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// notifyMenuItemPrev
 		// 
-		this.notifyMenuItemPrev.Image = IconResources.PreviousImage();
+		this.notifyMenuItemPrev.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPrev;
 		this.notifyMenuItemPrev.Name = ResourceStrings.Get(668180316);
 		this.notifyMenuItemPrev.Size = new Size(135, 22);
 		this.notifyMenuItemPrev.Text = ResourceStrings.Get(668177074);
 		// 
 		// notifyMenuItemPlay
 		// 
-		this.notifyMenuItemPlay.Image = IconResources.PlayImage();
+		this.notifyMenuItemPlay.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPlay;
 		this.notifyMenuItemPlay.Name = ResourceStrings.Get(668180345);
 		this.notifyMenuItemPlay.Size = new Size(135, 22);
 		this.notifyMenuItemPlay.Text = ResourceStrings.Get(668176932);
 		// 
 		// notifyMenuItemPause
 		// 
-		this.notifyMenuItemPause.Image = IconResources.PauseImage();
+		this.notifyMenuItemPause.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPause;
 		this.notifyMenuItemPause.Name = ResourceStrings.Get(668180110);
 		this.notifyMenuItemPause.Size = new Size(135, 22);
 		this.notifyMenuItemPause.Text = ResourceStrings.Get(668177004);
 		// 
 		// notifyMenuItemStop
 		// 
-		this.notifyMenuItemStop.Image = IconResources.StopImage();
+		this.notifyMenuItemStop.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerStop;
 		this.notifyMenuItemStop.Name = ResourceStrings.Get(668180118);
 		this.notifyMenuItemStop.Size = new Size(135, 22);
 		this.notifyMenuItemStop.Text = ResourceStrings.Get(668176788);
 		// 
 		// notifyMenuItemNext
 		// 
-		this.notifyMenuItemNext.Image = IconResources.NextImage();
+		this.notifyMenuItemNext.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerNext;
 		this.notifyMenuItemNext.Name = ResourceStrings.Get(668180159);
 		this.notifyMenuItemNext.Size = new Size(135, 22);
 		this.notifyMenuItemNext.Text = ResourceStrings.Get(668177151);
@@ -570,7 +577,6 @@ public sealed class MainForm : Form, IWindowListener
 		// playlistBaseSplit.Panel1
 		// 
 		this.playlistBaseSplit.Panel1.Controls.Add(this.fileListPanel);
-		this.playlistBaseSplit.Panel1.Controls.Add(this.fileListToolStrip);
 		// 
 		// playlistBaseSplit.Panel2
 		// 
@@ -605,7 +611,7 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// fileListButtonFolder
 		// 
-		this.fileListButtonFolder.Image = IconResources.FolderImage();
+		this.fileListButtonFolder.Image = global::MELSALIO.MediaPlayer.Properties.Resources.OpenFolder16;
 		this.fileListButtonFolder.Name = ResourceStrings.Get(668180019);
 		this.fileListButtonFolder.Size = new Size(231, 23);
 		this.fileListButtonFolder.Text = ResourceStrings.Get(668180050);
@@ -655,7 +661,6 @@ public sealed class MainForm : Form, IWindowListener
 		this.tsplPlaylistButtonAdd,
 		this.tsplPlaylistButtonAdd1,
 		this.tsplPlaylistButtonOpen,
-		this.tstrPlaylistButtonRefresh,
 		this.tstrPlaylistSeparatorButtonLeft,
 		this.tstrPlaylistLabelSearch,
 		this.tstrPlaylistComboSearch,
@@ -674,7 +679,7 @@ public sealed class MainForm : Form, IWindowListener
 		this.tsplPlaylistButtonAdd.DropDownItems.AddRange(new ToolStripItem[] {
 		this.tstrPlaylistButtonAddFiles,
 		this.tstrPlaylistButtonAddFolders});
-		this.tsplPlaylistButtonAdd.Image = IconResources.AddImage();
+		this.tsplPlaylistButtonAdd.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Add16;
 		this.tsplPlaylistButtonAdd.Name = ResourceStrings.Get(668179944);
 		this.tsplPlaylistButtonAdd.Size = new Size(109, 24);
 		this.tsplPlaylistButtonAdd.Text = ResourceStrings.Get(668179967);
@@ -682,14 +687,14 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// tstrPlaylistButtonAddFiles
 		// 
-		this.tstrPlaylistButtonAddFiles.Image = IconResources.AddFilesImage();
+		this.tstrPlaylistButtonAddFiles.Image = global::MELSALIO.MediaPlayer.Properties.Resources.AddFile16;
 		this.tstrPlaylistButtonAddFiles.Name = ResourceStrings.Get(668179749);
 		this.tstrPlaylistButtonAddFiles.Size = new Size(185, 22);
 		this.tstrPlaylistButtonAddFiles.Text = ResourceStrings.Get(668179791);
 		// 
 		// tstrPlaylistButtonAddFolders
 		// 
-		this.tstrPlaylistButtonAddFolders.Image = IconResources.AddFolderImage();
+		this.tstrPlaylistButtonAddFolders.Image = global::MELSALIO.MediaPlayer.Properties.Resources.AddFolder16;
 		this.tstrPlaylistButtonAddFolders.Name = ResourceStrings.Get(668179821);
 		this.tstrPlaylistButtonAddFolders.Size = new Size(185, 22);
 		this.tstrPlaylistButtonAddFolders.Text = ResourceStrings.Get(668179830);
@@ -699,7 +704,7 @@ public sealed class MainForm : Form, IWindowListener
 		this.tsplPlaylistButtonAdd1.DropDownItems.AddRange(new ToolStripItem[] {
 		this.tstrPlaylistMenuFiles1,
 		this.tstrPlaylistMenuFolders1});
-		this.tsplPlaylistButtonAdd1.Image = IconResources.AddImage();
+		this.tsplPlaylistButtonAdd1.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Add16;
 		this.tsplPlaylistButtonAdd1.Name = ResourceStrings.Get(668179607);
 		this.tsplPlaylistButtonAdd1.Size = new Size(109, 24);
 		this.tsplPlaylistButtonAdd1.Text = ResourceStrings.Get(668179645);
@@ -707,14 +712,14 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// tstrPlaylistMenuFiles1
 		// 
-		this.tstrPlaylistMenuFiles1.Image = IconResources.AddFilesImage();
+		this.tstrPlaylistMenuFiles1.Image = global::MELSALIO.MediaPlayer.Properties.Resources.AddFile16;
 		this.tstrPlaylistMenuFiles1.Name = ResourceStrings.Get(668179687);
 		this.tstrPlaylistMenuFiles1.Size = new Size(185, 22);
 		this.tstrPlaylistMenuFiles1.Text = ResourceStrings.Get(668179456);
 		// 
 		// tstrPlaylistMenuFolders1
 		// 
-		this.tstrPlaylistMenuFolders1.Image = IconResources.AddFolderImage();
+		this.tstrPlaylistMenuFolders1.Image = global::MELSALIO.MediaPlayer.Properties.Resources.AddFolder16;
 		this.tstrPlaylistMenuFolders1.Name = ResourceStrings.Get(668179489);
 		this.tstrPlaylistMenuFolders1.Size = new Size(185, 22);
 		this.tstrPlaylistMenuFolders1.Text = ResourceStrings.Get(668179533);
@@ -724,7 +729,7 @@ public sealed class MainForm : Form, IWindowListener
 		this.tsplPlaylistButtonOpen.DropDownItems.AddRange(new ToolStripItem[] {
 		this.tstrPlaylistMenuOpenFiles,
 		this.tstrPlaylistMenuOpenFolder});
-		this.tsplPlaylistButtonOpen.Image = IconResources.OpenImage();
+		this.tsplPlaylistButtonOpen.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Open;
 		this.tsplPlaylistButtonOpen.Name = ResourceStrings.Get(668179565);
 		this.tsplPlaylistButtonOpen.Size = new Size(65, 24);
 		this.tsplPlaylistButtonOpen.Text = ResourceStrings.Get(668179568);
@@ -732,21 +737,20 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// tstrPlaylistMenuOpenFiles
 		// 
-		this.tstrPlaylistMenuOpenFiles.Image = IconResources.OpenFilesImage();
+		this.tstrPlaylistMenuOpenFiles.Image = global::MELSALIO.MediaPlayer.Properties.Resources.OpenFile16;
 		this.tstrPlaylistMenuOpenFiles.Name = ResourceStrings.Get(668173228);
 		this.tstrPlaylistMenuOpenFiles.Size = new Size(143, 22);
 		this.tstrPlaylistMenuOpenFiles.Text = ResourceStrings.Get(668177213);
 		// 
 		// tstrPlaylistMenuOpenFolder
 		// 
-		this.tstrPlaylistMenuOpenFolder.Image = IconResources.OpenFolderImage();
+		this.tstrPlaylistMenuOpenFolder.Image = global::MELSALIO.MediaPlayer.Properties.Resources.OpenFolder16;
 		this.tstrPlaylistMenuOpenFolder.Name = ResourceStrings.Get(668173238);
 		this.tstrPlaylistMenuOpenFolder.Size = new Size(143, 22);
 		this.tstrPlaylistMenuOpenFolder.Text = ResourceStrings.Get(668177279);
 		// 
 		// tstrPlaylistButtonRefresh
 		// 
-		this.tstrPlaylistButtonRefresh.Image = IconResources.RefreshImage();
 		this.tstrPlaylistButtonRefresh.Name = ResourceStrings.Get(668173267);
 		this.tstrPlaylistButtonRefresh.Size = new Size(23, 24);
 		this.tstrPlaylistButtonRefresh.ToolTipText = ResourceStrings.Get(668173307);
@@ -776,7 +780,7 @@ public sealed class MainForm : Form, IWindowListener
 		// tstrPlaylistButtonFullMode
 		// 
 		this.tstrPlaylistButtonFullMode.Alignment = ToolStripItemAlignment.Right;
-		this.tstrPlaylistButtonFullMode.Image = IconResources.FullModeImage();
+		this.tstrPlaylistButtonFullMode.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Fullscreen16;
 		this.tstrPlaylistButtonFullMode.Name = ResourceStrings.Get(668172961);
 		this.tstrPlaylistButtonFullMode.Size = new Size(75, 24);
 		this.tstrPlaylistButtonFullMode.Text = ResourceStrings.Get(668173000);
@@ -785,7 +789,7 @@ public sealed class MainForm : Form, IWindowListener
 		// tstrPlaylistButtonMiniMode
 		// 
 		this.tstrPlaylistButtonMiniMode.Alignment = ToolStripItemAlignment.Right;
-		this.tstrPlaylistButtonMiniMode.Image = IconResources.MiniModeImage();
+		this.tstrPlaylistButtonMiniMode.Image = global::MELSALIO.MediaPlayer.Properties.Resources.CompactMode16;
 		this.tstrPlaylistButtonMiniMode.ImageTransparentColor = Color.Magenta;
 		this.tstrPlaylistButtonMiniMode.Name = ResourceStrings.Get(668173054);
 		this.tstrPlaylistButtonMiniMode.Size = new Size(69, 24);
@@ -834,35 +838,35 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		// tstrPlaylistButtonPrevious
 		// 
-		this.tstrPlaylistButtonPrevious.Image = IconResources.PreviousImage();
+		this.tstrPlaylistButtonPrevious.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPrev;
 		this.tstrPlaylistButtonPrevious.Name = ResourceStrings.Get(668172718);
 		this.tstrPlaylistButtonPrevious.Size = new Size(23, 23);
 		this.tstrPlaylistButtonPrevious.ToolTipText = ResourceStrings.Get(668172745);
 		// 
 		// tstrPlaylistButtonPlay
 		// 
-		this.tstrPlaylistButtonPlay.Image = IconResources.PlayImage();
+		this.tstrPlaylistButtonPlay.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPlay;
 		this.tstrPlaylistButtonPlay.Name = ResourceStrings.Get(668172794);
 		this.tstrPlaylistButtonPlay.Size = new Size(23, 23);
 		this.tstrPlaylistButtonPlay.ToolTipText = ResourceStrings.Get(668172545);
 		// 
 		// tstrPlaylistButtonPause
 		// 
-		this.tstrPlaylistButtonPause.Image = IconResources.PauseImage();
+		this.tstrPlaylistButtonPause.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerPause;
 		this.tstrPlaylistButtonPause.Name = ResourceStrings.Get(668172567);
 		this.tstrPlaylistButtonPause.Size = new Size(23, 23);
 		this.tstrPlaylistButtonPause.ToolTipText = ResourceStrings.Get(668172605);
 		// 
 		// tstrPlaylistButtonStop
 		// 
-		this.tstrPlaylistButtonStop.Image = IconResources.StopImage();
+		this.tstrPlaylistButtonStop.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerStop;
 		this.tstrPlaylistButtonStop.Name = ResourceStrings.Get(668172608);
 		this.tstrPlaylistButtonStop.Size = new Size(23, 23);
 		this.tstrPlaylistButtonStop.ToolTipText = ResourceStrings.Get(668172631);
 		// 
 		// tstrPlaylistButtonNext
 		// 
-		this.tstrPlaylistButtonNext.Image = IconResources.NextImage();
+		this.tstrPlaylistButtonNext.Image = global::MELSALIO.MediaPlayer.Properties.Resources.PlayerNext;
 		this.tstrPlaylistButtonNext.Name = ResourceStrings.Get(668172667);
 		this.tstrPlaylistButtonNext.Size = new Size(23, 23);
 		this.tstrPlaylistButtonNext.ToolTipText = ResourceStrings.Get(668172430);
@@ -907,26 +911,26 @@ public sealed class MainForm : Form, IWindowListener
 		// 
 		this.tstrPlaylistTrackPosition.AutoSize = false;
 		this.tstrPlaylistTrackPosition.Margin = new Padding(0);
-		this.tstrPlaylistTrackPosition.SetMaximum(0d);
-		this.tstrPlaylistTrackPosition.AttachPlayer(null);
-		this.tstrPlaylistTrackPosition.SetMinimum(0d);
+		this.tstrPlaylistTrackPosition.Maximum = 0d;
+		this.tstrPlaylistTrackPosition.MediaPlayer = null;
+		this.tstrPlaylistTrackPosition.Minimum = 0d;
 		this.tstrPlaylistTrackPosition.Name = ResourceStrings.Get(668174283);
 		this.tstrPlaylistTrackPosition.Size = new Size(100, 25);
 		this.tstrPlaylistTrackPosition.ToolTipText = ResourceStrings.Get(668174312);
-		this.tstrPlaylistTrackPosition.SetValue(0d);
+		this.tstrPlaylistTrackPosition.Value = 0d;
 		// 
 		// tstrPlaylistTrackVolume
 		// 
 		this.tstrPlaylistTrackVolume.Alignment = ToolStripItemAlignment.Right;
 		this.tstrPlaylistTrackVolume.AutoSize = false;
 		this.tstrPlaylistTrackVolume.Margin = new Padding(0);
-		this.tstrPlaylistTrackVolume.SetMaximum(100d);
-		this.tstrPlaylistTrackVolume.SetMinimum(0d);
+		this.tstrPlaylistTrackVolume.Maximum = 100d;
+		this.tstrPlaylistTrackVolume.Minimum = 0d;
 		this.tstrPlaylistTrackVolume.Name = ResourceStrings.Get(668174085);
 		this.tstrPlaylistTrackVolume.Size = new Size(60, 25);
 		this.tstrPlaylistTrackVolume.Text = ResourceStrings.Get(668174112);
 		this.tstrPlaylistTrackVolume.ToolTipText = ResourceStrings.Get(668174139);
-		this.tstrPlaylistTrackVolume.SetValue(9d);
+		this.tstrPlaylistTrackVolume.Value = 9d;
 		// 
 		// tstrPlaylistLabelVolume
 		// 
@@ -982,18 +986,18 @@ public sealed class MainForm : Form, IWindowListener
 		try {
 			// Monitoring stops before state is saved, so that no file events arrive while views
 			// are being persisted.
-			fileListPanel.StopMonitoring();
-			libraryView.SaveState(null, null);
-			playerView.SaveState(null, null);
-			playerView.Shutdown();
-			fileListPanel.SaveState(null, null);
+			fileListPanel.OnLibraryClose();
+			libraryView.OnPlaylistOptionsSave(null, null);
+			playerView.OnPlayerOptionsSave(null, null);
+			playerView.OnPlayerClose();
+			fileListPanel.OnLibraryOptionsSave(null, null);
 			// The search history is stored as one string joined with '|' and is split on the same
 			// character when loaded.
-			SettingsHost.Current.SearchHistory = SearchStrings.Join('|');
-			SettingsHost.Current.ShowFileList = showFileListMenuItem.Checked;
-			SettingsHost.Current.ShowLibrary = showLibraryMenuItem.Checked;
-			SettingsHost.Current.FileListSplitter = playlistBaseSplit.GetSplitterPosition();
-			SettingsHost.Current.LibrarySplitter = playlistSplitMain.GetSplitterPosition();
+			Options.Main.LibraryFilters = SearchStrings.Join('|');
+			Options.Main.LibraryVisible = showFileListMenuItem.Checked;
+			Options.Main.PlaylistVisible = showLibraryMenuItem.Checked;
+			Options.Main.LibrarySplitter = playlistBaseSplit.GetSplitter();
+			Options.Main.PlaylistSplitter = playlistSplitMain.GetSplitter();
 		} catch { }
 		Terminate();
 		base.OnClosing(e);
@@ -1010,7 +1014,7 @@ public sealed class MainForm : Form, IWindowListener
 		SaveControlSizePos();
 		// With the taskbar button off, minimizing hides the form entirely; the tray icon is then
 		// the way back.
-		if (!SettingsHost.Current.ShowInTaskbar) {
+		if (!Options.Main.WindowShowTaskbar) {
 			if (minimized && this.Visible) { this.Hide(); }
 			if (maximized || normalized) { if (!this.Visible) { Show(); } }
 		}
@@ -1029,93 +1033,93 @@ public sealed class MainForm : Form, IWindowListener
 		restoreTicks = DateTime.Now.Ticks;
 	}
 	
-	public void ApplyLocalizedText()
+	public void OnLocalize()
 	{
 		// Layout stays suspended while every text changes, with a single relayout and stretch at
 		// the end. A failed lookup leaves the remaining texts untouched.
 		this.SuspendLayout();
 		try {
-			AppHost lng = AppHost.Instance;
-			mediaMenu.Text = lng.GetText(ResourceStrings.Get(668173539), ResourceStrings.Get(668179164));
-			openFileMenuItem.Text = lng.GetText(ResourceStrings.Get(668173314), ResourceStrings.Get(668177213));
-			openFolderMenuItem.Text = lng.GetText(ResourceStrings.Get(668173369), ResourceStrings.Get(668177279));
-			exitToolStripMenuItem.Text = lng.GetText(ResourceStrings.Get(668173407), ResourceStrings.Get(668179006));
-			viewMenu.Text = lng.GetText(ResourceStrings.Get(668173439), ResourceStrings.Get(668179032));
-			miniModeMenuItem.Text = lng.GetText(ResourceStrings.Get(668175262), ResourceStrings.Get(668175283));
-			fullModeMenuItem.Text = lng.GetText(ResourceStrings.Get(668175300), ResourceStrings.Get(668175354));
-			showFileListMenuItem.Text = lng.GetText(ResourceStrings.Get(668175104), ResourceStrings.Get(668178877));
-			showLibraryMenuItem.Text = lng.GetText(ResourceStrings.Get(668175141), ResourceStrings.Get(668178925));
-			playMenu.Text = lng.GetText(ResourceStrings.Get(668175193), ResourceStrings.Get(668176932));
-			previousMenuItem.Text = lng.GetText(ResourceStrings.Get(668175224), ResourceStrings.Get(668177074));
-			playMenuItem.Text = lng.GetText(ResourceStrings.Get(668175004), ResourceStrings.Get(668176932));
-			pauseMenuItem.Text = lng.GetText(ResourceStrings.Get(668175036), ResourceStrings.Get(668177004));
-			stopMenuItem.Text = lng.GetText(ResourceStrings.Get(668175071), ResourceStrings.Get(668176788));
-			nextMenuItem.Text = lng.GetText(ResourceStrings.Get(668175103), ResourceStrings.Get(668177151));
-			repeatMenuItem.Text = lng.GetText(ResourceStrings.Get(668174879), ResourceStrings.Get(668178582));
-			shuffleMenuItem.Text = lng.GetText(ResourceStrings.Get(668174911), ResourceStrings.Get(668178633));
-			toolsMenu.Text = lng.GetText(ResourceStrings.Get(668174928), ResourceStrings.Get(668178647));
-			externalToolMenuItem.Text = lng.GetText(ResourceStrings.Get(668174962), ResourceStrings.Get(668178441));
-			optionsMenuItem.Text = lng.GetText(ResourceStrings.Get(668174743), ResourceStrings.Get(668178482));
-			helpMenu.Text = lng.GetText(ResourceStrings.Get(668174795), ResourceStrings.Get(668178514));
-			aboutMenuItem.Text = lng.GetText(ResourceStrings.Get(668174826), ResourceStrings.Get(668178547));
-			tsplPlaylistButtonAdd.Text = lng.GetText(ResourceStrings.Get(668174605), ResourceStrings.Get(668179967));
-			tsplPlaylistButtonAdd.ToolTipText = lng.GetText(ResourceStrings.Get(668174629), ResourceStrings.Get(668179714));
-			tstrPlaylistButtonAddFiles.Text = lng.GetText(ResourceStrings.Get(668174682), ResourceStrings.Get(668179791));
-			tstrPlaylistButtonAddFolders.Text = lng.GetText(ResourceStrings.Get(668174709), ResourceStrings.Get(668179830));
+			Localizer lng = Localizer.Main;
+			mediaMenu.Text = lng.Get(ResourceStrings.Get(668173539), ResourceStrings.Get(668179164));
+			openFileMenuItem.Text = lng.Get(ResourceStrings.Get(668173314), ResourceStrings.Get(668177213));
+			openFolderMenuItem.Text = lng.Get(ResourceStrings.Get(668173369), ResourceStrings.Get(668177279));
+			exitToolStripMenuItem.Text = lng.Get(ResourceStrings.Get(668173407), ResourceStrings.Get(668179006));
+			viewMenu.Text = lng.Get(ResourceStrings.Get(668173439), ResourceStrings.Get(668179032));
+			miniModeMenuItem.Text = lng.Get(ResourceStrings.Get(668175262), ResourceStrings.Get(668175283));
+			fullModeMenuItem.Text = lng.Get(ResourceStrings.Get(668175300), ResourceStrings.Get(668175354));
+			showFileListMenuItem.Text = lng.Get(ResourceStrings.Get(668175104), ResourceStrings.Get(668178877));
+			showLibraryMenuItem.Text = lng.Get(ResourceStrings.Get(668175141), ResourceStrings.Get(668178925));
+			playMenu.Text = lng.Get(ResourceStrings.Get(668175193), ResourceStrings.Get(668176932));
+			previousMenuItem.Text = lng.Get(ResourceStrings.Get(668175224), ResourceStrings.Get(668177074));
+			playMenuItem.Text = lng.Get(ResourceStrings.Get(668175004), ResourceStrings.Get(668176932));
+			pauseMenuItem.Text = lng.Get(ResourceStrings.Get(668175036), ResourceStrings.Get(668177004));
+			stopMenuItem.Text = lng.Get(ResourceStrings.Get(668175071), ResourceStrings.Get(668176788));
+			nextMenuItem.Text = lng.Get(ResourceStrings.Get(668175103), ResourceStrings.Get(668177151));
+			repeatMenuItem.Text = lng.Get(ResourceStrings.Get(668174879), ResourceStrings.Get(668178582));
+			shuffleMenuItem.Text = lng.Get(ResourceStrings.Get(668174911), ResourceStrings.Get(668178633));
+			toolsMenu.Text = lng.Get(ResourceStrings.Get(668174928), ResourceStrings.Get(668178647));
+			externalToolMenuItem.Text = lng.Get(ResourceStrings.Get(668174962), ResourceStrings.Get(668178441));
+			optionsMenuItem.Text = lng.Get(ResourceStrings.Get(668174743), ResourceStrings.Get(668178482));
+			helpMenu.Text = lng.Get(ResourceStrings.Get(668174795), ResourceStrings.Get(668178514));
+			aboutMenuItem.Text = lng.Get(ResourceStrings.Get(668174826), ResourceStrings.Get(668178547));
+			tsplPlaylistButtonAdd.Text = lng.Get(ResourceStrings.Get(668174605), ResourceStrings.Get(668179967));
+			tsplPlaylistButtonAdd.ToolTipText = lng.Get(ResourceStrings.Get(668174629), ResourceStrings.Get(668179714));
+			tstrPlaylistButtonAddFiles.Text = lng.Get(ResourceStrings.Get(668174682), ResourceStrings.Get(668179791));
+			tstrPlaylistButtonAddFolders.Text = lng.Get(ResourceStrings.Get(668174709), ResourceStrings.Get(668179830));
 			// An empty fallback keeps the icon-only buttons without a caption unless a translation
 			// supplies one.
-			tstrPlaylistButtonRefresh.Text = lng.GetText(ResourceStrings.Get(668174511), string.Empty);
-			tstrPlaylistButtonRefresh.ToolTipText = lng.GetText(ResourceStrings.Get(668174552), ResourceStrings.Get(668173307));
-			tstrPlaylistLabelSearch.Text = lng.GetText(ResourceStrings.Get(668174578), ResourceStrings.Get(668173137));
-			tstrPlaylistDropSearch.Text = lng.GetText(ResourceStrings.Get(668174382), string.Empty);
-			tstrPlaylistDropSearch.ToolTipText = lng.GetText(ResourceStrings.Get(668174416), ResourceStrings.Get(668172927));
-			tstrPlaylistButtonMiniMode.Text = lng.GetText(ResourceStrings.Get(668176259), ResourceStrings.Get(668172804));
-			tstrPlaylistButtonMiniMode.ToolTipText = lng.GetText(ResourceStrings.Get(668176314), ResourceStrings.Get(668172818));
-			tstrPlaylistButtonFullMode.Text = lng.GetText(ResourceStrings.Get(668176338), ResourceStrings.Get(668173000));
-			tstrPlaylistButtonFullMode.ToolTipText = lng.GetText(ResourceStrings.Get(668176142), ResourceStrings.Get(668173019));
-			tsplPlaylistButtonAdd1.Text = lng.GetText(ResourceStrings.Get(668176187), ResourceStrings.Get(668179645));
-			tsplPlaylistButtonAdd1.ToolTipText = lng.GetText(ResourceStrings.Get(668176210), ResourceStrings.Get(668179651));
-			tstrPlaylistMenuFiles1.Text = lng.GetText(ResourceStrings.Get(668176010), ResourceStrings.Get(668179456));
-			tstrPlaylistMenuFolders1.Text = lng.GetText(ResourceStrings.Get(668176036), ResourceStrings.Get(668179533));
-			fileListButtonFolder.Text = lng.GetText(ResourceStrings.Get(668176081), ResourceStrings.Get(668180050));
-			fileListButtonFolder.ToolTipText = lng.GetText(ResourceStrings.Get(668175876), ResourceStrings.Get(668175944));
-			tsplPlaylistButtonOpen.Text = lng.GetText(ResourceStrings.Get(668175990), ResourceStrings.Get(668179568));
-			tsplPlaylistButtonOpen.ToolTipText = lng.GetText(ResourceStrings.Get(668175790), ResourceStrings.Get(668175815));
-			tstrPlaylistMenuOpenFiles.Text = lng.GetText(ResourceStrings.Get(668175845), ResourceStrings.Get(668177213));
-			tstrPlaylistMenuOpenFolder.Text = lng.GetText(ResourceStrings.Get(668175644), ResourceStrings.Get(668177279));
-			tstrPlaylistButtonPrevious.Text = lng.GetText(ResourceStrings.Get(668175670), string.Empty);
-			tstrPlaylistButtonPrevious.ToolTipText = lng.GetText(ResourceStrings.Get(668175714), ResourceStrings.Get(668172745));
-			tstrPlaylistButtonPlay.Text = lng.GetText(ResourceStrings.Get(668175519), string.Empty);
-			tstrPlaylistButtonPlay.ToolTipText = lng.GetText(ResourceStrings.Get(668175543), ResourceStrings.Get(668172545));
-			tstrPlaylistButtonPause.Text = lng.GetText(ResourceStrings.Get(668175596), string.Empty);
-			tstrPlaylistButtonPause.ToolTipText = lng.GetText(ResourceStrings.Get(668175367), ResourceStrings.Get(668172605));
-			tstrPlaylistButtonStop.Text = lng.GetText(ResourceStrings.Get(668175423), string.Empty);
-			tstrPlaylistButtonStop.ToolTipText = lng.GetText(ResourceStrings.Get(668175447), ResourceStrings.Get(668172631));
-			tstrPlaylistButtonNext.Text = lng.GetText(ResourceStrings.Get(668185484), string.Empty);
-			tstrPlaylistButtonNext.ToolTipText = lng.GetText(ResourceStrings.Get(668185508), ResourceStrings.Get(668172430));
-			tstrPlaylistButtonRepeat.Text = lng.GetText(ResourceStrings.Get(668185565), ResourceStrings.Get(668178582));
-			tstrPlaylistButtonRepeat.ToolTipText = lng.GetText(ResourceStrings.Get(668185589), ResourceStrings.Get(668172534));
-			tstrPlaylistButtonShuffle.Text = lng.GetText(ResourceStrings.Get(668185386), ResourceStrings.Get(668178633));
-			tstrPlaylistButtonShuffle.ToolTipText = lng.GetText(ResourceStrings.Get(668185415), ResourceStrings.Get(668172396));
-			tstrPlaylistLabelPosition.Text = lng.GetText(ResourceStrings.Get(668185457), ResourceStrings.Get(668174266));
-			tstrPlaylistTrackPosition.ToolTipText = lng.GetText(ResourceStrings.Get(668185261), ResourceStrings.Get(668174312));
-			tstrPlaylistLabelVolume.Text = lng.GetText(ResourceStrings.Get(668185286), ResourceStrings.Get(668174176));
-			tstrPlaylistTrackVolume.ToolTipText = lng.GetText(ResourceStrings.Get(668185328), ResourceStrings.Get(668174139));
-			showHideAppMenuItem.Text = lng.GetText(ResourceStrings.Get(668185131), ResourceStrings.Get(668180459));
-			notifyMenuItemOpenFiles.Text = lng.GetText(ResourceStrings.Get(668185160), ResourceStrings.Get(668177213));
-			notifyMenuItemOpenFolder.Text = lng.GetText(ResourceStrings.Get(668185192), ResourceStrings.Get(668177279));
-			notifyMenuItemPrev.Text = lng.GetText(ResourceStrings.Get(668184971), ResourceStrings.Get(668177074));
-			notifyMenuItemPlay.Text = lng.GetText(ResourceStrings.Get(668185004), ResourceStrings.Get(668176932));
-			notifyMenuItemPause.Text = lng.GetText(ResourceStrings.Get(668185037), ResourceStrings.Get(668177004));
-			notifyMenuItemStop.Text = lng.GetText(ResourceStrings.Get(668185069), ResourceStrings.Get(668176788));
-			notifyMenuItemNext.Text = lng.GetText(ResourceStrings.Get(668184842), ResourceStrings.Get(668177151));
-			notifyMenuItemExit.Text = lng.GetText(ResourceStrings.Get(668184875), ResourceStrings.Get(668179006));
-			openFileDialog1.Title = lng.GetText(ResourceStrings.Get(668184884), ResourceStrings.Get(668184915));
-			saveFileDialog1.Title = lng.GetText(ResourceStrings.Get(668184930), ResourceStrings.Get(668173513));
+			tstrPlaylistButtonRefresh.Text = lng.Get(ResourceStrings.Get(668174511), string.Empty);
+			tstrPlaylistButtonRefresh.ToolTipText = lng.Get(ResourceStrings.Get(668174552), ResourceStrings.Get(668173307));
+			tstrPlaylistLabelSearch.Text = lng.Get(ResourceStrings.Get(668174578), ResourceStrings.Get(668173137));
+			tstrPlaylistDropSearch.Text = lng.Get(ResourceStrings.Get(668174382), string.Empty);
+			tstrPlaylistDropSearch.ToolTipText = lng.Get(ResourceStrings.Get(668174416), ResourceStrings.Get(668172927));
+			tstrPlaylistButtonMiniMode.Text = lng.Get(ResourceStrings.Get(668176259), ResourceStrings.Get(668172804));
+			tstrPlaylistButtonMiniMode.ToolTipText = lng.Get(ResourceStrings.Get(668176314), ResourceStrings.Get(668172818));
+			tstrPlaylistButtonFullMode.Text = lng.Get(ResourceStrings.Get(668176338), ResourceStrings.Get(668173000));
+			tstrPlaylistButtonFullMode.ToolTipText = lng.Get(ResourceStrings.Get(668176142), ResourceStrings.Get(668173019));
+			tsplPlaylistButtonAdd1.Text = lng.Get(ResourceStrings.Get(668176187), ResourceStrings.Get(668179645));
+			tsplPlaylistButtonAdd1.ToolTipText = lng.Get(ResourceStrings.Get(668176210), ResourceStrings.Get(668179651));
+			tstrPlaylistMenuFiles1.Text = lng.Get(ResourceStrings.Get(668176010), ResourceStrings.Get(668179456));
+			tstrPlaylistMenuFolders1.Text = lng.Get(ResourceStrings.Get(668176036), ResourceStrings.Get(668179533));
+			fileListButtonFolder.Text = lng.Get(ResourceStrings.Get(668176081), ResourceStrings.Get(668180050));
+			fileListButtonFolder.ToolTipText = lng.Get(ResourceStrings.Get(668175876), ResourceStrings.Get(668175944));
+			tsplPlaylistButtonOpen.Text = lng.Get(ResourceStrings.Get(668175990), ResourceStrings.Get(668179568));
+			tsplPlaylistButtonOpen.ToolTipText = lng.Get(ResourceStrings.Get(668175790), ResourceStrings.Get(668175815));
+			tstrPlaylistMenuOpenFiles.Text = lng.Get(ResourceStrings.Get(668175845), ResourceStrings.Get(668177213));
+			tstrPlaylistMenuOpenFolder.Text = lng.Get(ResourceStrings.Get(668175644), ResourceStrings.Get(668177279));
+			tstrPlaylistButtonPrevious.Text = lng.Get(ResourceStrings.Get(668175670), string.Empty);
+			tstrPlaylistButtonPrevious.ToolTipText = lng.Get(ResourceStrings.Get(668175714), ResourceStrings.Get(668172745));
+			tstrPlaylistButtonPlay.Text = lng.Get(ResourceStrings.Get(668175519), string.Empty);
+			tstrPlaylistButtonPlay.ToolTipText = lng.Get(ResourceStrings.Get(668175543), ResourceStrings.Get(668172545));
+			tstrPlaylistButtonPause.Text = lng.Get(ResourceStrings.Get(668175596), string.Empty);
+			tstrPlaylistButtonPause.ToolTipText = lng.Get(ResourceStrings.Get(668175367), ResourceStrings.Get(668172605));
+			tstrPlaylistButtonStop.Text = lng.Get(ResourceStrings.Get(668175423), string.Empty);
+			tstrPlaylistButtonStop.ToolTipText = lng.Get(ResourceStrings.Get(668175447), ResourceStrings.Get(668172631));
+			tstrPlaylistButtonNext.Text = lng.Get(ResourceStrings.Get(668185484), string.Empty);
+			tstrPlaylistButtonNext.ToolTipText = lng.Get(ResourceStrings.Get(668185508), ResourceStrings.Get(668172430));
+			tstrPlaylistButtonRepeat.Text = lng.Get(ResourceStrings.Get(668185565), ResourceStrings.Get(668178582));
+			tstrPlaylistButtonRepeat.ToolTipText = lng.Get(ResourceStrings.Get(668185589), ResourceStrings.Get(668172534));
+			tstrPlaylistButtonShuffle.Text = lng.Get(ResourceStrings.Get(668185386), ResourceStrings.Get(668178633));
+			tstrPlaylistButtonShuffle.ToolTipText = lng.Get(ResourceStrings.Get(668185415), ResourceStrings.Get(668172396));
+			tstrPlaylistLabelPosition.Text = lng.Get(ResourceStrings.Get(668185457), ResourceStrings.Get(668174266));
+			tstrPlaylistTrackPosition.ToolTipText = lng.Get(ResourceStrings.Get(668185261), ResourceStrings.Get(668174312));
+			tstrPlaylistLabelVolume.Text = lng.Get(ResourceStrings.Get(668185286), ResourceStrings.Get(668174176));
+			tstrPlaylistTrackVolume.ToolTipText = lng.Get(ResourceStrings.Get(668185328), ResourceStrings.Get(668174139));
+			showHideAppMenuItem.Text = lng.Get(ResourceStrings.Get(668185131), ResourceStrings.Get(668180459));
+			notifyMenuItemOpenFiles.Text = lng.Get(ResourceStrings.Get(668185160), ResourceStrings.Get(668177213));
+			notifyMenuItemOpenFolder.Text = lng.Get(ResourceStrings.Get(668185192), ResourceStrings.Get(668177279));
+			notifyMenuItemPrev.Text = lng.Get(ResourceStrings.Get(668184971), ResourceStrings.Get(668177074));
+			notifyMenuItemPlay.Text = lng.Get(ResourceStrings.Get(668185004), ResourceStrings.Get(668176932));
+			notifyMenuItemPause.Text = lng.Get(ResourceStrings.Get(668185037), ResourceStrings.Get(668177004));
+			notifyMenuItemStop.Text = lng.Get(ResourceStrings.Get(668185069), ResourceStrings.Get(668176788));
+			notifyMenuItemNext.Text = lng.Get(ResourceStrings.Get(668184842), ResourceStrings.Get(668177151));
+			notifyMenuItemExit.Text = lng.Get(ResourceStrings.Get(668184875), ResourceStrings.Get(668179006));
+			openFileDialog1.Title = lng.Get(ResourceStrings.Get(668184884), ResourceStrings.Get(668184915));
+			saveFileDialog1.Title = lng.Get(ResourceStrings.Get(668184930), ResourceStrings.Get(668173513));
 		} catch { }
-		fileListPanel.ApplyLocalizedText();
-		libraryView.ApplyLocalizedText();
-		playerView.ApplyLocalizedText();
+		fileListPanel.OnLocalize();
+		libraryView.OnLocalize();
+		playerView.OnLocalize();
 		StretchToolStripItems();
 		this.ResumeLayout();
 	}
@@ -1131,56 +1135,55 @@ public sealed class MainForm : Form, IWindowListener
 	
 	private void OpenFolder(object sender, EventArgs e) {
 		folderBrowserDialog1.ShowNewFolderButton = false;
-		folderBrowserDialog1.Description = AppHost.Instance.GetText(ResourceStrings.Get(668184706), ResourceStrings.Get(668184736));
+		folderBrowserDialog1.Description = Localizer.Main.Get(ResourceStrings.Get(668184706), ResourceStrings.Get(668184736));
 		// The browser starts in the process working directory, and a confirmed choice becomes the
 		// new working directory. The next open therefore starts where the last one ended.
 		folderBrowserDialog1.SelectedPath = System.IO.Directory.GetCurrentDirectory();
 		if (folderBrowserDialog1.ShowDialog() != DialogResult.OK) return;
 		System.IO.Directory.SetCurrentDirectory (folderBrowserDialog1.SelectedPath);
 		
-		string Caption = ResourceStrings.Get(668184773);
-		FolderPickerDialog dlg = new FolderPickerDialog();
+		MELSALIO.IO.File.Searching.FormFileSearching dlg = new MELSALIO.IO.File.Searching.FormFileSearching();
 		
-		dlg.Initialize (folderBrowserDialog1.SelectedPath, Caption);
+		dlg.Search (folderBrowserDialog1.SelectedPath, Players.MediaPlayer.c_sFilterAUDIO + Players.MediaPlayer.c_sFilterVIDEO + Players.MediaPlayer.c_sFilterSWF + Players.MediaPlayer.c_sFilterFLV + Players.MediaPlayer.c_sFilterDVD);
 		dlg.ShowDialog();
-		// If the first picker closes with no selection, it is shown once more with a different
-		// caption. A second empty result abandons the open.
-		if (dlg.GetSelections() == null || dlg.GetSelections().Count < 1) {
-			dlg.Initialize (folderBrowserDialog1.SelectedPath, ResourceStrings.Get(668186245));
+		// If the first search finds no media files, the folder is searched once more for
+		// playlists. A second empty result abandons the open.
+		if (dlg.Files == null || dlg.Files.Count < 1) {
+			dlg.Search (folderBrowserDialog1.SelectedPath, Players.MediaPlayer.c_sFilterPLAYLIST);
 			dlg.ShowDialog();
 		}
-		if (dlg.GetSelections() == null || dlg.GetSelections().Count < 1) return;
-		PreformOpenDialog(sender, dlg.GetSelections());
+		if (dlg.Files == null || dlg.Files.Count < 1) return;
+		PreformOpenDialog(sender, dlg.Files);
 	}
 	
 	private void TrackChanged(object sender, EventArgs e) {
 		try {
 			if (sender == null) {
-				playerView.ShowTrack(string.Empty, 0d);
+				playerView.MediaPlayer.Close();
 			} else if (sender.GetType() == typeof(string)) {
-				playerView.ShowTrack((string)sender, 0d);
-			} else if (sender.GetType() == typeof(TrackInfo)) {
-				TrackInfo info = (TrackInfo)sender;
-				playerView.ShowTrack(info.Title, info.Duration);
+				playerView.OnPlayerOpenFile((string)sender, 0d);
+			} else if (sender.GetType() == typeof(ParamsPlayerOpen)) {
+				ParamsPlayerOpen info = (ParamsPlayerOpen)sender;
+				playerView.OnPlayerOpenFile(info.Path, info.Position);
 			}
 		} catch { }
 	}
 	
 	private void Play(object sender, EventArgs e) {
 		try {
-			playerView.Play_Click(sender, e);
+			playerView.OnPlayerPlay(sender, e);
 		} catch { }
 	}
 	
 	private void Pause(object sender, EventArgs e) {
 		try {
-			playerView.Pause_Click(sender, e);
+			playerView.OnPlayerPause(sender, e);
 		} catch { }
 	}
 	
 	private void Stop(object sender, EventArgs e) {
 		try {
-			playerView.Stop_Click(sender, e);
+			playerView.OnPlayerStop(sender, e);
 		} catch { }
 	}
 
@@ -1199,43 +1202,43 @@ public sealed class MainForm : Form, IWindowListener
 	
 	private void Previous(object sender, EventArgs e) {
 		try {
-			libraryView.Previous(sender, e);
+			libraryView.OnPlaylistPrevious(sender, e);
 		} catch { }
 	}
 	
 	private void Next(object sender, EventArgs e) {
 		try {
-			libraryView.Next(sender, e);
+			libraryView.OnPlaylistNext(sender, e);
 		} catch { }
 	}
 	
 	private void PlayPlaylist(object sender, EventArgs e) {
 		try {
-			// Only an exact Playlist instance is accepted; subclasses are ignored by the GetType
+			// Only an exact MediaItems instance is accepted; subclasses are ignored by the GetType
 			// comparison.
-			if (sender == null || sender.GetType() != typeof(Playlist)) return;
-			libraryView.AddPlaylist((Playlist)sender, true, true);
+			if (sender == null || sender.GetType() != typeof(MediaItems)) return;
+			libraryView.OnPlaylistAddItems((MediaItems)sender, true, true);
 		} catch { }
 	}
 	
 	private void QueuePlaylist(object sender, EventArgs e) {
 		try {
-			if (sender == null || sender.GetType() != typeof(Playlist)) return;
+			if (sender == null || sender.GetType() != typeof(MediaItems)) return;
 			// Queuing never starts playback and replaces only an empty library.
-			libraryView.AddPlaylist((Playlist)sender, false, (libraryView.GetItemCount() < 1));
+			libraryView.OnPlaylistAddItems((MediaItems)sender, (libraryView.MediaItemsCount < 1), false);
 		} catch { }
 	}
 	
 	private void SavePlaylist(object sender, EventArgs e) {
 		try {
-			if (sender == null || sender.GetType() != typeof(Playlist)) return;
-			Playlist playlist = (Playlist)sender;
+			if (sender == null || sender.GetType() != typeof(MediaItems)) return;
+			MediaItems playlist = (MediaItems)sender;
 			// An empty playlist is not offered for saving.
 			if (playlist.Count < 1) return;
 			if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
-			if (!PlaylistExporter.Save (playlist, saveFileDialog1.FileName, true, true)) {
-				string caption = AppHost.Instance.GetText(ResourceStrings.Get(668186295), ResourceStrings.Get(668186323));
-				string message = AppHost.Instance.GetText(ResourceStrings.Get(668186351), ResourceStrings.Get(668186137));
+			if (!MELSALIO.MediaPlayer.Classes.IO.SaveM3U (playlist, saveFileDialog1.FileName, true, true)) {
+				string caption = Localizer.Main.Get(ResourceStrings.Get(668186295), ResourceStrings.Get(668186323));
+				string message = Localizer.Main.Get(ResourceStrings.Get(668186351), ResourceStrings.Get(668186137));
 				MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		} catch { }
@@ -1250,7 +1253,7 @@ public sealed class MainForm : Form, IWindowListener
 			if (sender.GetType() == typeof(bool)) check = (bool)sender;
 			else if (sender is ToolStripButton) check = ((ToolStripButton)sender).Checked;
 			else if (sender is ToolStripMenuItem) check = ((ToolStripMenuItem)sender).Checked;
-			libraryView.SetRepeat(check);
+			libraryView.OnPlaylistLoop(check);
 			// The menu item and the toolbar button are both updated, so either one stays in step
 			// with the other.
 			repeatMenuItem.Checked = check;
@@ -1265,7 +1268,7 @@ public sealed class MainForm : Form, IWindowListener
 			if (sender.GetType() == typeof(bool)) check = (bool)sender;
 			else if (sender is ToolStripButton) check = ((ToolStripButton)sender).Checked;
 			else if (sender is ToolStripMenuItem) check = ((ToolStripMenuItem)sender).Checked;
-			libraryView.SetShuffle(check);
+			libraryView.OnPlaylistShuffle(check);
 			shuffleMenuItem.Checked = check;
 			tstrPlaylistButtonShuffle.Checked = check;
 		} catch { }
@@ -1324,34 +1327,27 @@ public sealed class MainForm : Form, IWindowListener
 		try {
 			// The popup runs modally while the main form is hidden. Its handlers are removed after
 			// ShowDialog returns so the discarded popup keeps no references to this form.
-			remotePopup = new RemotePopup();
-			string skinPath = Application.StartupPath + ResourceStrings.Get(668186204) + SettingsHost.Current.PopupSkin;
-			// Falls back to the built-in skin when the configured skin path fails. If both fail,
-			// the main form is never hidden, and the block that follows just reshows it.
-			if (!remotePopup.LoadSkin(skinPath) && !remotePopup.LoadSkin(IconResources.DefaultPopupSkin())) return;
+			// The popup loads its skin, the configured one or else the built-in one, and takes its
+			// saved place itself.
+			remotePopup = new FormCompactSmall();
 			this.Visible = false;
-			remotePopup.AttachPlayer(playerView.GetPlayer());
-			remotePopup.StartPosition = FormStartPosition.Manual;
-			// Places the popup off-screen at 1x1 pixels, which assumes the skin sets the real
-			// bounds once it is shown.
-			remotePopup.Bounds = new Rectangle(10000, 10000, 1, 1);
 			remotePopup.TopLevel = true;
 			remotePopup.TopMost = true;
-			remotePopup.AddPreviousHandler(new EventHandler(Previous));
-			remotePopup.AddNextHandler(new EventHandler(Next));
-			remotePopup.AddPlayHandler(new EventHandler(Play));
-			remotePopup.AddPauseHandler(new EventHandler(Pause));
-			remotePopup.AddStopHandler(new EventHandler(Stop));
-			remotePopup.AddOpenFilesHandler(new EventHandler(OpenFiles));
-			remotePopup.AddOpenFolderHandler(new EventHandler(OpenFolder));
+			remotePopup.RequestPlaylistPrev += new EventHandler(Previous);
+			remotePopup.RequestPlaylistNext += new EventHandler(Next);
+			remotePopup.RequestPlayerPlay += new EventHandler(Play);
+			remotePopup.RequestPlayerPause += new EventHandler(Pause);
+			remotePopup.RequestPlayerStop += new EventHandler(Stop);
+			remotePopup.RequestOpenFiles += new EventHandler(OpenFiles);
+			remotePopup.RequestOpenFolder += new EventHandler(OpenFolder);
 			DialogResult result = remotePopup.ShowDialog(this);
-			remotePopup.RemovePreviousHandler(new EventHandler(Previous));
-			remotePopup.RemoveNextHandler(new EventHandler(Next));
-			remotePopup.RemovePlayHandler(new EventHandler(Play));
-			remotePopup.RemovePauseHandler(new EventHandler(Pause));
-			remotePopup.RemoveStopHandler(new EventHandler(Stop));
-			remotePopup.RemoveOpenFilesHandler(new EventHandler(OpenFiles));
-			remotePopup.RemoveOpenFolderHandler(new EventHandler(OpenFolder));
+			remotePopup.RequestPlaylistPrev -= new EventHandler(Previous);
+			remotePopup.RequestPlaylistNext -= new EventHandler(Next);
+			remotePopup.RequestPlayerPlay -= new EventHandler(Play);
+			remotePopup.RequestPlayerPause -= new EventHandler(Pause);
+			remotePopup.RequestPlayerStop -= new EventHandler(Stop);
+			remotePopup.RequestOpenFiles -= new EventHandler(OpenFiles);
+			remotePopup.RequestOpenFolder -= new EventHandler(OpenFolder);
 			remotePopup = null;
 			// Abort from the popup closes the whole application instead of returning to the full
 			// window.
@@ -1372,7 +1368,7 @@ public sealed class MainForm : Form, IWindowListener
 	}
 	
 	private void ToggleFullScreen(object sender, EventArgs e) {
-		playerView.ToggleFullScreen(sender, e);
+		playerView.OnPlayerFullscreen(sender, e);
 	}
 	
 	private void UpdateMenuSearch(object sender, EventArgs e) {
@@ -1383,7 +1379,7 @@ public sealed class MainForm : Form, IWindowListener
 				// Null and empty strings are skipped.
 				if (tstrPlaylistDropSearch.DropDownItems.Count > 19) break;
 				if (SearchStrings[i] != null && SearchStrings[i].Length >= 1) {
-					tstrPlaylistDropSearch.DropDownItems.Add(SearchStrings[i], IconResources.HistoryImage());
+					tstrPlaylistDropSearch.DropDownItems.Add(SearchStrings[i], global::MELSALIO.MediaPlayer.Properties.Resources.Filter16);
 				}
 			}
 		} catch { }
@@ -1406,17 +1402,17 @@ public sealed class MainForm : Form, IWindowListener
 	}
 	
 	private void optionsMenuItem_ItemClick(object sender, EventArgs e) {
-		OptionsDialog dlg = new OptionsDialog();
-		AppHost.Instance.Listeners().Add(dlg);
+		FormOptions dlg = new FormOptions();
+		Localizer.Main.Windows.Add(dlg);
 		dlg.ShowDialog();
-		AppHost.Instance.Listeners().Remove(dlg);
+		Localizer.Main.Windows.Remove(dlg);
 		// The options dialog may change these settings, so they are applied again once it closes.
-		notifyIcon1.Visible = SettingsHost.Current.ShowTrayIcon;
-		ShowInTaskbar = SettingsHost.Current.ShowInTaskbar;
+		notifyIcon1.Visible = Options.Main.WindowShowTray;
+		ShowInTaskbar = Options.Main.WindowShowTaskbar;
 	}
 
 	private void aboutMenuItem_ItemClick(object sender, EventArgs e) {
-		AboutDialog dlg = new AboutDialog();
+		FormAbout dlg = new FormAbout();
 		dlg.ShowDialog();
 	}
 	
@@ -1456,7 +1452,7 @@ public sealed class MainForm : Form, IWindowListener
 	private void showHideAppMenuItem_ItemClick(object sender, EventArgs e) {
 		// Ignored while the popup or full screen is active, since the main form is hidden on
 		// purpose in those modes.
-		if (remotePopup != null || playerView.IsFullScreen()) return;
+		if (remotePopup != null || playerView.IsFullscreen) return;
 		if (this.WindowState == FormWindowState.Minimized) {
 			this.Show();
 			this.WindowState = FormWindowState.Normal;
@@ -1470,15 +1466,15 @@ public sealed class MainForm : Form, IWindowListener
 			int width = this.Width;
 			// int.MinValue marks a setting that was never saved. A saved size is clamped between
 			// MinimumSize and the primary screen's working area.
-			if (SettingsHost.Current.FormWidth != int.MinValue) width = System.Math.Min(System.Math.Max(SettingsHost.Current.FormWidth, this.MinimumSize.Width), System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width);
+			if (Options.Main.WindowWidth != int.MinValue) width = System.Math.Min(System.Math.Max(Options.Main.WindowWidth, this.MinimumSize.Width), System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width);
 			int height = this.Height;
-			if (SettingsHost.Current.FormHeight != int.MinValue) height = System.Math.Min(System.Math.Max(SettingsHost.Current.FormHeight, this.MinimumSize.Height), System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height);
+			if (Options.Main.WindowHeight != int.MinValue) height = System.Math.Min(System.Math.Max(Options.Main.WindowHeight, this.MinimumSize.Height), System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Height);
 			// By default the window is centred. For example, a working area of 0..1920 and a width
 			// of 632 give left = (0 + 1920 - 632) / 2 = 644.
 			int left = (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Left + System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Right - width) / 2;
-			if (SettingsHost.Current.FormLeft != int.MinValue) left = SettingsHost.Current.FormLeft;
+			if (Options.Main.WindowLeft != int.MinValue) left = Options.Main.WindowLeft;
 			int top  = (System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Top + System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Bottom - height) / 2;
-			if (SettingsHost.Current.FormTop != int.MinValue) top = SettingsHost.Current.FormTop;
+			if (Options.Main.WindowTop != int.MinValue) top = Options.Main.WindowTop;
 			// A saved position that leaves fewer than 4 pixels of the window on the primary
 			// working area falls back to centred.
 			if (left >= System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Right  - 4 || 
@@ -1491,25 +1487,25 @@ public sealed class MainForm : Form, IWindowListener
 			this.Bounds = new System.Drawing.Rectangle(left, top, width, height);
 			// Runs while formInit is still true, so the resize events it raises neither save the
 			// layout back nor hide the form.
-			if (SettingsHost.Current.FormMaximized) WindowState = FormWindowState.Maximized;
+			if (Options.Main.WindowMaximized) WindowState = FormWindowState.Maximized;
 			else WindowState = FormWindowState.Normal;
 		} catch { }
 		// These steps sit outside the try block, so they still run when restoring the bounds
 		// throws.
-		SearchStrings.Load (SettingsHost.Current.SearchHistory, '|');
+		SearchStrings.Load (Options.Main.LibraryFilters, '|');
 		tstrPlaylistComboSearch.SetItems (SearchStrings);
 		// Passes the stored bools as the sender, which the handlers accept in place of a clicked
 		// control.
-		Repeat_CheckedChanged (SettingsHost.Current.Repeat, null);
-		Shuffle_CheckedChanged (SettingsHost.Current.Shuffle, null);
-		ShowFileList_CheckedChanged (SettingsHost.Current.ShowFileList, null);
-		ShowLibrary_CheckedChanged (SettingsHost.Current.ShowLibrary, null);
-		playlistBaseSplit.SetSplitterPosition (SettingsHost.Current.FileListSplitter);
-		playlistSplitMain.SetSplitterPosition (SettingsHost.Current.LibrarySplitter);
-		notifyIcon1.Visible = SettingsHost.Current.ShowTrayIcon;
-		ShowInTaskbar = SettingsHost.Current.ShowInTaskbar;
-		fileListPanel.Reload (null, null);
-		libraryView.Reload (null, null);
+		Repeat_CheckedChanged (Options.Main.PlaylistLoop, null);
+		Shuffle_CheckedChanged (Options.Main.PlaylistShuffle, null);
+		ShowFileList_CheckedChanged (Options.Main.LibraryVisible, null);
+		ShowLibrary_CheckedChanged (Options.Main.PlaylistVisible, null);
+		playlistBaseSplit.SetSplitter (Options.Main.LibrarySplitter);
+		playlistSplitMain.SetSplitter (Options.Main.PlaylistSplitter);
+		notifyIcon1.Visible = Options.Main.WindowShowTray;
+		ShowInTaskbar = Options.Main.WindowShowTaskbar;
+		fileListPanel.OnLibraryOptionsLoad (null, null);
+		libraryView.OnPlaylistOptionsLoad (null, null);
 	}
 	
 	private void SaveControlSizePos() {
@@ -1517,14 +1513,14 @@ public sealed class MainForm : Form, IWindowListener
 		if (formInit) return;
 		bool maximized = this.WindowState == FormWindowState.Maximized;
 		bool minimized = this.WindowState == FormWindowState.Minimized;
-		SettingsHost.Current.FormMaximized = maximized;
+		Options.Main.WindowMaximized = maximized;
 		// Bounds are saved only in the normal state, so a later restore gets the un-maximized
 		// size, while the maximized flag is stored separately.
 		if (!maximized && !minimized) {
-			SettingsHost.Current.FormLeft = this.Bounds.Left;
-			SettingsHost.Current.FormTop = this.Bounds.Top;
-			SettingsHost.Current.FormWidth = this.Bounds.Width;
-			SettingsHost.Current.FormHeight = this.Bounds.Height;
+			Options.Main.WindowLeft = this.Bounds.Left;
+			Options.Main.WindowTop = this.Bounds.Top;
+			Options.Main.WindowWidth = this.Bounds.Width;
+			Options.Main.WindowHeight = this.Bounds.Height;
 		}
 	}
 	
@@ -1541,8 +1537,8 @@ public sealed class MainForm : Form, IWindowListener
 		fileListToolStrip.GetBarRenderer().ShowBottomBorder = false;
 		playlistToolStripPosition.GetBarRenderer().ShowTopBorder = false;
 		playlistToolStripPosition.GetBarRenderer().ShowBottomBorder = false;
-		Icon = IconResources.AppIcon();
-		notifyIcon1.Icon = IconResources.TrayIcon();
+		Icon = global::MELSALIO.MediaPlayer.Properties.Resources.SE_MediaPlayer_Main;
+		notifyIcon1.Icon = global::MELSALIO.MediaPlayer.Properties.Resources.SE_MediaPlayer_Tray;
 		notifyIcon1.ContextMenuStrip = notifyContextMenuStrip;
 	}
 	
@@ -1558,43 +1554,41 @@ public sealed class MainForm : Form, IWindowListener
 	
 	private void AttachEvents()
 	{
-		tsplPlaylistButtonAdd.ButtonClick += new EventHandler(fileListPanel.AddFiles_Click);
-		tstrPlaylistButtonAddFiles.Click += new EventHandler(fileListPanel.AddFiles_Click);
-		tstrPlaylistButtonAddFolders.Click += new EventHandler(fileListPanel.AddFolder_Click);
+		tsplPlaylistButtonAdd.ButtonClick += new EventHandler(fileListPanel.OnLibraryAddFiles);
+		tstrPlaylistButtonAddFiles.Click += new EventHandler(fileListPanel.OnLibraryAddFiles);
+		tstrPlaylistButtonAddFolders.Click += new EventHandler(fileListPanel.OnLibraryAddFolder);
 		
 		// Add1 and Open start hidden. ShowFileList_CheckedChanged and ShowLibrary_CheckedChanged
 		// later set their visibility from the panel layout.
 		tsplPlaylistButtonAdd1.Visible = false;
-		tsplPlaylistButtonAdd1.ButtonClick += new EventHandler(libraryView.AddFiles_Click);
-		tstrPlaylistMenuFiles1.Click += new EventHandler(libraryView.AddFiles_Click);
-		tstrPlaylistMenuFolders1.Click += new EventHandler(libraryView.AddFolder_Click);
+		tsplPlaylistButtonAdd1.ButtonClick += new EventHandler(libraryView.OnPlaylistAddFiles);
+		tstrPlaylistMenuFiles1.Click += new EventHandler(libraryView.OnPlaylistAddFiles);
+		tstrPlaylistMenuFolders1.Click += new EventHandler(libraryView.OnPlaylistAddFolder);
 		
 		tsplPlaylistButtonOpen.Visible = false;
 		tsplPlaylistButtonOpen.ButtonClick += new EventHandler(OpenFiles);
 		tstrPlaylistMenuOpenFiles.Click += new EventHandler(OpenFiles);
 		tstrPlaylistMenuOpenFolder.Click += new EventHandler(OpenFolder);
 		
-		tstrPlaylistButtonRefresh.Click += new EventHandler(fileListPanel.Refresh_Click);
-		tstrPlaylistComboSearch.TextChanged += new EventHandler(fileListPanel.Search_TextChanged);
+		tstrPlaylistComboSearch.TextChanged += new EventHandler(fileListPanel.OnLibraryFilter);
 		tstrPlaylistDropSearch.DropDownOpening += new EventHandler(UpdateMenuSearch);
 		tstrPlaylistDropSearch.DropDownItemClicked += new ToolStripItemClickedEventHandler(InsertMenuSearch);
-		fileListButtonFolder.Click += new EventHandler(fileListPanel.FolderButton_Click);
 		
 		tstrPlaylistButtonRepeat.Click += new EventHandler(Repeat_CheckedChanged);
 		tstrPlaylistButtonShuffle.Click += new EventHandler(Shuffle_CheckedChanged);
 		tstrPlaylistButtonMiniMode.Click += new EventHandler(ShowMiniMode);
 		tstrPlaylistButtonFullMode.Click += new EventHandler(ToggleFullScreen);
 		
-		tstrPlaylistButtonPrevious.Click += new EventHandler(playerView.Previous_Click);
-		tstrPlaylistButtonPlay.Click += new EventHandler(playerView.Play_Click);
-		tstrPlaylistButtonPause.Click += new EventHandler(playerView.Pause_Click);
-		tstrPlaylistButtonStop.Click += new EventHandler(playerView.Stop_Click);
-		tstrPlaylistButtonNext.Click += new EventHandler(playerView.Next_Click);
+		tstrPlaylistButtonPrevious.Click += new EventHandler(playerView.OnPlayerPrevious);
+		tstrPlaylistButtonPlay.Click += new EventHandler(playerView.OnPlayerPlay);
+		tstrPlaylistButtonPause.Click += new EventHandler(playerView.OnPlayerPause);
+		tstrPlaylistButtonStop.Click += new EventHandler(playerView.OnPlayerStop);
+		tstrPlaylistButtonNext.Click += new EventHandler(playerView.OnPlayerNext);
 		
 		playlistToolStrip1.CanOverflow = false;
 		playlistToolStripPosition.CanOverflow = false;
 		
-		tstrPlaylistTrackPosition.AttachPlayer (playerView.GetPlayer());
+		tstrPlaylistTrackPosition.MediaPlayer = playerView.MediaPlayer;
 		
 		openFileMenuItem.Click += new EventHandler(OpenFiles);
 		openFolderMenuItem.Click += new EventHandler(OpenFolder);
@@ -1629,44 +1623,44 @@ public sealed class MainForm : Form, IWindowListener
 		notifyMenuItemNext.Click += new EventHandler(Next);
 		notifyMenuItemExit.Click += new EventHandler(exitToolStripMenuItem_ItemClick);
 		
-		playerView.AddOpenFilesHandler (new EventHandler(OpenFiles));
-		playerView.AddOpenFolderHandler (new EventHandler(OpenFolder));
-		playerView.AddPreviousHandler (new EventHandler(Previous));
-		playerView.AddNextHandler (new EventHandler(Next));
-		playerView.AddFullScreenChangedHandler (new EventHandler(FullScreenChanged));
-		playerView.AddFilesDroppedHandler (new EventHandler(PlayerView_FilesDropped));
+		playerView.RequestOpenFiles += new EventHandler(OpenFiles);
+		playerView.RequestOpenFolder += new EventHandler(OpenFolder);
+		playerView.RequestPlaylistPrev += new EventHandler(Previous);
+		playerView.RequestPlaylistNext += new EventHandler(Next);
+		playerView.RequestPlayerFullscreen += new EventHandler(FullScreenChanged);
+		playerView.RequestPlayerDrop += new EventHandler(PlayerView_FilesDropped);
 		
-		libraryView.AddOpenFilesHandler (new EventHandler(OpenFiles));
-		libraryView.AddOpenFolderHandler (new EventHandler(OpenFolder));
-		libraryView.AddTrackChangedHandler (new EventHandler(TrackChanged));
-		libraryView.AddPlayHandler (new EventHandler(Play));
-		libraryView.AddPauseHandler (new EventHandler(Pause));
-		libraryView.AddStopHandler (new EventHandler(Stop));
-		libraryView.AddSavePlaylistHandler (new EventHandler(SavePlaylist));
-		libraryView.AddFilesDroppedHandler (new EventHandler(LibraryView_FilesDropped));
+		libraryView.RequestOpenFiles += new EventHandler(OpenFiles);
+		libraryView.RequestOpenFolder += new EventHandler(OpenFolder);
+		libraryView.RequestPlayerOpen += new EventHandler(TrackChanged);
+		libraryView.RequestPlayerPlay += new EventHandler(Play);
+		libraryView.RequestPlayerPause += new EventHandler(Pause);
+		libraryView.RequestPlayerStop += new EventHandler(Stop);
+		libraryView.RequestPlaylistSave += new EventHandler(SavePlaylist);
+		libraryView.RequestPlaylistDrop += new EventHandler(LibraryView_FilesDropped);
 		
-		fileListPanel.AddOpenFilesHandler (new EventHandler(OpenFiles));
-		fileListPanel.AddOpenFolderHandler (new EventHandler(OpenFolder));
-		fileListPanel.AddPlayPlaylistHandler (new EventHandler(PlayPlaylist));
-		fileListPanel.AddQueuePlaylistHandler (new EventHandler(QueuePlaylist));
-		fileListPanel.AddSavePlaylistHandler (new EventHandler(SavePlaylist));
-		fileListPanel.AddFilesDroppedHandler (new EventHandler(FileListPanel_FilesDropped));
-		fileListPanel.AddSearchCommittedHandler (new EventHandler(searchText_Open));
+		fileListPanel.RequestOpenFiles += new EventHandler(OpenFiles);
+		fileListPanel.RequestOpenFolder += new EventHandler(OpenFolder);
+		fileListPanel.RequestPlaylistOpen += new EventHandler(PlayPlaylist);
+		fileListPanel.RequestPlaylistAdd += new EventHandler(QueuePlaylist);
+		fileListPanel.RequestPlaylistSave += new EventHandler(SavePlaylist);
+		fileListPanel.RequestLibraryDrop += new EventHandler(FileListPanel_FilesDropped);
+		fileListPanel.RequestLibraryFilter += new EventHandler(searchText_Open);
 	}
 	
 	private void PreformOpenDialog(object sender, List<string> e) {
 		if (e.Count < 1) return;
-		Playlist newbox = new Playlist();
-		newbox.AddFiles (e);
-		// AddFiles may drop every path, for example unsupported files, so the count is checked
+		MediaItems newbox = new MediaItems();
+		foreach (string path in e) newbox.AddItem (path);
+		// AddItem may drop every path, for example unsupported files, so the count is checked
 		// again after filtering.
 		if (newbox.Count < 1) return;
-		fileListPanel.SelectPlaylist (newbox);
+		fileListPanel.OnLibraryAddItems (newbox);
 		
 		// Only the "open" commands start playback and replace the library contents. Add commands
 		// and other senders append, unless the library is empty.
 		bool play = sender == playerView || sender == openFileMenuItem || sender == openFolderMenuItem || sender == notifyMenuItemOpenFiles || sender == notifyMenuItemOpenFolder || sender == tsplPlaylistButtonOpen || sender == tstrPlaylistMenuOpenFiles || sender == tstrPlaylistMenuOpenFolder;
-		bool replace = play || libraryView.GetItemCount() < 1;
+		bool replace = play || libraryView.MediaItemsCount < 1;
 		// A drop carries its own play and replace choice, which overrides the one derived from the
 		// sender.
 		if (sender != null && sender.GetType() == typeof(DropContext)) {
@@ -1674,18 +1668,18 @@ public sealed class MainForm : Form, IWindowListener
 			play = data.Play;
 			replace = data.Replace;
 		}
-		// A plain add from the file list with nothing to play or replace stops after selecting the
-		// playlist in the file list. Every other source is always forwarded to the library.
+		// A plain add from the file list with nothing to play or replace stops after adding the
+		// files to the file list. Every other source is always forwarded to the library.
 		if (play || replace || sender != fileListPanel) {
-			libraryView.AddPlaylist (newbox, play, replace);
+			libraryView.OnPlaylistAddItems (newbox, replace, play);
 		}
 	}
 	
 	private void StretchToolStripItems() {
 		// Stretches the search box and the position bar to fill the space left in their strips.
 		// This must run again after any size or text change.
-		ToolStripLayout.StretchItem (playlistToolStrip1, tstrPlaylistComboSearch, 5, 4);
-		ToolStripLayout.StretchItem (playlistToolStripPosition, tstrPlaylistTrackPosition, 0, 4);
+		MELSALIO.Controls.Strips.Common.ResizeStripItem (playlistToolStrip1, tstrPlaylistComboSearch, 5, 4);
+		MELSALIO.Controls.Strips.Common.ResizeStripItem (playlistToolStripPosition, tstrPlaylistTrackPosition, 0, 4);
 	}
 	
 	private void OpenDroppedItems(object sender, object e) {
@@ -1696,13 +1690,13 @@ public sealed class MainForm : Form, IWindowListener
 				// An empty drop list does nothing.
 				if (list.Count < 1) return;
 				PreformOpenDialog(sender, list);
-			} else if (e.GetType() == typeof(Playlist)) {
+			} else if (e.GetType() == typeof(MediaItems)) {
 				// A playlist dropped on the library is queued, while one dropped on the player
 				// replaces the library and plays. Drops on other targets are ignored.
 				if (sender == libraryView) {
-					libraryView.AddPlaylist((Playlist)e, false, (libraryView.GetItemCount() < 1));
+					libraryView.OnPlaylistAddItems((MediaItems)e, (libraryView.MediaItemsCount < 1), false);
 				} else if (sender == playerView) {
-					libraryView.AddPlaylist((Playlist)e, true, true);
+					libraryView.OnPlaylistAddItems((MediaItems)e, true, true);
 				}
 			}
 		} catch { }
@@ -1730,8 +1724,9 @@ public sealed class MainForm : Form, IWindowListener
 				location.X = this.Bounds.Left + this.Bounds.Width / 2;
 				location.Y = this.Bounds.Top + this.Bounds.Height / 2;
 			}
-			Process proc = ProcessLauncher.Launch(externalToolPath, SettingsHost.Current.ExternalToolOptions, location, false);
+			Process proc = ProcessLauncher.Launch(externalToolPath, string.Empty, location, false);
 			if (proc != null) externalToolProcesses.Add (proc);
 		} catch { }
 	}
+}
 }

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MELSALIO.Classes.Localization;
+using MELSALIO.MediaPlayer.Classes;
+using MELSALIO.MediaPlayer.Forms;
+using MELSALIO.MediaPlayer.Views;
+using Xunit;
+using SplitContainer = MELSALIO.Controls.SplitContainer;
+
+namespace MELSALIO.Tests
+{
+	/// <summary>
+	/// The main window as the player's Main starts it. Under the test host the program's files
+	/// (options, library, playlist) sit beside the host's executable, so each test removes them.
+	/// </summary>
+	public class MainFormTests : IDisposable
+	{
+		readonly string m_sFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "MainFormTests-" + Guid.NewGuid().ToString("N"))).FullName;
+		readonly string[] m_arStateFiles = { ".Options", ".MediaLibrary", ".Playlist.m3u" };
+
+		public MainFormTests()
+		{
+			DeleteStateFiles();
+			Options.Main = new Options();
+		}
+
+		public void Dispose()
+		{
+			DeleteStateFiles();
+			Localizer.Main.Windows.RemoveAll(w => w is FormMain);
+			Options.Main = new Options();
+			Directory.Delete(m_sFolder, true);
+		}
+
+		void DeleteStateFiles()
+		{
+			foreach (string sExt in m_arStateFiles) File.Delete(Application.ExecutablePath + sExt);
+		}
+
+		static T Field<T>(object oForm, string sName)
+		{
+			return (T)typeof(FormMain).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm);
+		}
+
+		/// <summary>
+		/// Silent 8 kHz, 8-bit mono WAV files of the given length.
+		/// </summary>
+		List<string> Wavs(int nMilliseconds, params string[] arNames)
+		{
+			List<string> arPaths = new List<string>();
+			foreach (string sName in arNames)
+			{
+				string sPath = Path.Combine(m_sFolder, sName + ".wav");
+				int nBytes = 8 * nMilliseconds;
+				using (BinaryWriter w = new BinaryWriter(File.Create(sPath)))
+				{
+					w.Write("RIFF".ToCharArray()); w.Write(36 + nBytes); w.Write("WAVEfmt ".ToCharArray());
+					w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+					w.Write("data".ToCharArray()); w.Write(nBytes); w.Write(new byte[nBytes]);
+				}
+				arPaths.Add(sPath);
+			}
+			return arPaths;
+		}
+
+		/// <summary>
+		/// What follows the open dialog's OK: the chosen files go to the library and the playlist.
+		/// </summary>
+		static void Open(FormMain oForm, object oSender, List<string> arFiles)
+		{
+			typeof(FormMain).GetMethod("PreformOpenDialog", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oForm, new object[] { oSender, arFiles });
+		}
+
+		static bool WaitFor(Func<bool> fDone, int nMilliseconds)
+		{
+			DateTime tEnd = DateTime.Now.AddMilliseconds(nMilliseconds);
+			while (!fDone() && DateTime.Now < tEnd)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			return fDone();
+		}
+
+		/// <summary>
+		/// Runs the player's Main; each step runs once the main window is up, on the window's
+		/// message loop, and the last one closes the window.
+		/// </summary>
+		static void RunMain(params Action<FormMain>[] arSteps)
+		{
+			int nStep = 0;
+			using (Timer oTimer = new Timer { Interval = 100 })
+			{
+				oTimer.Tick += delegate {
+					FormMain oForm = Application.OpenForms.OfType<FormMain>().FirstOrDefault();
+					if (null == oForm || !oForm.Visible || nStep >= arSteps.Length) return;
+					oTimer.Stop();
+					try { arSteps[nStep++](oForm); }
+					finally { if (nStep < arSteps.Length) oTimer.Start(); else oForm.Close(); }
+				};
+				oTimer.Start();
+				Type oMain = typeof(FormMain).Assembly.GetType("MELSALIO.MediaPlayer.Applications.MediaPlayer");
+				oMain.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+			}
+		}
+
+		[Fact]
+		public void StartShowsTheMainWindowWithItsThreeViews()
+		{
+			List<Control> arParents = new List<Control>(), arPanels = new List<Control>();
+			bool bRegistered = false;
+
+			RunMain(f => {
+				SplitContainer oBase = Field<SplitContainer>(f, "playlistBaseSplit"), oMain = Field<SplitContainer>(f, "playlistSplitMain");
+				arParents.AddRange(new Control[] { Field<ViewLibrary>(f, "fileListPanel").Parent, Field<ViewPlaylist>(f, "libraryView").Parent, Field<ViewPlayer>(f, "playerView").Parent });
+				arPanels.AddRange(new Control[] { oBase.Panel1, oMain.Panel1, oMain.Panel2 });
+				bRegistered = Localizer.Main.Windows.Contains(f);
+			});
+
+			Assert.Equal(arPanels, arParents);
+			Assert.True(bRegistered);
+			Assert.True(File.Exists(Application.ExecutablePath + ".Options"));
+		}
+
+		[Fact]
+		public void OpenedFilesFillThePlaylistPlayAndMoveOnAtTheEnd()
+		{
+			List<string> arFiles = Wavs(600, "first", "second");
+			using (FormMain oForm = new FormMain())
+			{
+				oForm.Show();
+				ViewPlaylist oPlaylist = Field<ViewPlaylist>(oForm, "libraryView");
+				ViewPlayer oPlayer = Field<ViewPlayer>(oForm, "playerView");
+
+				Open(oForm, Field<ToolStripMenuItem>(oForm, "openFileMenuItem"), arFiles);
+
+				Assert.True(WaitFor(() => oPlayer.MediaPlayer.CurrentFile == arFiles[0] && oPlayer.MediaPlayer.Position > 0, 3000));
+				Assert.Equal(2, oPlaylist.MediaItemsCount);
+				Assert.True(WaitFor(() => oPlayer.MediaPlayer.CurrentFile == arFiles[1], 3000));
+				oForm.Close();
+			}
+		}
+
+		[Fact]
+		public void OptionsLibraryAndPlaylistWrittenAtCloseComeBackAtTheNextStart()
+		{
+			List<string> arFiles = Wavs(20000, "one", "two");
+			Rectangle rBounds = new Rectangle(40, 30, 700, 520);
+
+			RunMain(f => {
+				Open(f, Field<ViewLibrary>(f, "fileListPanel"), arFiles);
+				f.Bounds = rBounds;
+				Field<SplitContainer>(f, "playlistBaseSplit").SetSplitter(30);
+				Field<ToolStripItem>(f, "tstrPlaylistComboSearch").Text = "two";
+			}, f => {
+				// The filter text reaches the search history after its 0.5 s pause.
+				WaitFor(() => Options.Main.LibraryFilters.Length > 0 || Field<List<string>>(f, "SearchStrings").Count > 0, 2000);
+			});
+
+			Assert.Equal(arFiles, File.ReadAllLines(Application.ExecutablePath + ".MediaLibrary").Select(s => s.Split('\t')[0]).ToArray());
+			Assert.Equal(arFiles, File.ReadAllLines(Application.ExecutablePath + ".Playlist.m3u").Where(s => !s.StartsWith("#")).ToArray());
+
+			Options.Main = new Options();
+			Rectangle rBoundsRead = Rectangle.Empty;
+			double dSplitter = 0;
+			int nLibrary = 0, nPlaylist = 0;
+			string sHistory = null;
+			RunMain(f => {
+				WaitFor(() => Field<ViewPlaylist>(f, "libraryView").MediaItemsCount == 2, 2000);
+				rBoundsRead = f.Bounds;
+				dSplitter = Field<SplitContainer>(f, "playlistBaseSplit").GetSplitter();
+				nLibrary = typeof(ViewLibrary).GetField("m_oLibrary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Field<ViewLibrary>(f, "fileListPanel")) is MediaLibrary oLibrary ? oLibrary.Count : -1;
+				nPlaylist = Field<ViewPlaylist>(f, "libraryView").MediaItemsCount;
+				sHistory = string.Join("|", Field<List<string>>(f, "SearchStrings"));
+			});
+
+			Assert.Equal(rBounds, rBoundsRead);
+			Assert.InRange(dSplitter, 29, 31);
+			Assert.Equal(2, nLibrary);
+			Assert.Equal(2, nPlaylist);
+			Assert.Equal("two", sHistory);
+		}
+	}
+}

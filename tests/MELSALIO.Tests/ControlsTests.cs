@@ -136,5 +136,30 @@ namespace MELSALIO.Tests
 			Assert.Equal(32767, Volume.GetVolume());
 			Assert.Equal("50%", oVolume.Text);
 		}
+	
+		[Fact]
+		public void SearchDropDownStaysOpenWhileTheCursorIsOnItsButton()
+		{
+			using (Form oForm = new Form())
+			{
+				ToolStrip oStrip = new ToolStrip();
+				MELSALIO.Controls.Strips.ToolStripDropDownButton oButton = new MELSALIO.Controls.Strips.ToolStripDropDownButton { Text = "Search", Control = new TextBox() };
+				oStrip.Items.Add(oButton);
+				oForm.Controls.Add(oStrip);
+				oForm.Show();
+				MethodInfo oClosing = oButton.GetType().GetMethod("DropDown_Closing", BindingFlags.Instance | BindingFlags.NonPublic);
+				Rectangle rcButton = oStrip.RectangleToScreen(oButton.Bounds);
+
+				ToolStripDropDownClosingEventArgs e = new ToolStripDropDownClosingEventArgs(ToolStripDropDownCloseReason.AppFocusChange);
+				Cursor.Position = new Point(rcButton.Left + 2, rcButton.Top + 2);
+				oClosing.Invoke(oButton, new object[] { oButton.DropDown, e });
+				Assert.True(e.Cancel);
+
+				e = new ToolStripDropDownClosingEventArgs(ToolStripDropDownCloseReason.AppFocusChange);
+				Cursor.Position = new Point(rcButton.Right + 50, rcButton.Bottom + 50);
+				oClosing.Invoke(oButton, new object[] { oButton.DropDown, e });
+				Assert.False(e.Cancel);
+			}
+		}
 	}
 }

@@ -64,7 +64,8 @@ namespace MELSALIO.Controls.Strips {
 		}
 		
 		/// <summary>
-		/// Because Cancel is set to false on every path, the drop-down always closes.
+		/// The drop-down stays open only when focus leaves the application while the cursor,
+		/// with no button pressed, is still over this button.
 		/// </summary>
 		private void DropDown_Closing(object sender, ToolStripDropDownClosingEventArgs e) {
 			e.Cancel = false;
@@ -72,7 +73,7 @@ namespace MELSALIO.Controls.Strips {
 				(Control.MouseButtons != MouseButtons.None))	return;
 
 			Point	ptCursor		= Cursor.Position;
-			if (!this.Parent.RectangleToScreen(this.Bounds).Contains(ptCursor))	e.Cancel = false;
+			if (this.Parent.RectangleToScreen(this.Bounds).Contains(ptCursor))	e.Cancel = true;
 		}
 
 		private void UpdateBackColor() {

@@ -1142,13 +1142,17 @@ public sealed class FormMain : Form, ILocalizeWindow
 		if (folderBrowserDialog1.ShowDialog() != DialogResult.OK) return;
 		System.IO.Directory.SetCurrentDirectory (folderBrowserDialog1.SelectedPath);
 		
+		string Caption = ResourceStrings.Get(668184773);
 		MELSALIO.IO.File.Searching.FormFileSearching dlg = new MELSALIO.IO.File.Searching.FormFileSearching();
 		
+		dlg.Text = Caption;
 		dlg.Search (folderBrowserDialog1.SelectedPath, Players.MediaPlayer.c_sFilterAUDIO + Players.MediaPlayer.c_sFilterVIDEO + Players.MediaPlayer.c_sFilterSWF + Players.MediaPlayer.c_sFilterFLV + Players.MediaPlayer.c_sFilterDVD);
 		dlg.ShowDialog();
-		// If the first search finds no media files, the folder is searched once more for
-		// playlists. A second empty result abandons the open.
+		// If the first search finds no media files, it is shown once more with a different
+		// caption, searching the folder for playlists, as a drop does. A second empty result
+		// abandons the open.
 		if (dlg.Files == null || dlg.Files.Count < 1) {
+			dlg.Text = ResourceStrings.Get(668186245);
 			dlg.Search (folderBrowserDialog1.SelectedPath, Players.MediaPlayer.c_sFilterPLAYLIST);
 			dlg.ShowDialog();
 		}
@@ -1159,7 +1163,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 	private void TrackChanged(object sender, EventArgs e) {
 		try {
 			if (sender == null) {
-				playerView.MediaPlayer.Close();
+				playerView.OnPlayerOpenFile(string.Empty, 0d);
 			} else if (sender.GetType() == typeof(string)) {
 				playerView.OnPlayerOpenFile((string)sender, 0d);
 			} else if (sender.GetType() == typeof(ParamsPlayerOpen)) {

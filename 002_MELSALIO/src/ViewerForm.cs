@@ -340,6 +340,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
     /// </summary>
     private void InitializeComponent()
     {
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormFullScreen));
         this.transportToolStrip = new ToolStripCustom();
         this.previousToolStripButton = new System.Windows.Forms.ToolStripButton();
         this.playToolStripButton = new System.Windows.Forms.ToolStripButton();
@@ -501,6 +502,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         this.ClientSize = new System.Drawing.Size(566, 264);
         this.Controls.Add(this.videoWindowPanel);
         this.Controls.Add(this.transportToolStrip);
+        this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.Get(668173954))));
         this.Name = ResourceStrings.Get(668204875);
         this.ShowInTaskbar = false;
         this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;

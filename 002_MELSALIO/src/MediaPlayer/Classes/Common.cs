@@ -8,12 +8,12 @@ namespace MELSALIO.MediaPlayer.Classes {
 	/// Time, size, search and file type helpers shared by the views, the strips and the loaders.
 	/// </summary>
 	public class Common {
-		private const string c_sFilterPlaylist	= "*.pls;*.m3u;*.wpl;*.xspf;*.asx;*.wvx;*.wax;";
-		private const string c_sFilterSwf		= "*.swf;";
-		private const string c_sFilterFlv		= "*.flv;";
-		private const string c_sFilterDvd		= "*.vob;*.ifo;";
-		private const string c_sFilterAudio		= "*.cda;*.wav;*.mp3;*.mid;*.midi;*.rmi;*.mpa;*.mp2;*.wma;*.aif;*.aiff;*.aifc;*.aic;*.au;*.snd;*.kar;*.ac3;*.gsm;*.aac;*.alac;*.als;*.ape;*.flac;*.m4a;*.mac;*.mpc;*.tta;*.wv;*.it;*.mo3;*.mod;*.mtm;*.s3m;*.s3d;*.umx;*.xm;*.ogg;";
-		private const string c_sFilterVideo		= "*.avi;*.mpg;*.mpe;*.mpeg;*.wmv;*.asf;*.mov;*.dv;*.dv-avi;*.dvr-ms;*.m1v;*.mp2v;*.mpv2;*.wm;*.wmx;*.wmd;*.wmz;*.divx;*.xvid;*.dat;*.ogm;*.mts;*.m2ts;*.ts;*.tp;*.tsbuffer;*.mp4;*.3gp;*.h264;";
+		private const string c_sFilterPlaylist	= MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterPLAYLIST;
+		private const string c_sFilterSwf		= MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterSWF;
+		private const string c_sFilterFlv		= MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterFLV;
+		private const string c_sFilterDvd		= MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterDVD;
+		private const string c_sFilterAudio		= MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterAUDIO;
+		private const string c_sFilterVideo		= MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterVIDEO;
 
 		/// <summary>
 		/// Milliseconds passed since the given DateTime ticks; a start of 0 gives a huge value.

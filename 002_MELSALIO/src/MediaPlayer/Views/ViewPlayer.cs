@@ -625,7 +625,6 @@ namespace MELSALIO.MediaPlayer.Views
             try
             {
                 m_oFormCompact = new FormCompactSmall();
-                m_oFormCompact.Text = "MELSALIO-MediaPlayer";
                 m_oFormCompact.Icon = Resources.SE_MediaPlayer_Main;
                 m_oFormCompact.TopMost = true;
                 m_oFormCompact.RequestPlaylistPrev += OnPlayerPrevious;
@@ -640,6 +639,7 @@ namespace MELSALIO.MediaPlayer.Views
             }
             catch {}
 
+            if (null != m_oFormCompact) m_oFormCompact.Dispose();
             m_oFormCompact = null;
             if (null != oForm) oForm.Visible = true;
         }

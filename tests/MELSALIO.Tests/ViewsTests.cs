@@ -84,6 +84,7 @@ namespace MELSALIO.Tests
 
 					// Nothing is open, so the player's part is 0 and the row stays.
 					oPlayer.OnPlayerOptionsSave(null, EventArgs.Empty);
+					oPlayer.OnPlayerClose();
 					Assert.Equal(2.0, Options.Main.PlaylistMediaPosition);
 				}
 			}

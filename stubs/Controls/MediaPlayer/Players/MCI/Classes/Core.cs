@@ -1,13 +1,14 @@
 // Stand-in for winmm's MCI (Players/MCI/Classes/Core.cs, mciSendString), compiled off Windows, where winmm
 // cannot be called. It takes the command strings that File, Player and Volume send and keeps one device per
 // alias, as MCI does per process: "open" reads the length from the file (a WAV's RIFF header, an MP3's
-// frames), the position runs by the clock while the device plays, and pause, stop, seek and close act on
-// it. Nothing is heard.
+// frame header, in whole seconds), the position runs by the clock while the device plays, and pause, stop,
+// seek and close act on it. Nothing is heard.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Globalization;
+using MELSALIO.MediaPlayer.Classes.MP3;
 
 namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
 {
@@ -125,7 +126,12 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             if (m_oDevices.ContainsKey(strName)) return MCIERR_DUPLICATE_ALIAS;
             if (!System.IO.File.Exists(strPath)) return MCIERR_FILE_NOT_FOUND;
             double dLength = GetLengthWAV(strPath);
-            if (dLength <= 0) dLength = GetLengthMP3(strPath);
+            if (dLength <= 0)
+            {
+                MP3Header oMP3 = new MP3Header();
+                oMP3.ReadMP3Information(strPath);
+                dLength = oMP3.intLength * 1000.0;
+            }
             if (dLength <= 0) return MCIERR_INVALID_FILE;
 
             Device oDevice = new Device();
@@ -164,48 +170,6 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
                 }
             }
             return 0;
-        }
-
-        private static readonly int[,] c_arBitrates = new int[,] {
-            { 32, 64, 96, 128, 160, 192, 224, 256, 288, 320, 352, 384, 416, 448 },    // MPEG-1 layer I
-            { 32, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320, 384 },       // MPEG-1 layer II
-            { 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320 },        // MPEG-1 layer III
-            { 32, 48, 56, 64, 80, 96, 112, 128, 144, 160, 176, 192, 224, 256 },       // MPEG-2/2.5 layer I
-            { 8, 16, 24, 32, 40, 48, 56, 64, 80, 96, 112, 128, 144, 160 } };          // MPEG-2/2.5 layers II, III
-        private static readonly int[] c_arSampleRates = new int[] { 44100, 48000, 32000 };
-
-        /// <summary>
-        /// Milliseconds summed over the MPEG audio frames, after any ID3v2 tag. A frame counts only
-        /// when the next one follows right after it. 0 when no frame is found.
-        /// </summary>
-        private static double GetLengthMP3(string strPath)
-        {
-            byte[] d = System.IO.File.ReadAllBytes(strPath);
-            int i = 0;
-            if (d.Length >= 10 && 'I' == d[0] && 'D' == d[1] && '3' == d[2])
-                i = 10 + ((d[6] & 0x7f) << 21 | (d[7] & 0x7f) << 14 | (d[8] & 0x7f) << 7 | (d[9] & 0x7f)) + ((d[5] & 0x10) != 0 ? 10 : 0);
-
-            double dLength = 0;
-            for (; i + 4 <= d.Length; i++)
-            {
-                if (0xFF != d[i] || 0xE0 != (d[i + 1] & 0xE0)) continue;
-                int nVersion = (d[i + 1] >> 3) & 3;     // 3: MPEG-1, 2: MPEG-2, 0: MPEG-2.5
-                int nLayer = 4 - ((d[i + 1] >> 1) & 3); // 1 to 3; 4 is reserved
-                int nBitrate = d[i + 2] >> 4;
-                int nRate = (d[i + 2] >> 2) & 3;
-                if (1 == nVersion || 4 == nLayer || 0 == nBitrate || 15 == nBitrate || 3 == nRate) continue;
-
-                int nSampleRate = c_arSampleRates[nRate] / (3 == nVersion ? 1 : (2 == nVersion ? 2 : 4));
-                int nBits = 1000 * c_arBitrates[3 == nVersion ? nLayer - 1 : (1 == nLayer ? 3 : 4), nBitrate - 1];
-                int nPadding = (d[i + 2] >> 1) & 1;
-                int nSamples = (1 == nLayer) ? 384 : ((3 == nLayer && 3 != nVersion) ? 576 : 1152);
-                int nSize = (1 == nLayer) ? (12 * nBits / nSampleRate + nPadding) * 4 : nSamples / 8 * nBits / nSampleRate + nPadding;
-                if (i + nSize + 1 < d.Length && (0xFF != d[i + nSize] || 0xE0 != (d[i + nSize + 1] & 0xE0))) continue;
-
-                dLength += 1000.0 * nSamples / nSampleRate;
-                i += nSize - 1;
-            }
-            return dLength;
         }
 
         private string m_strLastCommand = "";

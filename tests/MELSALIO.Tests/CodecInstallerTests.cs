@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
 using Xunit;
+using static MELSALIO.Tests.TestMedia;
 using Installer::MELSALIO.Classes.MediaCodecs;
 using FormCodecs = Installer::MELSALIO.CodecInstaller.FormCodecs;
 using Localizer = Installer::MELSALIO.Classes.Localization.Localizer;
@@ -47,11 +48,6 @@ namespace MELSALIO.Tests
 			File.Delete(m_sVideo);
 			File.Delete(m_sAudio);
 			Registry.ClassesRoot.DeleteSubKeyTree("CLSID", false);
-		}
-
-		static T Field<T>(object oForm, string sName)
-		{
-			return (T)oForm.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm);
 		}
 
 		static string[] Rows(FormCodecs oForm)

@@ -9,6 +9,7 @@ using MELSALIO.Controls.Strips.Controls;
 using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Controls;
 using Xunit;
+using static MELSALIO.Tests.TestMedia;
 
 namespace MELSALIO.Tests
 {
@@ -101,14 +102,7 @@ namespace MELSALIO.Tests
 		[Fact]
 		public void SeekReleaseMovesThePlayer()
 		{
-			// Two seconds of 8 kHz, 8-bit mono silence.
-			string sPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wav");
-			using (BinaryWriter w = new BinaryWriter(File.Create(sPath)))
-			{
-				w.Write("RIFF".ToCharArray()); w.Write(36 + 16000); w.Write("WAVEfmt ".ToCharArray());
-				w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
-				w.Write("data".ToCharArray()); w.Write(16000); w.Write(new byte[16000]);
-			}
+			string sPath = WriteWav(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wav"), 2000);
 			MELSALIO.Controls.MediaPlayer.Players.MediaPlayer oPlayer = new MELSALIO.Controls.MediaPlayer.Players.MediaPlayer();
 			try
 			{

@@ -10,6 +10,7 @@ using MELSALIO.MediaPlayer.Forms;
 using MELSALIO.MediaPlayer.Forms.Compacts;
 using MELSALIO.MediaPlayer.Views;
 using Xunit;
+using static MELSALIO.Tests.TestMedia;
 
 namespace MELSALIO.Tests
 {
@@ -33,11 +34,6 @@ namespace MELSALIO.Tests
 			Directory.Delete(m_sDir, true);
 		}
 
-		private static object Field(object oObject, string sName)
-		{
-			return oObject.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oObject);
-		}
-
 		// Runs oAction once the modal window of type T shows; what it throws is kept for the test.
 		private static Func<Exception> WhenShown<T>(Action<T> oAction) where T : Form
 		{
@@ -58,35 +54,21 @@ namespace MELSALIO.Tests
 			return () => oError;
 		}
 
-		private string WriteAvi()
-		{
-			// An AVI's main header: 40 frames of 40000 microseconds.
-			string sPath = Path.Combine(m_sDir, "clip.avi");
-			using (BinaryWriter w = new BinaryWriter(File.Create(sPath)))
-			{
-				w.Write("RIFF".ToCharArray()); w.Write(4 + 12 + 64); w.Write("AVI LIST".ToCharArray()); w.Write(4 + 64);
-				w.Write("hdrlavih".ToCharArray()); w.Write(56);
-				foreach (int n in new[] { 40000, 0, 0, 0, 40, 0, 1, 0, 320, 240 }) w.Write(n);
-				w.Write(new byte[16]);
-			}
-			return sPath;
-		}
-
 		[Fact]
 		public void FullScreenButtonsDriveThePlayerAndLeavingPutsItBack()
 		{
 			List<object> arNotices = new List<object>();
 			m_oView.RequestPlayerFullscreen += delegate(object sender, EventArgs e) { arNotices.Add(sender); };
-			Assert.True(m_oView.OnPlayerOpenFile(WriteAvi(), 0));
+			Assert.True(m_oView.OnPlayerOpenFile(WriteAvi(Path.Combine(m_sDir, "clip.avi")), 0));
 			MELSALIO.Controls.MediaPlayer.Players.MediaPlayer oPlayer = m_oView.MediaPlayer;
 
 			Func<Exception> oError = WhenShown<FormFullScreen>(oForm =>
 			{
 				Assert.Same(oForm, oPlayer.Parent);
 				Assert.True(m_oView.IsFullscreen);
-				((ToolStripButton)Field(oForm, "pauseToolStripButton")).PerformClick();
+				Field<ToolStripButton>(oForm, "pauseToolStripButton").PerformClick();
 				Assert.True(oPlayer.IsPaused);
-				((ToolStripButton)Field(oForm, "exitFullScreenToolStripButton")).PerformClick();
+				Field<ToolStripButton>(oForm, "exitFullScreenToolStripButton").PerformClick();
 			});
 			m_oView.OnPlayerFullscreen(null, null);
 
@@ -102,7 +84,7 @@ namespace MELSALIO.Tests
 			Options.Main.CompactSkin = "missing.png";
 			Options.Main.CompactLeft = 123;
 			Options.Main.CompactTop = 45;
-			Assert.True(m_oView.OnPlayerOpenFile(WriteAvi(), 0));
+			Assert.True(m_oView.OnPlayerOpenFile(WriteAvi(Path.Combine(m_sDir, "clip.avi")), 0));
 			Assert.True(m_oView.MediaPlayer.Pause());
 
 			Func<Exception> oError = WhenShown<FormCompactSmall>(oForm =>
@@ -154,7 +136,7 @@ namespace MELSALIO.Tests
 				{
 					foreach (string sPage in new[] { "m_oConfigMain", "m_oConfigFormat", "m_oConfigMessages" })
 					{
-						Control oPage = (Control)Field(oForm, sPage);
+						Control oPage = Field<Control>(oForm, sPage);
 						foreach (Control oControl in ((Control)oPage.Controls[0]).Controls)
 						{
 							CheckBox oCheck = oControl as CheckBox;
@@ -166,7 +148,7 @@ namespace MELSALIO.Tests
 								if (!arBefore[i].Equals(arFields[i].GetValue(Options.Main))) arWritten.Add(arFields[i].Name);
 						}
 					}
-					ComboBox oSkins = (ComboBox)Field(Field(oForm, "m_oConfigFormat"), "comboBoxCompactSkin");
+					ComboBox oSkins = Field<ComboBox>(Field<object>(oForm, "m_oConfigFormat"), "comboBoxCompactSkin");
 					oSkins.SelectedIndex = 1;
 					Assert.Equal("FormsTests.png", Options.Main.CompactSkin);
 					oSkins.SelectedIndex = 0;
@@ -195,7 +177,7 @@ namespace MELSALIO.Tests
 				{
 					Localizer.Main.Windows.Add(oForm);
 					Localizer.Main.Windows.Add(oAbout);
-					ComboBox oLanguages = (ComboBox)Field(Field(oForm, "m_oConfigMain"), "comboBoxLanguage");
+					ComboBox oLanguages = Field<ComboBox>(Field<object>(oForm, "m_oConfigMain"), "comboBoxLanguage");
 					oLanguages.SelectedItem = "FormsTests";
 
 					Assert.Equal("FormsTests", Options.Main.Language);

@@ -10,6 +10,7 @@ using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Forms;
 using MELSALIO.MediaPlayer.Views;
 using Xunit;
+using static MELSALIO.Tests.TestMedia;
 using SplitContainer = MELSALIO.Controls.SplitContainer;
 
 namespace MELSALIO.Tests
@@ -42,29 +43,13 @@ namespace MELSALIO.Tests
 			foreach (string sExt in m_arStateFiles) File.Delete(Application.ExecutablePath + sExt);
 		}
 
-		static T Field<T>(object oForm, string sName)
-		{
-			return (T)typeof(FormMain).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oForm);
-		}
-
 		/// <summary>
 		/// Silent 8 kHz, 8-bit mono WAV files of the given length.
 		/// </summary>
 		List<string> Wavs(int nMilliseconds, params string[] arNames)
 		{
 			List<string> arPaths = new List<string>();
-			foreach (string sName in arNames)
-			{
-				string sPath = Path.Combine(m_sFolder, sName + ".wav");
-				int nBytes = 8 * nMilliseconds;
-				using (BinaryWriter w = new BinaryWriter(File.Create(sPath)))
-				{
-					w.Write("RIFF".ToCharArray()); w.Write(36 + nBytes); w.Write("WAVEfmt ".ToCharArray());
-					w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
-					w.Write("data".ToCharArray()); w.Write(nBytes); w.Write(new byte[nBytes]);
-				}
-				arPaths.Add(sPath);
-			}
+			foreach (string sName in arNames) arPaths.Add(WriteWav(Path.Combine(m_sFolder, sName + ".wav"), nMilliseconds));
 			return arPaths;
 		}
 

@@ -1,10 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static MELSALIO.Tests.TestMedia;
 
 namespace MELSALIO.Tests
 {
@@ -36,24 +36,10 @@ namespace MELSALIO.Tests
 			}
 		}
 
-		private string WriteFile(string strName, params object[] arParts)
-		{
-			string strPath = Path.Combine(m_strDir, strName);
-			using (BinaryWriter oWriter = new BinaryWriter(File.Create(strPath)))
-				foreach (object oPart in arParts)
-				{
-					if (oPart is string) oWriter.Write(Encoding.ASCII.GetBytes((string)oPart));
-					else if (oPart is byte[]) oWriter.Write((byte[])oPart);
-					else oWriter.Write((int)oPart);
-				}
-			return strPath;
-		}
-
 		[Fact]
 		public void WavPlaysPausesResumesSeeksAndEnds()
 		{
-			// 2 seconds of 8 kHz, 8-bit mono PCM
-			string strWav = WriteFile("tone.wav", "RIFF", 36 + 16000, "WAVEfmt ", 16, new byte[] { 1, 0, 1, 0 }, 8000, 8000, new byte[] { 1, 0, 8, 0 }, "data", 16000, new byte[16000]);
+			string strWav = WriteWav(Path.Combine(m_strDir, "tone.wav"), 2000);
 			int nEnded = 0;
 			m_oPlayer.PlayEnded += delegate { nEnded++; };
 
@@ -84,8 +70,7 @@ namespace MELSALIO.Tests
 		[Fact]
 		public void AviOpensWithItsDurationAndPlays()
 		{
-			// An AVI's main header: 40 frames of 40000 microseconds
-			string strAvi = WriteFile("clip.avi", "RIFF", 4 + 12 + 64, "AVI LIST", 4 + 64, "hdrlavih", 56, 40000, 0, 0, 0, 40, 0, 1, 0, 320, 240, new byte[16]);
+			string strAvi = WriteAvi(Path.Combine(m_strDir, "clip.avi"));
 
 			Assert.True(m_oPlayer.Open(strAvi));
 			Assert.Equal(1600, m_oPlayer.Duration);
@@ -97,7 +82,9 @@ namespace MELSALIO.Tests
 		[Fact]
 		public void FileNoEngineTakesIsNotOpened()
 		{
-			Assert.False(m_oPlayer.Open(WriteFile("notes.mp3", "plain text, neither sound nor video")));
+			string strText = Path.Combine(m_strDir, "notes.mp3");
+			File.WriteAllText(strText, "plain text, neither sound nor video");
+			Assert.False(m_oPlayer.Open(strText));
 			Assert.False(m_oPlayer.IsValid);
 		}
 	}

@@ -1,21 +1,16 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Controls;
 using MELSALIO.MediaPlayer.Views;
 using Xunit;
+using static MELSALIO.Tests.TestMedia;
 
 namespace MELSALIO.Tests
 {
 	public class ViewsTests
 	{
-		static T Field<T>(object oObject, string sName)
-		{
-			return (T)oObject.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oObject);
-		}
-
 		static MediaItems Items(string sPrefix, int nCount)
 		{
 			MediaItems arItems = new MediaItems();

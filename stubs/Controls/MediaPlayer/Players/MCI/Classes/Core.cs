@@ -13,8 +13,7 @@ using MELSALIO.MediaPlayer.Classes.MP3;
 namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
 {
     /// <summary>
-    /// Thin wrapper over mciSendString. It records the last command and its error code for
-    /// diagnostics.
+    /// Thin wrapper over mciSendString.
     /// </summary>
     public class Core
     {
@@ -172,25 +171,13 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             return 0;
         }
 
-        private string m_strLastCommand = "";
-        private long m_nLastError = 0;
-
-        // Properties
-
-        public string LastCommand { get { return m_strLastCommand; } }
-        public long LastError { get { return m_nLastError; } }
-        public bool Success { get { return (0 == m_nLastError); } }
-
-
         // Methods
 
         public bool Send(string strCommand)
         {
             try
             {
-                m_strLastCommand = strCommand;
-                m_nLastError = mciSendString(strCommand, null);
-                return (m_nLastError == 0);
+                return (mciSendString(strCommand, null) == 0);
             }
             catch
             {
@@ -202,7 +189,6 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
         {
             try
             {
-                m_strLastCommand = strCommand;
                 StringBuilder sbReturn = new StringBuilder(128);
                 mciSendString(strCommand, sbReturn);
                 return ulong.TryParse(sbReturn.ToString(), NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out nValue);

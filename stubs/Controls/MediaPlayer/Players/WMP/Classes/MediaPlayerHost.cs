@@ -139,10 +139,6 @@ namespace MELSALIO.Controls.MediaPlayer.Players.WMP.Classes
                 if (PlayStates.wmppsPlaying != (PlayStates)playState) return m_dStart;
                 return Math.Min(m_dStart + (DateTime.UtcNow - m_oStarted).TotalMilliseconds, m_dDuration);
             }
-            set
-            {
-                this.Seek(value);
-            }
         }
 
         public double Duration { get { return m_dDuration; } }

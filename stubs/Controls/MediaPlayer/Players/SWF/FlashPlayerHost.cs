@@ -13,52 +13,23 @@ namespace MELSALIO.Controls.MediaPlayer.Players.SWF
     {
         public class FlashPlayerHost : Control
         {
-            public event FlashCallHandler FlashCall = null;
-
             public void RaiseFlashCall(string sRequest)
             {
-                if (null == FlashCall)
-                    return;
-
-                FlashCall(sRequest);
             }
-
-            public event FSCommandHandler FSCommand = null;
 
             public void RaiseFSCommand(string sCommand, string sArgs)
             {
-                if (null == FSCommand)
-                    return;
-
-                FSCommand(sCommand, sArgs);
             }
-
-            public event OnProgressHandler OnProgress = null;
 
             public void RaiseOnProgress(int nPercentDone)
             {
-                if (null == OnProgress)
-                    return;
-
-                OnProgress(nPercentDone);
             }
-
-            public event OnReadyStateChangeHandler OnReadyStateChange = null;
 
             public void RaiseOnReadyStateChange(int nNewState)
             {
-                if (null == OnReadyStateChange)
-                    return;
-
-                OnReadyStateChange(nNewState);
             }
 
             public static string[] c_strGIUDs = new String[] { "D27CDB6E-AE6D-11CF-96B8-444553540000" };
-
-            public delegate void FSCommandHandler(string sCommand, string sArgs);
-            public delegate void FlashCallHandler(string sRequest);
-            public delegate void OnProgressHandler(int nPercentDone);
-            public delegate void OnReadyStateChangeHandler(int nNewState);
 
             private string m_strMovie = null;
 

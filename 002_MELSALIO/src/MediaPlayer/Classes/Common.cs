@@ -72,18 +72,17 @@ namespace MELSALIO.MediaPlayer.Classes {
 		}
 
 		/// <summary>
-		/// 3,407,872 gives "3.25 MB" and with bShowBytes "3.25 MB (3,407,872 bytes)"; bKilobytes
-		/// always counts in KB instead ("3,328 KB").
+		/// 3,407,872 gives "3.25 MB" and with bShowBytes "3.25 MB (3,407,872 bytes)". bKilobytes is
+		/// not read.
 		/// </summary>
 		public static string FileSizeToLongString(long nSize, bool bKilobytes, bool bShowBytes) {
 			NumberFormatInfo	oFormat	= NumberFormatInfo.InvariantInfo;
 			string	sText;
-			if (bKilobytes)					sText	= Math.Ceiling(nSize / 1024D).ToString("#,0", oFormat) + " KB";
-			else if (nSize < 1024)			sText	= nSize.ToString(oFormat) + " bytes";
+			if (nSize < 1024)				sText	= nSize.ToString(oFormat) + " bytes";
 			else if (nSize < 1048576)		sText	= (nSize / 1024D).ToString("0.00", oFormat) + " KB";
 			else if (nSize < 1073741824)	sText	= (nSize / 1048576D).ToString("0.00", oFormat) + " MB";
 			else							sText	= (nSize / 1073741824D).ToString("0.00", oFormat) + " GB";
-			if (bShowBytes && (bKilobytes || nSize >= 1024))
+			if (bShowBytes && nSize >= 1024)
 				sText	+= " (" + nSize.ToString("#,0", oFormat) + " bytes)";
 			return sText;
 		}

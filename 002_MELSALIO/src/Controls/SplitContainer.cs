@@ -48,8 +48,8 @@ namespace MELSALIO.Controls {
 		private System.Drawing.Color[]				m_arSplitterColors	= new System.Drawing.Color[4];
 
 		/// <summary>
-		/// With the line on, the splitter's two long edges are drawn in the first two colors; the
-		/// last two fill it with a gradient. Color.Empty leaves that part as it is.
+		/// With the line on, the splitter's two long edges are drawn in the first two colors;
+		/// Color.Empty leaves that edge as it is. The last two colors are not read.
 		/// </summary>
 		public void SetSplitterLine(bool bLine) {
 			m_bSplitterLine	= bLine;
@@ -65,10 +65,6 @@ namespace MELSALIO.Controls {
 			base.OnPaint(e);
 			System.Drawing.Rectangle	r	= SplitterRectangle;
 			if (r.Width < 1 || r.Height < 1) return;
-			if (!m_arSplitterColors[2].IsEmpty && !m_arSplitterColors[3].IsEmpty) {
-				using (LinearGradientBrush oBrush = new LinearGradientBrush(r, m_arSplitterColors[2], m_arSplitterColors[3], (Orientation == Orientation.Vertical) ? 0f : 90f))
-					e.Graphics.FillRectangle(oBrush, r);
-			}
 			if (!m_bSplitterLine) return;
 			for (int i = 0; i < 2; i++) {
 				if (m_arSplitterColors[i].IsEmpty) continue;

@@ -107,6 +107,8 @@ namespace MELSALIO.Tests
 			try
 			{
 				Assert.True(oPlayer.Open(sPath));
+				// Paused, the seek leaves the clock standing at the new place.
+				Assert.True(oPlayer.Pause());
 				ReleasedSeek oSeek = new ReleasedSeek { MediaPlayer = oPlayer, Width = 104 };
 				oSeek.Maximum = oPlayer.Duration;
 
@@ -125,10 +127,18 @@ namespace MELSALIO.Tests
 		[Fact]
 		public void VolumeReleaseSetsTheVolume()
 		{
-			ReleasedVolume oVolume = new ReleasedVolume { Width = 104 };
-			oVolume.Release(52);
-			Assert.Equal(32767, Volume.GetVolume());
-			Assert.Equal("50%", oVolume.Text);
+			int nVolume = Volume.GetVolume();
+			try
+			{
+				ReleasedVolume oVolume = new ReleasedVolume { Width = 104 };
+				oVolume.Release(52);
+				Assert.Equal(32767, Volume.GetVolume());
+				Assert.Equal("50%", oVolume.Text);
+			}
+			finally
+			{
+				Volume.SetVolume(nVolume);
+			}
 		}
 	
 		[Fact]

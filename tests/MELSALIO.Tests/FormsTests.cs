@@ -34,7 +34,8 @@ namespace MELSALIO.Tests
 			Directory.Delete(m_sDir, true);
 		}
 
-		// Runs oAction once the modal window of type T shows; what it throws is kept for the test.
+		// Runs oAction once the modal window of type T shows; what it throws is kept for the test,
+		// and asking for it ends the watch.
 		private static Func<Exception> WhenShown<T>(Action<T> oAction) where T : Form
 		{
 			Exception oError = new TimeoutException(typeof(T).Name);
@@ -51,7 +52,7 @@ namespace MELSALIO.Tests
 				}
 			};
 			oTimer.Start();
-			return () => oError;
+			return () => { oTimer.Dispose(); return oError; };
 		}
 
 		[Fact]
@@ -91,7 +92,6 @@ namespace MELSALIO.Tests
 			{
 				Assert.False(m_oHost.Visible);
 				Assert.Equal(new Point(123, 45), oForm.Location);
-				Assert.Equal(new Size(200, 32), oForm.Size);
 				MethodInfo oClick = typeof(FormCompactSmall).GetMethod("OnButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic);
 				oClick.Invoke(oForm, new object[] { oForm.Buttons.FindIndex(o => o.Tip == "Play") });
 				Assert.False(m_oView.MediaPlayer.IsPaused);

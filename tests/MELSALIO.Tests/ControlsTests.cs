@@ -26,14 +26,38 @@ namespace MELSALIO.Tests
 			}
 		}
 
-		class ReleasedSeek : ToolStripSeek
+		class ClickStrip : ToolStrip
 		{
-			public void Release(int nX) { OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, nX, 5, 0)); }
+			/// <summary>
+			/// Clicks the item nX pixels from its left edge as the mouse does: the cursor is there,
+			/// and the strip hands its events on to the item.
+			/// </summary>
+			public void Click(ToolStripItem oItem, int nX)
+			{
+				Point pt = new Point(oItem.Bounds.Left + nX, oItem.Bounds.Top + oItem.Height / 2);
+				Cursor.Position = PointToScreen(pt);
+				OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, pt.X, pt.Y, 0));
+				OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
+				OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
+			}
 		}
 
-		class ReleasedVolume : ToolStripVolume
+		/// <summary>
+		/// Lays the bar out 104 pixels wide behind a button, as the player's strips do, and clicks
+		/// it at nX: the bar runs from x = 2 over 100 pixels.
+		/// </summary>
+		static void ClickBar(ToolStripProgress oBar, int nX)
 		{
-			public void Release(int nX) { OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, nX, 5, 0)); }
+			using (Form oForm = new Form())
+			{
+				ClickStrip oStrip = new ClickStrip();
+				oBar.AutoSize = false;
+				oBar.Size = new Size(104, 25);
+				oStrip.Items.AddRange(new ToolStripItem[] { new ToolStripButton("Play"), oBar });
+				oForm.Controls.Add(oStrip);
+				oForm.Show();
+				oStrip.Click(oBar, nX);
+			}
 		}
 
 		static int LightPixels(Control oControl)
@@ -100,7 +124,7 @@ namespace MELSALIO.Tests
 		}
 
 		[Fact]
-		public void SeekReleaseMovesThePlayer()
+		public void SeekBarClickMovesThePlayer()
 		{
 			string sPath = WriteWav(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wav"), 2000);
 			MELSALIO.Controls.MediaPlayer.Players.MediaPlayer oPlayer = new MELSALIO.Controls.MediaPlayer.Players.MediaPlayer();
@@ -109,11 +133,10 @@ namespace MELSALIO.Tests
 				Assert.True(oPlayer.Open(sPath));
 				// Paused, the seek leaves the clock standing at the new place.
 				Assert.True(oPlayer.Pause());
-				ReleasedSeek oSeek = new ReleasedSeek { MediaPlayer = oPlayer, Width = 104 };
+				ToolStripSeek oSeek = new ToolStripSeek { MediaPlayer = oPlayer };
 				oSeek.Maximum = oPlayer.Duration;
 
-				// The bar runs from x = 2 over 100 pixels, so x = 52 is the middle.
-				oSeek.Release(52);
+				ClickBar(oSeek, 52);
 
 				Assert.InRange(oPlayer.Position, 950, 1050);
 			}
@@ -125,15 +148,15 @@ namespace MELSALIO.Tests
 		}
 
 		[Fact]
-		public void VolumeReleaseSetsTheVolume()
+		public void VolumeBarClickSetsTheVolume()
 		{
 			int nVolume = Volume.GetVolume();
 			try
 			{
-				ReleasedVolume oVolume = new ReleasedVolume { Width = 104 };
-				oVolume.Release(52);
-				Assert.Equal(32767, Volume.GetVolume());
-				Assert.Equal("50%", oVolume.Text);
+				ToolStripVolume oVolume = new ToolStripVolume();
+				ClickBar(oVolume, 27);
+				Assert.Equal(16383, Volume.GetVolume());
+				Assert.Equal("25%", oVolume.Text);
 			}
 			finally
 			{

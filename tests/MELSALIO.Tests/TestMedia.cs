@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using System.Text;
 
 namespace MELSALIO.Tests
 {
@@ -34,6 +35,35 @@ namespace MELSALIO.Tests
 				w.Write("hdrlavih".ToCharArray()); w.Write(56);
 				foreach (int n in new[] { 40000, 0, 0, 0, 40, 0, 1, 0, 320, 240 }) w.Write(n);
 				w.Write(new byte[16]);
+			}
+			return sPath;
+		}
+
+		/// <summary>
+		/// 10 s of MPEG 1 layer III at 128 kbit/s (160,000 bytes of frames), behind a 30-byte ID3v2
+		/// tag and followed by an ID3v1.1 tag.
+		/// </summary>
+		public static string WriteMP3(string sPath)
+		{
+			using (FileStream oStream = File.Create(sPath))
+			{
+				oStream.Write(new byte[] { (byte)'I', (byte)'D', (byte)'3', 3, 0, 0, 0, 0, 0, 20 }, 0, 10);
+				oStream.Write(new byte[20], 0, 20);
+				byte[] arFrame = new byte[160000];
+				for (int i = 0; i + 4 <= arFrame.Length; i += 417)
+				{
+					arFrame[i] = 0xFF; arFrame[i + 1] = 0xFB; arFrame[i + 2] = 0x90;
+				}
+				oStream.Write(arFrame, 0, arFrame.Length);
+				byte[] arTag = new byte[128];
+				Encoding.ASCII.GetBytes("TAG").CopyTo(arTag, 0);
+				Encoding.ASCII.GetBytes("Song").CopyTo(arTag, 3);
+				Encoding.ASCII.GetBytes("Band  ").CopyTo(arTag, 33);
+				Encoding.ASCII.GetBytes("Record").CopyTo(arTag, 63);
+				Encoding.ASCII.GetBytes("1999").CopyTo(arTag, 93);
+				arTag[126] = 7;
+				arTag[127] = 17;
+				oStream.Write(arTag, 0, 128);
 			}
 			return sPath;
 		}

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Controls;
@@ -17,6 +21,15 @@ namespace MELSALIO.Tests
 			for (int i = 0; i < nCount; i++)
 				arItems.Add(new MediaItem("/missing/" + sPrefix + i + ".mp3"));
 			return arItems;
+		}
+
+		static void Pump(Func<bool> fDone, int nTimes = 500)
+		{
+			for (int i = 0; i < nTimes && !fDone(); i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
 		}
 
 		[Fact]
@@ -43,6 +56,44 @@ namespace MELSALIO.Tests
 		}
 	
 		[Fact]
+		public void LibraryRowsAreRepaintedWithWhatTheLoaderRead()
+		{
+			string sDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(sDir);
+			try
+			{
+				MediaItems arItems = new MediaItems();
+				for (int i = 0; i < 3; i++)
+					arItems.Add(new MediaItem(WriteMP3(Path.Combine(sDir, i + ".mp3"))));
+				using (Form oForm = new Form())
+				using (ViewLibrary oView = new ViewLibrary { Dock = DockStyle.Fill })
+				{
+					oForm.Controls.Add(oView);
+					oForm.Show();
+					ListViewLibrary oList = Field<ListViewLibrary>(oView, "listViewItems");
+					MediaInfoAsyncLoader oLoader = Field<MediaInfoAsyncLoader>(oView, "m_oInfoLoader");
+
+					// The loader reads all three between two ticks, and the painting settles; then the tick comes.
+					Field<System.Windows.Forms.Timer>(oView, "m_oTimerInfo").Enabled = false;
+					oView.OnLibraryAddItems(arItems);
+					Pump(() => oLoader.CurrentIndex == -1 && arItems.All(o => o.Info != null) && !Field<System.Windows.Forms.Timer>(oView, "m_oTimerFilter").Enabled);
+					Pump(() => false, 50);
+					List<int> arPainted = new List<int>();
+					oList.RetrieveVirtualItem += (sender, e) => arPainted.Add(e.ItemIndex);
+					typeof(ViewLibrary).GetMethod("OnTimerInfoTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oView, new object[] { null, EventArgs.Empty });
+					Pump(() => arPainted.Contains(0));
+
+					Assert.Contains(0, arPainted);
+					Assert.Equal(new[] { "00:10", "Band" }, new[] { oList.Items[0].SubItems[2].Text, oList.Items[0].SubItems[3].Text });
+				}
+			}
+			finally
+			{
+				Directory.Delete(sDir, true);
+			}
+		}
+
+		[Fact]
 		public void PlaylistReplacesQueuedItemsSavesMediaItemsAndSplitsItsColumns()
 		{
 			using (ViewPlaylist oView = new ViewPlaylist())
@@ -62,6 +113,43 @@ namespace MELSALIO.Tests
 			}
 		}
 	
+		[Fact]
+		public void PlaylistKeepsThePlayingRowMarkedWhenARowAboveGoes()
+		{
+			string sDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(sDir);
+			Options.Main.ConfirmPlaylistDelete1 = false;
+			try
+			{
+				MediaItems arItems = new MediaItems();
+				for (int i = 0; i < 5; i++)
+					arItems.Add(new MediaItem(WriteWav(Path.Combine(sDir, i + ".wav"), 100)));
+				using (ViewPlaylist oView = new ViewPlaylist())
+				{
+					ListViewPlaylist oList = Field<ListViewPlaylist>(oView, "listViewItems");
+					oView.OnPlaylistAddItems(arItems, true, false);
+					Pump(() => oList.Items.Count == 5);
+					List<object> arOpened = new List<object>();
+					oList.SelectedItemChanged += (sender, e) => arOpened.Add(sender);
+					oList.SelectItem(2, false);
+					oList.Items[0].Selected = true;
+
+					oView.OnPlaylistRemoveSelection(null, EventArgs.Empty);
+
+					Assert.Equal(1, oList.SelectedIndex);
+					Assert.True(oList.Items[1].Font.Bold);
+					Assert.False(oList.Items[2].Font.Bold);
+					oView.OnPlaylistNext(null, EventArgs.Empty);
+					Assert.Same(arItems[3], arOpened.Last());
+				}
+			}
+			finally
+			{
+				Options.Main = new Options();
+				Directory.Delete(sDir, true);
+			}
+		}
+
 		[Fact]
 		public void PlaylistRowAndPlayerPositionAreSavedTogether()
 		{

@@ -554,8 +554,10 @@ namespace MELSALIO.MediaPlayer.Views
             if (!bChanged)
                 return;
 
-            // The loader is started again, so it can fetch details for the new items.
+            // The loader is started again, so it can fetch details for the new items, and the
+            // info tick refreshes the rows from the first one it handles.
             m_oInfoLoader.Start();
+            m_nInfoLastIndex = 0;
 
             // If the running filter pass has not yet reached the old end of the library, it will
             // walk into the new items by itself, so no restart is needed.

@@ -412,8 +412,8 @@ namespace MELSALIO.MediaPlayer.Views
 					this.listViewItems.SelectItem(nCorrectIndex, false);
 				else
 				{
-					if (liPrev != null && liPrev.Index >= 0 && liPrev.Index < this.listViewItems.Items.Count)
-						this.listViewItems.SelectedIndex = liPrev.Index;
+					if (liPrev != null && this.listViewItems.Items.IndexOf(liPrev) >= 0 && this.listViewItems.Items.IndexOf(liPrev) < this.listViewItems.Items.Count)
+						this.listViewItems.SelectedIndex = this.listViewItems.Items.IndexOf(liPrev);
 					else
 						this.listViewItems.SelectItem(nCorrectIndex, false);
 				}

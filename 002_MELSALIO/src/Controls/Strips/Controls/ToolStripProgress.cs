@@ -65,19 +65,19 @@ namespace MELSALIO.Controls.Strips.Controls
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            if (e.Button == MouseButtons.Left) UpdateValue(e.X, false);
+            if (e.Button == MouseButtons.Left) UpdateValue(Parent.PointToClient(Cursor.Position).X - Bounds.Left, false);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (e.Button == MouseButtons.Left) UpdateValue(e.X, true);
+            if (e.Button == MouseButtons.Left) UpdateValue(Parent.PointToClient(Cursor.Position).X - Bounds.Left, true);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            if (e.Button == MouseButtons.Left) UpdateValue(e.X, false);
+            if (e.Button == MouseButtons.Left) UpdateValue(Parent.PointToClient(Cursor.Position).X - Bounds.Left, false);
         }
 
         protected override void OnMouseLeave(EventArgs e)

@@ -577,6 +577,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		// playlistBaseSplit.Panel1
 		// 
 		this.playlistBaseSplit.Panel1.Controls.Add(this.fileListPanel);
+		this.playlistBaseSplit.Panel1.Controls.Add(this.fileListToolStrip);
 		// 
 		// playlistBaseSplit.Panel2
 		// 
@@ -661,6 +662,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		this.tsplPlaylistButtonAdd,
 		this.tsplPlaylistButtonAdd1,
 		this.tsplPlaylistButtonOpen,
+		this.tstrPlaylistButtonRefresh,
 		this.tstrPlaylistSeparatorButtonLeft,
 		this.tstrPlaylistLabelSearch,
 		this.tstrPlaylistComboSearch,
@@ -751,6 +753,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		// 
 		// tstrPlaylistButtonRefresh
 		// 
+		this.tstrPlaylistButtonRefresh.Image = global::MELSALIO.MediaPlayer.Properties.Resources.Refresh16;
 		this.tstrPlaylistButtonRefresh.Name = ResourceStrings.Get(668173267);
 		this.tstrPlaylistButtonRefresh.Size = new Size(23, 24);
 		this.tstrPlaylistButtonRefresh.ToolTipText = ResourceStrings.Get(668173307);
@@ -1574,9 +1577,12 @@ public sealed class FormMain : Form, ILocalizeWindow
 		tstrPlaylistMenuOpenFiles.Click += new EventHandler(OpenFiles);
 		tstrPlaylistMenuOpenFolder.Click += new EventHandler(OpenFolder);
 		
+		// A null sender reruns the library's current filter, which rebuilds its list.
+		tstrPlaylistButtonRefresh.Click += delegate { fileListPanel.OnLibraryFilter(null, null); };
 		tstrPlaylistComboSearch.TextChanged += new EventHandler(fileListPanel.OnLibraryFilter);
 		tstrPlaylistDropSearch.DropDownOpening += new EventHandler(UpdateMenuSearch);
 		tstrPlaylistDropSearch.DropDownItemClicked += new ToolStripItemClickedEventHandler(InsertMenuSearch);
+		fileListButtonFolder.Click += new EventHandler(fileListPanel.OnLibraryAddFolder);
 		
 		tstrPlaylistButtonRepeat.Click += new EventHandler(Repeat_CheckedChanged);
 		tstrPlaylistButtonShuffle.Click += new EventHandler(Shuffle_CheckedChanged);

@@ -284,6 +284,13 @@ namespace MELSALIO.MediaPlayer.Properties {
             }
         }
         
+        internal static System.Drawing.Bitmap Refresh16 {
+            get {
+                object obj = ResourceManager.GetObject("Refresh16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap Save {
             get {
                 object obj = ResourceManager.GetObject("Save", resourceCulture);

@@ -44,11 +44,6 @@ namespace MELSALIO.Classes.Hooks
             return (Control.MouseButtons & MouseButtons.Left) != 0;
         }
 
-        public static bool IsPressedControl()
-        {
-            return (Control.ModifierKeys & Keys.Control) != 0;
-        }
-
         /// <summary>
         /// A key is swallowed when a KeyDown handler marks it handled; mouse messages always go on.
         /// </summary>

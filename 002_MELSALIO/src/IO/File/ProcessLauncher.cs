@@ -110,7 +110,7 @@ namespace MELSALIO.IO.File
 
       oThread.Start(oList);
     }
-
+    
     /// <summary>
     /// The codec tool, CodecInstaller.exe in the program's folder; empty when it is not there.
     /// </summary>

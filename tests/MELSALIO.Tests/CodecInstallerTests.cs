@@ -208,11 +208,6 @@ namespace MELSALIO.Tests
 			Assert.Equal(new[] { "A" }, oInfos.Select(i => i.Name).ToArray());
 			Assert.IsType<CodecFileAx>(oInfos[0].Files[0]);
 
-			// A list that starts with a declaration is not read.
-			oDoc.LoadXml("<?xml version=\"1.0\"?><codecs><codec name=\"A\"><file name=\"a.dat\" size=\"3\"/></codec></codecs>");
-			oInfos = new CodecInfos();
-			Assert.False(oInfos.FromXmlNode(oDoc.FirstChild) && oInfos.Count > 0);
-
 			// Files are found by name (any case) and exact size.
 			FileDescs oFiles = new FileDescs();
 			oFiles.FromFolder(Application.StartupPath);

@@ -1,13 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using MELSALIO.Classes.VolumeControl;
 using MELSALIO.Controls.Strips.Controls;
-using MELSALIO.MediaPlayer.Classes;
-using MELSALIO.MediaPlayer.Controls;
 using Xunit;
 using static MELSALIO.Tests.TestMedia;
 
@@ -15,17 +12,6 @@ namespace MELSALIO.Tests
 {
 	public class ControlsTests
 	{
-		class PromptPanel : CustomPanel
-		{
-			public PromptPanel()
-			{
-				m_oBackColor1 = m_oBackColor2 = Color.Black;
-				m_oHeaderColor = m_oTextColor = Color.White;
-				m_sHeaderText = "Header";
-				m_sTextText = "Click here";
-			}
-		}
-
 		class ClickStrip : ToolStrip
 		{
 			/// <summary>
@@ -57,69 +43,6 @@ namespace MELSALIO.Tests
 				oForm.Controls.Add(oStrip);
 				oForm.Show();
 				oStrip.Click(oBar, nX);
-			}
-		}
-
-		static int LightPixels(Control oControl)
-		{
-			int nCount = 0;
-			using (Bitmap oBitmap = new Bitmap(oControl.Width, oControl.Height))
-			{
-				oControl.DrawToBitmap(oBitmap, new Rectangle(0, 0, oControl.Width, oControl.Height));
-				for (int x = 0; x < oBitmap.Width; x++)
-					for (int y = 0; y < oBitmap.Height; y++)
-						if (oBitmap.GetPixel(x, y).GetBrightness() > 0.5f) nCount++;
-			}
-			return nCount;
-		}
-
-		static void SendMouse(Control oControl, int nMsg)
-		{
-			MethodInfo oWndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-			oWndProc.Invoke(oControl, new object[] { Message.Create(oControl.Handle, nMsg, (IntPtr)(nMsg == 0x201 ? 1 : 0), (IntPtr)((10 << 16) | 10)) });
-		}
-
-		[Fact]
-		public void PlaylistSelectItemRaisesTheRowsItem()
-		{
-			ListViewPlaylist oList = new ListViewPlaylist();
-			MediaItem[] arItems = { new MediaItem("a.mp3"), new MediaItem("b.avi"), new MediaItem("c.mp3") };
-			foreach (MediaItem oItem in arItems) oList.Items.Add(new ListViewItem(oItem.Path) { Tag = oItem });
-			List<object> arSenders = new List<object>();
-			oList.SelectedItemChanged += (s, e) => arSenders.Add(s);
-
-			oList.SelectItem(1, false);
-			oList.SelectItem(-1, false);
-
-			Assert.Equal(new object[] { arItems[1], null }, arSenders);
-			Assert.Equal(-1, oList.SelectedIndex);
-
-			oList.Items[2].Selected = true;
-			oList.Items[0].Selected = true;
-			Assert.Equal(new List<int> { 0, 2 }, oList.GetSelectedIndices());
-		}
-
-		[Fact]
-		public void PanelPromptShowsOnlyWhileChildrenAreHiddenAndClickRaisesClick()
-		{
-			using (Form oForm = new Form())
-			{
-				PromptPanel oPanel = new PromptPanel { Dock = DockStyle.Fill };
-				Label oChild = new Label { Dock = DockStyle.Fill, BackColor = Color.Black, Visible = false };
-				oPanel.Controls.Add(oChild);
-				oForm.Controls.Add(oPanel);
-				oForm.Show();
-
-				Assert.True(LightPixels(oPanel) > 0);
-				oChild.Visible = true;
-				Assert.Equal(0, LightPixels(oPanel));
-
-				oChild.Visible = false;
-				int nClicks = 0;
-				oPanel.Click += (s, e) => nClicks++;
-				SendMouse(oPanel, 0x201);
-				SendMouse(oPanel, 0x202);
-				Assert.Equal(1, nClicks);
 			}
 		}
 

@@ -34,27 +34,6 @@ namespace MELSALIO.Tests
 			Directory.Delete(m_sDir, true);
 		}
 
-		// Runs oAction once the modal window of type T shows; what it throws is kept for the test,
-		// and asking for it ends the watch.
-		private static Func<Exception> WhenShown<T>(Action<T> oAction) where T : Form
-		{
-			Exception oError = new TimeoutException(typeof(T).Name);
-			Timer oTimer = new Timer { Interval = 100 };
-			oTimer.Tick += delegate
-			{
-				foreach (Form oForm in Application.OpenForms)
-				{
-					if (!(oForm is T) || !oForm.Visible) continue;
-					oTimer.Stop();
-					try { oError = null; oAction((T)oForm); }
-					catch (Exception e) { oError = e; ((T)oForm).Close(); }
-					return;
-				}
-			};
-			oTimer.Start();
-			return () => { oTimer.Dispose(); return oError; };
-		}
-
 		[Fact]
 		public void FullScreenButtonsDriveThePlayerAndLeavingPutsItBack()
 		{
@@ -77,33 +56,6 @@ namespace MELSALIO.Tests
 			Assert.Same(m_oView, oPlayer.Parent);
 			Assert.False(m_oView.IsFullscreen);
 			Assert.Equal(new object[] { true, false }, arNotices);
-		}
-
-		[Fact]
-		public void CompactModeUsesTheBuiltInSkinReachesThePlayerAndKeepsItsPlace()
-		{
-			Options.Main.CompactSkin = "missing.png";
-			Options.Main.CompactLeft = 123;
-			Options.Main.CompactTop = 45;
-			Assert.True(m_oView.OnPlayerOpenFile(WriteAvi(Path.Combine(m_sDir, "clip.avi")), 0));
-			Assert.True(m_oView.MediaPlayer.Pause());
-
-			Func<Exception> oError = WhenShown<FormCompactSmall>(oForm =>
-			{
-				Assert.False(m_oHost.Visible);
-				Assert.Equal(new Point(123, 45), oForm.Location);
-				MethodInfo oClick = typeof(FormCompactSmall).GetMethod("OnButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic);
-				oClick.Invoke(oForm, new object[] { oForm.Buttons.FindIndex(o => o.Tip == "Play") });
-				Assert.False(m_oView.MediaPlayer.IsPaused);
-				oForm.Location = new Point(150, 60);
-				oClick.Invoke(oForm, new object[] { oForm.Buttons.FindIndex(o => o.Tip == "Normal mode") });
-			});
-			m_oView.OnPlayerCompact(null, null);
-
-			Assert.Null(oError());
-			Assert.True(m_oHost.Visible);
-			Assert.Equal(150, Options.Main.CompactLeft);
-			Assert.Equal(60, Options.Main.CompactTop);
 		}
 
 		[Fact]

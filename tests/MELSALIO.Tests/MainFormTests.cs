@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -8,6 +9,7 @@ using System.Windows.Forms;
 using MELSALIO.Classes.Localization;
 using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Forms;
+using MELSALIO.MediaPlayer.Forms.Compacts;
 using MELSALIO.MediaPlayer.Views;
 using Xunit;
 using static MELSALIO.Tests.TestMedia;
@@ -169,6 +171,124 @@ namespace MELSALIO.Tests
 			Assert.Equal(2, nLibrary);
 			Assert.Equal(2, nPlaylist);
 			Assert.Equal("two", sHistory);
+		}
+
+		[Fact]
+		public void MiniModeShowsTheCompactWindowThatDrivesThePlayerAndKeepsItsPlace()
+		{
+			List<string> arFiles = Wavs(20000, "long");
+			Exception oError = null;
+			bool bPlaying = false, bMainShownAgain = false;
+
+			RunMain(f => {
+				ViewPlayer oPlayer = Field<ViewPlayer>(f, "playerView");
+				Open(f, Field<ToolStripMenuItem>(f, "openFileMenuItem"), arFiles);
+				WaitFor(() => oPlayer.MediaPlayer.CurrentFile == arFiles[0], 3000);
+				oPlayer.MediaPlayer.Pause();
+				// No such skin: the built-in one is used.
+				Options.Main.CompactSkin = "missing.png";
+				Options.Main.CompactLeft = 123;
+				Options.Main.CompactTop = 45;
+				Func<Exception> fError = WhenShown<FormCompactSmall>(oForm => {
+					Assert.False(f.Visible);
+					Assert.Equal(new Point(123, 45), oForm.Location);
+					MethodInfo oClick = typeof(FormCompactSmall).GetMethod("OnButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic);
+					oClick.Invoke(oForm, new object[] { oForm.Buttons.FindIndex(o => o.Tip == "Play") });
+					bPlaying = !oPlayer.MediaPlayer.IsPaused;
+					oForm.Location = new Point(150, 60);
+					oClick.Invoke(oForm, new object[] { oForm.Buttons.FindIndex(o => o.Tip == "Normal mode") });
+				});
+				Field<ToolStripMenuItem>(f, "miniModeMenuItem").PerformClick();
+				oError = fError();
+				bMainShownAgain = f.Visible;
+			});
+
+			Assert.Null(oError);
+			Assert.True(bPlaying);
+			Assert.True(bMainShownAgain);
+			Assert.Equal(new[] { 150, 60 }, new[] { Options.Main.CompactLeft, Options.Main.CompactTop });
+		}
+
+		[Fact]
+		public void AboutShowsTheProgramsProductAndVersion()
+		{
+			string sProduct = null, sAbout = null;
+			Exception oError = null;
+
+			RunMain(f => {
+				Func<Exception> fError = WhenShown<FormAbout>(oForm => {
+					sProduct = Field<Label>(oForm, "labelProduct").Text;
+					sAbout = Field<Label>(oForm, "labelAbout").Text;
+					oForm.Close();
+				});
+				Field<ToolStripMenuItem>(f, "aboutMenuItem").PerformClick();
+				oError = fError();
+			});
+
+			Assert.Null(oError);
+			Assert.Equal("MELSALIO-MediaPlayer", sProduct);
+			Assert.StartsWith("Version 1.6.1\r\n", sAbout);
+		}
+
+		[Fact]
+		public void TrayMenuDrivesThePlayer()
+		{
+			List<string> arFiles = Wavs(20000, "one", "two");
+			List<object> arSeen = new List<object>();
+
+			RunMain(f => {
+				ViewPlayer oPlayer = Field<ViewPlayer>(f, "playerView");
+				Open(f, Field<ToolStripMenuItem>(f, "openFileMenuItem"), arFiles);
+				WaitFor(() => oPlayer.MediaPlayer.CurrentFile == arFiles[0], 3000);
+				ToolStripItemCollection arMenu = Field<NotifyIcon>(f, "notifyIcon1").ContextMenuStrip.Items;
+				Func<string, ToolStripItem> fItem = sName => arMenu[arMenu.IndexOf(Field<ToolStripItem>(f, sName))];
+
+				fItem("notifyMenuItemPause").PerformClick();
+				arSeen.Add(oPlayer.MediaPlayer.IsPaused);
+				fItem("notifyMenuItemPlay").PerformClick();
+				arSeen.Add(oPlayer.MediaPlayer.IsPaused);
+				fItem("notifyMenuItemNext").PerformClick();
+				WaitFor(() => oPlayer.MediaPlayer.CurrentFile == arFiles[1], 3000);
+				arSeen.Add(Path.GetFileName(oPlayer.MediaPlayer.CurrentFile));
+			});
+
+			Assert.Equal(new object[] { true, false, "two.wav" }, arSeen);
+		}
+
+		[Fact]
+		public void ToolsMenuStartsTheCodecToolBesideThePlayerCentredOnTheWindow()
+		{
+			string sTool = Path.Combine(Application.StartupPath, "CodecInstaller.exe");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CodecInstaller.exe"), sTool, true);
+			List<Process> arStarted = null;
+			Rectangle rBounds = Rectangle.Empty;
+			bool bRunning = false;
+			// The host's folder holds other versions of the libraries that the tool needs; Mono
+			// finds the tool's own in this test's folder first.
+			Environment.SetEnvironmentVariable("MONO_PATH", AppDomain.CurrentDomain.BaseDirectory);
+			try
+			{
+				RunMain(f => {
+					rBounds = f.Bounds;
+					Field<ToolStripMenuItem>(f, "externalToolMenuItem").PerformClick();
+					arStarted = new List<Process>(Field<List<Process>>(f, "externalToolProcesses"));
+					bRunning = arStarted.Count == 1 && !arStarted[0].WaitForExit(1000);
+				});
+
+				Process oTool = Assert.Single(arStarted);
+				Assert.Equal(sTool, oTool.StartInfo.FileName);
+				Assert.Equal("-cx:" + (rBounds.Left + rBounds.Width / 2) + " -cy:" + (rBounds.Top + rBounds.Height / 2), oTool.StartInfo.Arguments);
+				Assert.True(bRunning);
+				// Closing the main window closes the tools it started.
+				Assert.True(oTool.WaitForExit(5000));
+			}
+			finally
+			{
+				foreach (Process oTool in arStarted ?? new List<Process>())
+					if (!oTool.HasExited) oTool.Kill();
+				File.Delete(sTool);
+				Environment.SetEnvironmentVariable("MONO_PATH", null);
+			}
 		}
 	}
 }

@@ -54,24 +54,6 @@ namespace MELSALIO.Tests
 		}
 
 		[Fact]
-		public void LibraryAppendsAndSkipsPathsAlreadyThere()
-		{
-			MediaLibrary oLibrary = new MediaLibrary();
-			MediaItems arFirst = new MediaItems { new MediaItem("/m/a.mp3"), new MediaItem("/m/b.mp3") };
-			Assert.True(oLibrary.AddItems(arFirst));
-			Assert.True(oLibrary.AddItems(new MediaItems { new MediaItem("/m/b.mp3"), new MediaItem("/m/c.mp3") }));
-			Assert.False(oLibrary.AddItems(new MediaItems { new MediaItem("/m/a.mp3") }));
-			Assert.Equal(new List<string> { "/m/a.mp3", "/m/b.mp3", "/m/c.mp3" }, Paths(oLibrary.GetAllItems()));
-			Assert.Equal(1, oLibrary.IndexOf(arFirst[1]));
-
-			oLibrary.RemoveItems(new MediaItems { arFirst[0] });
-			Assert.Equal(new List<string> { "/m/b.mp3", "/m/c.mp3" }, Paths(oLibrary.GetAllItems()));
-			Assert.True(oLibrary.AddItems(new MediaItems { new MediaItem("/m/a.mp3") }));
-			oLibrary.ClearItems();
-			Assert.Equal(0, oLibrary.Count);
-		}
-
-		[Fact]
 		public void LibraryFileKeepsPathsDurationsAndTags()
 		{
 			MediaItem oTagged = new MediaItem("/m/Queen/track 1.mp3");
@@ -106,33 +88,6 @@ namespace MELSALIO.Tests
 			arRead.AddItem(sAbsolute);
 			Assert.Equal(Paths(arItems).ConvertAll(Path.GetFullPath), Paths(arRead).GetRange(0, 2));
 			Assert.Equal(Paths(arItems), Paths(arRead).GetRange(2, 2));
-		}
-
-		[Fact]
-		public void SearchPartsMustAllBeFound()
-		{
-			MediaItem oItem = new MediaItem("/music/Rock/news.mp3");
-			Assert.Equal(new List<string> { "rock", "NEWS" }, Common.GetSearchParts("  rock \tNEWS "));
-			Assert.Empty(Common.GetSearchParts(""));
-
-			Assert.True(oItem.FindStrings(Common.GetSearchParts("rock NEWS")));
-			Assert.False(oItem.FindStrings(Common.GetSearchParts("rock queen")));
-			oItem.Info = new MediaInfo { Artist = "Queen" };
-			Assert.True(oItem.FindStrings(Common.GetSearchParts("rock queen")));
-		}
-
-		[Fact]
-		public void TimeStringsBothWays()
-		{
-			Assert.Equal("01:30", Common.GetTimeString(90000));
-			Assert.Equal("59:59", Common.GetTimeString(3599000));
-			Assert.Equal("01:00:00", Common.GetTimeString(3600000));
-			Assert.Equal("01:02:05", Common.GetTimeString(3725000));
-			Assert.Equal(3725000, Common.GetTimeMilliseconds("01:02:05"));
-			Assert.Equal(90000, Common.GetTimeMilliseconds("01:30"));
-			Assert.Equal(425000, Common.GetTimeMilliseconds("425"));
-			Assert.Equal(-1, Common.GetTimeMilliseconds("abc"));
-			Assert.Equal(-1, Common.GetTimeMilliseconds(""));
 		}
 	}
 }

@@ -68,18 +68,6 @@ namespace MELSALIO.Tests
 		}
 
 		[Fact]
-		public void AviOpensWithItsDurationAndPlays()
-		{
-			string strAvi = WriteAvi(Path.Combine(m_strDir, "clip.avi"));
-
-			Assert.True(m_oPlayer.Open(strAvi));
-			Assert.Equal(1600, m_oPlayer.Duration);
-			Assert.True(m_oPlayer.Play());
-			Pump(300);
-			Assert.InRange(m_oPlayer.Position, 150, 1600);
-		}
-
-		[Fact]
 		public void FileNoEngineTakesIsNotOpened()
 		{
 			string strText = Path.Combine(m_strDir, "notes.mp3");

@@ -1,11 +1,13 @@
+using System;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Windows.Forms;
 
 namespace MELSALIO.Tests
 {
 	/// <summary>
-	/// The media files the tests play and their look into non-public fields.
+	/// The media files the tests play, their look into non-public fields, and their watch for modal windows.
 	/// </summary>
 	static class TestMedia
 	{
@@ -66,6 +68,27 @@ namespace MELSALIO.Tests
 				oStream.Write(arTag, 0, 128);
 			}
 			return sPath;
+		}
+
+		// Runs oAction once the modal window of type T shows; what it throws is kept for the test,
+		// and asking for it ends the watch.
+		public static Func<Exception> WhenShown<T>(Action<T> oAction) where T : Form
+		{
+			Exception oError = new TimeoutException(typeof(T).Name);
+			Timer oTimer = new Timer { Interval = 100 };
+			oTimer.Tick += delegate
+			{
+				foreach (Form oForm in Application.OpenForms)
+				{
+					if (!(oForm is T) || !oForm.Visible) continue;
+					oTimer.Stop();
+					try { oError = null; oAction((T)oForm); }
+					catch (Exception e) { oError = e; ((T)oForm).Close(); }
+					return;
+				}
+			};
+			oTimer.Start();
+			return () => { oTimer.Dispose(); return oError; };
 		}
 
 		public static T Field<T>(object oObject, string sName)

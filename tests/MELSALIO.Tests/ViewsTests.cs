@@ -56,6 +56,27 @@ namespace MELSALIO.Tests
 		}
 	
 		[Fact]
+		public void LibraryListsAPathOnceAndAFilterKeepsItemsHoldingEveryWord()
+		{
+			using (ViewLibrary oView = new ViewLibrary())
+			{
+				ListViewLibrary oList = Field<ListViewLibrary>(oView, "listViewItems");
+				oView.OnLibraryAddItems(new MediaItems { new MediaItem("/music/Rock/news.mp3"), new MediaItem("/music/Rock/queen.mp3") });
+				oView.OnLibraryAddItems(new MediaItems { new MediaItem("/music/Rock/news.mp3"), new MediaItem("/music/Pop/news.mp3") });
+				int nListed = oList.MediaItemsGetCount();
+
+				// The main window's search box, after its typing pause.
+				oView.OnLibraryFilter(new ToolStripTextBox { Text = " rock  NEWS" }, EventArgs.Empty);
+				Pump(() => !Field<System.Windows.Forms.Timer>(oView, "m_oTimerFilter").Enabled);
+				oView.OnLibraryClose();
+
+				Assert.Equal(3, nListed);
+				Assert.Equal(1, oList.MediaItemsGetCount());
+				Assert.Equal("/music/Rock/news.mp3", oList.MediaItemsGetAt(0).Path);
+			}
+		}
+
+		[Fact]
 		public void LibraryRowsAreRepaintedWithWhatTheLoaderRead()
 		{
 			string sDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -83,6 +104,7 @@ namespace MELSALIO.Tests
 					typeof(ViewLibrary).GetMethod("OnTimerInfoTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oView, new object[] { null, EventArgs.Empty });
 					Pump(() => arPainted.Contains(0));
 
+					oView.OnLibraryClose();
 					Assert.Contains(0, arPainted);
 					Assert.Equal(new[] { "00:10", "Band" }, new[] { oList.Items[0].SubItems[2].Text, oList.Items[0].SubItems[3].Text });
 				}

@@ -1,6 +1,7 @@
 namespace WMPLib
 {
     /// <summary>
+    /// Stands in for the play states of the Windows Media Player type library (WMPLib).
     /// The player's play states as the int values that WMP.MediaPlayer.PlayState returns (the same
     /// values as MediaPlayerHost.PlayStates).
     /// </summary>

@@ -1411,7 +1411,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 	private void optionsMenuItem_ItemClick(object sender, EventArgs e) {
 		FormOptions dlg = new FormOptions();
 		Localizer.Main.Windows.Add(dlg);
-		dlg.ShowDialog();
+		dlg.ShowDialog(this);
 		Localizer.Main.Windows.Remove(dlg);
 		// The options dialog may change these settings, so they are applied again once it closes.
 		notifyIcon1.Visible = Options.Main.WindowShowTray;
@@ -1420,7 +1420,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 
 	private void aboutMenuItem_ItemClick(object sender, EventArgs e) {
 		FormAbout dlg = new FormAbout();
-		dlg.ShowDialog();
+		dlg.ShowDialog(this);
 	}
 	
 	/// <summary>

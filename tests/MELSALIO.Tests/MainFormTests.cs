@@ -214,11 +214,14 @@ namespace MELSALIO.Tests
 		{
 			string sProduct = null, sAbout = null;
 			Exception oError = null;
+			Point ptMain = Point.Empty, ptAbout = Point.Empty;
 
 			RunMain(f => {
 				Func<Exception> fError = WhenShown<FormAbout>(oForm => {
 					sProduct = Field<Label>(oForm, "labelProduct").Text;
 					sAbout = Field<Label>(oForm, "labelAbout").Text;
+					ptMain = new Point(f.Left + f.Width / 2, f.Top + f.Height / 2);
+					ptAbout = new Point(oForm.Left + oForm.Width / 2, oForm.Top + oForm.Height / 2);
 					oForm.Close();
 				});
 				Field<ToolStripMenuItem>(f, "aboutMenuItem").PerformClick();
@@ -228,6 +231,9 @@ namespace MELSALIO.Tests
 			Assert.Null(oError);
 			Assert.Equal("MELSALIO-MediaPlayer", sProduct);
 			Assert.StartsWith("Version 1.6.1\r\n", sAbout);
+			// It stands over the middle of the main window.
+			Assert.InRange(ptAbout.X - ptMain.X, -2, 2);
+			Assert.InRange(ptAbout.Y - ptMain.Y, -2, 2);
 		}
 
 		[Fact]

@@ -412,8 +412,9 @@ namespace MELSALIO.MediaPlayer.Views
 					this.listViewItems.SelectItem(nCorrectIndex, false);
 				else
 				{
-					if (liPrev != null && this.listViewItems.Items.IndexOf(liPrev) >= 0 && this.listViewItems.Items.IndexOf(liPrev) < this.listViewItems.Items.Count)
-						this.listViewItems.SelectedIndex = this.listViewItems.Items.IndexOf(liPrev);
+					int nPrevIndex = (liPrev != null) ? this.listViewItems.Items.IndexOf(liPrev) : -1;
+					if (nPrevIndex >= 0 && nPrevIndex < this.listViewItems.Items.Count)
+						this.listViewItems.SelectedIndex = nPrevIndex;
 					else
 						this.listViewItems.SelectItem(nCorrectIndex, false);
 				}

@@ -18,7 +18,7 @@ namespace MELSALIO.Tests
 			/// Clicks the item nX pixels from its left edge as the mouse does: the cursor is there,
 			/// and the strip hands its events on to the item.
 			/// </summary>
-			public void Click(ToolStripItem oItem, int nX)
+			public void ClickAt(ToolStripItem oItem, int nX)
 			{
 				Point pt = new Point(oItem.Bounds.Left + nX, oItem.Bounds.Top + oItem.Height / 2);
 				Cursor.Position = PointToScreen(pt);
@@ -42,7 +42,7 @@ namespace MELSALIO.Tests
 				oStrip.Items.AddRange(new ToolStripItem[] { new ToolStripButton("Play"), oBar });
 				oForm.Controls.Add(oStrip);
 				oForm.Show();
-				oStrip.Click(oBar, nX);
+				oStrip.ClickAt(oBar, nX);
 			}
 		}
 

@@ -63,17 +63,6 @@ namespace MELSALIO.Tests
 			typeof(FormMain).GetMethod("PreformOpenDialog", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oForm, new object[] { oSender, arFiles });
 		}
 
-		static bool WaitFor(Func<bool> fDone, int nMilliseconds)
-		{
-			DateTime tEnd = DateTime.Now.AddMilliseconds(nMilliseconds);
-			while (!fDone() && DateTime.Now < tEnd)
-			{
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(10);
-			}
-			return fDone();
-		}
-
 		/// <summary>
 		/// Runs the player's Main; each step runs once the main window is up, on the window's
 		/// message loop, and the last one closes the window.

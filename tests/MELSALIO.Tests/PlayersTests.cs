@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
-using System.Windows.Forms;
 using Xunit;
 using static MELSALIO.Tests.TestMedia;
 
@@ -25,17 +22,6 @@ namespace MELSALIO.Tests
 			Directory.Delete(m_strDir, true);
 		}
 
-		// Runs the message loop (the players' timers) for up to nMilliseconds, or until bDone answers true.
-		private static void Pump(int nMilliseconds, Func<bool> bDone = null)
-		{
-			Stopwatch oWatch = Stopwatch.StartNew();
-			while (oWatch.ElapsedMilliseconds < nMilliseconds && (null == bDone || !bDone()))
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-		}
-
 		[Fact]
 		public void WavPlaysPausesResumesSeeksAndEnds()
 		{
@@ -46,24 +32,24 @@ namespace MELSALIO.Tests
 			Assert.True(m_oPlayer.Open(strWav));
 			Assert.Equal(2000, m_oPlayer.Duration);
 			Assert.True(m_oPlayer.Play());
-			Pump(300);
+			WaitFor(() => false, 300);
 			Assert.InRange(m_oPlayer.Position, 150, 1000);
 
 			Assert.True(m_oPlayer.Pause());
 			Assert.True(m_oPlayer.IsPaused);
 			double dPaused = m_oPlayer.Position;
-			Pump(200);
+			WaitFor(() => false, 200);
 			Assert.Equal(dPaused, m_oPlayer.Position);
 
 			Assert.True(m_oPlayer.Play());
 			Assert.False(m_oPlayer.IsPaused);
-			Pump(200);
+			WaitFor(() => false, 200);
 			Assert.True(m_oPlayer.Position > dPaused);
 
 			Assert.True(m_oPlayer.Seek(1500));
 			Assert.InRange(m_oPlayer.Position, 1500, 1700);
 			Assert.Equal(0, nEnded);
-			Pump(3000, () => nEnded > 0);
+			WaitFor(() => nEnded > 0, 3000);
 			Assert.True(nEnded > 0);
 		}
 

@@ -91,6 +91,20 @@ namespace MELSALIO.Tests
 			return () => { oTimer.Dispose(); return oError; };
 		}
 
+		/// <summary>
+		/// Runs the message loop (timers, painting) until fDone answers true or nMilliseconds have passed.
+		/// </summary>
+		public static bool WaitFor(Func<bool> fDone, int nMilliseconds)
+		{
+			DateTime tEnd = DateTime.Now.AddMilliseconds(nMilliseconds);
+			while (!fDone() && DateTime.Now < tEnd)
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(10);
+			}
+			return fDone();
+		}
+
 		public static T Field<T>(object oObject, string sName)
 		{
 			return (T)oObject.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(oObject);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using MELSALIO.MediaPlayer.Classes;
 using MELSALIO.MediaPlayer.Controls;
@@ -21,15 +20,6 @@ namespace MELSALIO.Tests
 			for (int i = 0; i < nCount; i++)
 				arItems.Add(new MediaItem("/missing/" + sPrefix + i + ".mp3"));
 			return arItems;
-		}
-
-		static void Pump(Func<bool> fDone, int nTimes = 500)
-		{
-			for (int i = 0; i < nTimes && !fDone(); i++)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
 		}
 
 		[Fact]
@@ -67,7 +57,7 @@ namespace MELSALIO.Tests
 
 				// The main window's search box, after its typing pause.
 				oView.OnLibraryFilter(new ToolStripTextBox { Text = " rock  NEWS" }, EventArgs.Empty);
-				Pump(() => !Field<System.Windows.Forms.Timer>(oView, "m_oTimerFilter").Enabled);
+				WaitFor(() => !Field<System.Windows.Forms.Timer>(oView, "m_oTimerFilter").Enabled, 5000);
 				oView.OnLibraryClose();
 
 				Assert.Equal(3, nListed);
@@ -97,12 +87,12 @@ namespace MELSALIO.Tests
 					// The loader reads all three between two ticks, and the painting settles; then the tick comes.
 					Field<System.Windows.Forms.Timer>(oView, "m_oTimerInfo").Enabled = false;
 					oView.OnLibraryAddItems(arItems);
-					Pump(() => oLoader.CurrentIndex == -1 && arItems.All(o => o.Info != null) && !Field<System.Windows.Forms.Timer>(oView, "m_oTimerFilter").Enabled);
-					Pump(() => false, 50);
+					WaitFor(() => oLoader.CurrentIndex == -1 && arItems.All(o => o.Info != null) && !Field<System.Windows.Forms.Timer>(oView, "m_oTimerFilter").Enabled, 5000);
+					WaitFor(() => false, 500);
 					List<int> arPainted = new List<int>();
 					oList.RetrieveVirtualItem += (sender, e) => arPainted.Add(e.ItemIndex);
 					typeof(ViewLibrary).GetMethod("OnTimerInfoTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oView, new object[] { null, EventArgs.Empty });
-					Pump(() => arPainted.Contains(0));
+					WaitFor(() => arPainted.Contains(0), 5000);
 
 					oView.OnLibraryClose();
 					Assert.Contains(0, arPainted);
@@ -150,7 +140,7 @@ namespace MELSALIO.Tests
 				{
 					ListViewPlaylist oList = Field<ListViewPlaylist>(oView, "listViewItems");
 					oView.OnPlaylistAddItems(arItems, true, false);
-					Pump(() => oList.Items.Count == 5);
+					WaitFor(() => oList.Items.Count == 5, 5000);
 					List<object> arOpened = new List<object>();
 					oList.SelectedItemChanged += (sender, e) => arOpened.Add(sender);
 					oList.SelectItem(2, false);

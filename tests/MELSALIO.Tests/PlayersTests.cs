@@ -50,7 +50,15 @@ namespace MELSALIO.Tests
 			Assert.InRange(m_oPlayer.Position, 1500, 1700);
 			Assert.Equal(0, nEnded);
 			WaitFor(() => nEnded > 0, 3000);
-			Assert.True(nEnded > 0);
+			// The end is told once, not again on each tick after it.
+			WaitFor(() => false, 200);
+			Assert.Equal(1, nEnded);
+
+			// A seek while stopped leaves the player stopped there.
+			Assert.True(m_oPlayer.Stop());
+			Assert.True(m_oPlayer.Seek(500));
+			WaitFor(() => false, 200);
+			Assert.Equal(500, m_oPlayer.Position);
 		}
 
 		[Fact]

@@ -87,9 +87,13 @@ namespace MELSALIO.Controls.MediaPlayer.Players
                      || m_oPlayerWMP.PlayState == WMPLib.WMPPlayState.wmppsReady)
                     {
                         // For WMP, an ended, stopped or ready state raises PlayEnded only when
-                        // Stop or Close did not set the manual-stop flag.
+                        // Open, Stop, Close or an end already raised did not set the manual-stop
+                        // flag.
                         if (null != PlayEnded && !m_bStoppedManually)
+                        {
+                            m_bStoppedManually = true;
                             PlayEnded(this, null);
+                        }
                     }
                 }
                 // Retries the duration on each tick until it reaches 1, because an engine can
@@ -107,12 +111,15 @@ namespace MELSALIO.Controls.MediaPlayer.Players
 
                 double dPosition = this.Position;
                 // Treats anything within 100 of the end as finished. For example, with a duration
-                // of 60000 the event fires from position 59900 onward, and it fires again on every
-                // tick while the position stays there.
+                // of 60000 the event fires from position 59900 onward, once: the flag is set before
+                // the handlers run, so a Play or Seek of theirs clears it again.
                 if (dPosition >= this.m_dCurrentDuration-100)
                 {
-                    if (null != PlayEnded)
+                    if (null != PlayEnded && !m_bStoppedManually)
+                    {
+                        m_bStoppedManually = true;
                         PlayEnded(this, null);
+                    }
                 }
                 
             }
@@ -428,6 +435,8 @@ namespace MELSALIO.Controls.MediaPlayer.Players
             // The previous engine stays current.
             m_sCurrentFile = "";
             m_dCurrentDuration = 0;
+            // Nothing has played yet, so a ready or stopped state is no end until Play.
+            m_bStoppedManually = true;
 
             if (null == sFilePath || sFilePath.Length < 1)
                 return false;

@@ -314,8 +314,7 @@ namespace MELSALIO.Controls.MediaPlayer.Players.WMP
         //****************************************************************************
         private void timerRemoveFullscreen_Tick(object sender, System.EventArgs e)
         {
-	        // With no FullscreenChanged subscriber, fullscreen is never turned off.
-	        if (null == m_oPlayer || null == FullscreenChanged)
+	        if (null == m_oPlayer)
                 return;
 
             if (!m_oPlayer.fullScreen)
@@ -323,7 +322,8 @@ namespace MELSALIO.Controls.MediaPlayer.Players.WMP
 	
 	        // Listeners are told before fullscreen is turned off, so they still see the player in
 	        // fullscreen.
-	        FullscreenChanged(this, null);
+	        if (null != FullscreenChanged)
+	            FullscreenChanged(this, null);
 		
 	        // Turn it off if it seems to have been permanently turned on
 	        m_oPlayer.fullScreen = false;

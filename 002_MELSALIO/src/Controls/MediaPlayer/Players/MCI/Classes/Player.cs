@@ -56,9 +56,9 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             // Positions at or past Duration are rejected, so seeking exactly to the end fails.
             if (!m_oFile.Opened || nPosition >= m_oFile.Duration) return false;
             if (!m_oCore.Send("seek " + m_oFile.Name + " to " + nPosition.ToString(NumberFormatInfo.InvariantInfo))) return false;
-            // An MCI seek leaves the device stopped, so playback is restarted unless the user
-            // paused.
-            if (!m_bPlaybackPaused)
+            // An MCI seek leaves the device stopped, so playback is restarted when it was playing
+            // and the user did not pause.
+            if (m_bPlaybackPlaying && !m_bPlaybackPaused)
             {
                 if (!m_oCore.Send("play " + m_oFile.Name)) return false;
             }

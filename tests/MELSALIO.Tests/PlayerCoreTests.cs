@@ -55,6 +55,10 @@ namespace MELSALIO.Tests
 			Assert.Equal(int.MinValue, oOptions.WindowLeft);
 			Assert.Equal("English", oOptions.Language);
 			Assert.True(oOptions.LibraryLoadFileInfo);
+
+			File.WriteAllText(Path.Combine(m_sFolder, "declared.Options"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<options><Global-Language>Deutsch</Global-Language></options>");
+			Assert.True(oOptions.FromXmlFile(Path.Combine(m_sFolder, "declared.Options")));
+			Assert.Equal("Deutsch", oOptions.Language);
 		}
 
 		[Fact]

@@ -58,9 +58,8 @@ namespace MELSALIO.Classes
 				m_oDocument.XmlResolver = null;
 				m_oDocument.LoadXml(strXml);
 
-				// FirstChild is the first node of any kind, so a document that starts with an XML
-				// declaration or a comment makes that node the root used for all lookups.
-				XmlNode oNode = m_oDocument.FirstChild;
+				// The root element, past any XML declaration or comment before it.
+				XmlNode oNode = m_oDocument.DocumentElement;
 
 				if (FromXmlNode(m_oDocument, oNode))
 					return true;
@@ -82,7 +81,7 @@ namespace MELSALIO.Classes
 				m_oDocument.XmlResolver = null;
 				m_oDocument.Load(strFilePath);
 
-				XmlNode oNode = m_oDocument.FirstChild;
+				XmlNode oNode = m_oDocument.DocumentElement;
 
 				if (FromXmlNode(m_oDocument, oNode))
 					return true;
@@ -480,9 +479,9 @@ namespace MELSALIO.Classes
 			string strValue = GetValue(strKey, strDefault);
 
 			double dValue;
-			// NumberStyles.Number allows no exponent, so a stored value such as "1E+20" fails to
-			// parse and the default is used.
-			if (!Double.TryParse(strValue, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out dValue))
+			// The exponent is allowed as well, since SetValueDouble writes very small or large values
+			// such as "1E+20" with one.
+			if (!Double.TryParse(strValue, NumberStyles.Number | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo, out dValue))
 				dValue = dDefaultValue;
 
 			return dValue;

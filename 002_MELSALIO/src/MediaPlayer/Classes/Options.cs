@@ -44,9 +44,8 @@ namespace MELSALIO.MediaPlayer.Classes
 				// With no resolver, external DTDs and entities are not fetched while loading.
 				doc.XmlResolver = null;
 				doc.Load(sPath);
-				// FirstChild must be the options element, so a file that begins with an XML
-				// declaration would hand the declaration node to FromXmlNode.
-				return this.FromXmlNode(doc.FirstChild as XmlNode);
+				// The options element, past an XML declaration that the file may begin with.
+				return this.FromXmlNode(doc.DocumentElement);
 			} catch { }
 			return false;
 		}

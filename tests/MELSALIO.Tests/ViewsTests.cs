@@ -122,6 +122,15 @@ namespace MELSALIO.Tests
 				oView.OnPlaylistSave(null, EventArgs.Empty);
 				MediaItems arSaved = Assert.IsType<MediaItems>(oSaved);
 				Assert.Equal(new[] { "new0.mp3", "new1.mp3" }, arSaved.Select(i => i.Title).ToArray());
+
+				// Remove all drops what a batch still had queued as well.
+				Options.Main.ConfirmPlaylistDeleteN = false;
+				oView.OnPlaylistAddItems(Items("more", 60), false, false);
+				WaitFor(() => oList.Items.Count >= 50, 5000);
+				oView.OnPlaylistRemoveAll(null, EventArgs.Empty);
+				WaitFor(() => false, 200);
+				Options.Main = new Options();
+				Assert.Empty(oList.Items);
 			}
 		}
 	

@@ -445,6 +445,8 @@ namespace MELSALIO.MediaPlayer.Views
 						return;
 				}
 
+				// Entries still queued by a batch being added go as well.
+				this.m_oItemsAdd.Clear();
 				listViewItems.BeginUpdate();
 				this.listViewItems.Items.Clear();
 				listViewItems.EndUpdate();

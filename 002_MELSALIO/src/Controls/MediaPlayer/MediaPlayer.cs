@@ -1044,10 +1044,9 @@ namespace MELSALIO.Controls.MediaPlayer
                 // Playback limited
                 else
                 {
-                    // On the last item this yields the same index, so that item is opened again.
-                    // For example, with 5 items, 4 gives 4.
-                    nIndex = Math.Min(this.viewPlaylist1.SelectedIndex + 1,
-                        this.viewPlaylist1.GetItemCount() - 1);
+                    // Past the last item the bound check below ends playback. For example, with
+                    // 5 items, 4 gives 5.
+                    nIndex = this.viewPlaylist1.SelectedIndex + 1;
                 }
             }
 

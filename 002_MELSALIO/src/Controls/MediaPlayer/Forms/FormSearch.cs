@@ -144,8 +144,8 @@ namespace MELSALIO.Controls.MediaPlayer.Forms
       if(m_nSelectedIndex < 0 || m_nSelectedIndex >= oListView.Items.Count)
         m_nSelectedIndex = 0;
 
-      // The loop stops on returning here, so at most Count - 1 items are checked. Example: with 5
-      // items starting at 3, it checks 4, 0, 1, 2.
+      // The starting item is checked last. Example: with 5 items starting at 3, it checks 4, 0,
+      // 1, 2, 3.
       int nIdx = m_nSelectedIndex;
       m_nSelectedIndex++;
 
@@ -154,11 +154,6 @@ namespace MELSALIO.Controls.MediaPlayer.Forms
         if(m_nSelectedIndex >= oListView.Items.Count)
         {
           m_nSelectedIndex = 0;
-        }
-
-        if(nIdx == m_nSelectedIndex)
-        {
-          return;
         }
 
         ListViewItem item = oListView.Items[m_nSelectedIndex];
@@ -172,6 +167,11 @@ namespace MELSALIO.Controls.MediaPlayer.Forms
             
             return;
           }
+        }
+
+        if(nIdx == m_nSelectedIndex)
+        {
+          return;
         }
 
         m_nSelectedIndex++;
@@ -203,15 +203,10 @@ namespace MELSALIO.Controls.MediaPlayer.Forms
 
       while(true)
       {
-        // Wrap to the last item. With 5 items starting at 1, it checks 0, 4, 3, 2.
+        // Wrap to the last item. With 5 items starting at 1, it checks 0, 4, 3, 2, 1.
         if(m_nSelectedIndex < 0)
         {
           m_nSelectedIndex = oListView.Items.Count - 1;
-        }
-
-        if(nIdx == m_nSelectedIndex)
-        {
-          return;
         }
 
         ListViewItem item = oListView.Items[m_nSelectedIndex];
@@ -225,6 +220,11 @@ namespace MELSALIO.Controls.MediaPlayer.Forms
             
             return;
           }
+        }
+
+        if(nIdx == m_nSelectedIndex)
+        {
+          return;
         }
 
         m_nSelectedIndex--;

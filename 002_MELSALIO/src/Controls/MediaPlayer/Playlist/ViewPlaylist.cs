@@ -575,16 +575,17 @@ namespace MELSALIO.Controls.MediaPlayer.Playlist
             for (int i = 0; i < listViewItems.Items.Count; i++)
             {
                 ListViewItem oItem = listViewItems.Items[i];
-                // Only rows with exactly two cells are rewritten. Rows filled by
-                // UpdateItemExtendedInfo hold one cell per column and keep their text.
-                if (oItem.Tag != null && oItem.Tag.GetType() == typeof(ItemInfo) && oItem.SubItems.Count == 2)
+                // Every row is renumbered. A row has its size cell only once
+                // UpdateItemExtendedInfo has filled one cell per column.
+                if (oItem.Tag != null && oItem.Tag.GetType() == typeof(ItemInfo))
                 {
                     ItemInfo oInfo = oItem.Tag as ItemInfo;
                     if (m_bPlaylistShowNumbers)
                         oItem.Text = (i + 1).ToString() + ". " + oInfo.Name;
                     else
                         oItem.Text = oInfo.Name;
-                    oItem.SubItems[1].Text = oInfo.FileSize;
+                    if (oItem.SubItems.Count > 1)
+                        oItem.SubItems[1].Text = oInfo.FileSize;
                 }
             }
 

@@ -42,7 +42,7 @@ namespace MELSALIO.Imports
 		/// The low bit of GetKeyState is the toggle state of keys such as VK_NUMLOCK.
 		/// </summary>
 		public const short KS_ON			= (short)0x01;
-		public const short KS_KEYDOWN		= unchecked((short)0x80);
+		public const short KS_KEYDOWN		= unchecked((short)0x8000);
 		#endregion
 		
 		#region ListViewHeader Constants
@@ -125,9 +125,11 @@ namespace MELSALIO.Imports
 		/// <summary>
 		/// Releases the device context from the device context cache.
 		/// </summary>
+		/// <param name="hwnd">Handle to the window whose device context is released.</param>
 		/// <param name="dc">Device context to release.</param>
 		[ DllImport( "user32" ) ]
 		public static extern void ReleaseDC(
+				IntPtr hwnd,
 				IntPtr dc
 		);
 		

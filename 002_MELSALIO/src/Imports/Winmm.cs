@@ -14,7 +14,7 @@ namespace MELSALIO.Imports
         /// iReturnLength characters.
         /// </summary>
         [DllImport("winmm", EntryPoint = "mciSendString")]
-        static extern public Int64 mciSendString(String strCommand, StringBuilder strReturn, Int32 iReturnLength, IntPtr hwndCallback);
+        static extern public Int32 mciSendString(String strCommand, StringBuilder strReturn, Int32 iReturnLength, IntPtr hwndCallback);
 
         /// <summary>
         /// The wave output volume: the left channel in the low word, the right one in the high

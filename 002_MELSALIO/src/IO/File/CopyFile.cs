@@ -46,7 +46,7 @@ namespace MELSALIO.IO.File
     #region Implementation
 
     // Update progress variable 
-    private void CopyProgressCallback(
+    private uint CopyProgressCallback(
       long totalFileSize,
       long totalBytesTransferred,
       long streamSize,
@@ -62,6 +62,7 @@ namespace MELSALIO.IO.File
       // BytesTotal 10,000,000.
       m_nBytesCopied = totalBytesTransferred;
       m_nBytesTotal = totalFileSize;
+      return Imports.PROGRESS_CONTINUE;
     }
 
     #endregion
@@ -119,7 +120,7 @@ namespace MELSALIO.IO.File
       /// The signature must match the native progress routine exactly, since kernel32 calls it
       /// through this delegate.
       /// </summary>
-      public delegate void CopyProgressDelegate(
+      public delegate uint CopyProgressDelegate(
         long TotalFileSize,
         long TotalBytesTransferred,
         long StreamSize,
@@ -134,7 +135,7 @@ namespace MELSALIO.IO.File
       /// Returns true only when the whole copy succeeded; no error detail is surfaced to the
       /// caller.
       /// </summary>
-      [DllImport("kernel32.dll")]
+      [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
       public static extern bool CopyFileEx(
          string lpExistingFileName, 
          string lpNewFileName,

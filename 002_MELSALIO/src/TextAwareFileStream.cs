@@ -66,11 +66,17 @@ internal sealed class TextAwareFileStream : FileStream
 			if (tempStorage != 0)
 			{
 				memdata.WriteByte(tempStorage);
+				// In UTF-16 the byte after it belongs to the same character.
+				if (unicode)
+				{
+					memdata.WriteByte(ReadByteValue());
+					lenOfStream--;
+				}
 			}
 			else
 			{
-				// In UTF-16 only two zero bytes end the string; a lone zero is kept together with
-				// the byte after it.
+				// In UTF-16 bytes go in pairs and only a pair of zero bytes ends the string; a zero
+				// byte is kept together with the byte after it.
 				if (unicode)
 				{
 					byte nextByte = ReadByteValue();
@@ -190,7 +196,7 @@ internal sealed class TextAwareFileStream : FileStream
 
 	public System.Version ReadVersion()
 	{
-		return new Version("V1." + ReadByteValue().ToString() + "." + ReadByteValue().ToString());
+		return new Version("1." + ReadByteValue().ToString() + "." + ReadByteValue().ToString());
 	}
 
 	public int ReadSyncSafeInt()

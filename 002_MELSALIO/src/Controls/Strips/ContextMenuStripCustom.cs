@@ -30,6 +30,11 @@ namespace MELSALIO.Controls.Strips {
 			m_oTimerStyleChanged.Enabled	= true;
 		}
 
+		protected override void Dispose(bool disposing) {
+			if (disposing) m_oTimerStyleChanged.Dispose();
+			base.Dispose(disposing);
+		}
+
 		protected override void OnHandleCreated(EventArgs e) {
 			base.OnHandleCreated(e);
 			Common.SetRenderer(this);

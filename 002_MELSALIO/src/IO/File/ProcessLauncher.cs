@@ -55,7 +55,12 @@ namespace MELSALIO.IO.File
         if (strParams.Length < 1)
         {
           // Если в пути указаны параметры, то выделяем их особо.
-          strCommand = strDir + @"\" + Path.GetFileName(strPath); 
+          // A path that is no file ends its name at the first space: "C:\x\a.exe -f" gives
+          // "C:\x\a.exe" and " -f". A bare name keeps no directory in front.
+          string strName = Path.GetFileName(strPath);
+          if (!System.IO.File.Exists(strPath) && strName.IndexOf(' ') > 0)
+            strName = strName.Substring(0, strName.IndexOf(' '));
+          strCommand = Path.Combine(strDir, strName); 
           
           // Only when the rebuilt command is shorter than the original path is the tail taken as
           // parameters.

@@ -138,6 +138,10 @@ namespace MELSALIO.MediaPlayer.Controls
         return false;
 
       m_sPath = sPath;
+      // Tags still queued for the previous file are dropped. A read of it still running ends on
+      // the new delegate, whose EndInvoke refuses its result.
+      lock (m_arExtendedInfo)
+        m_arExtendedInfo.Clear();
 
       try
       {

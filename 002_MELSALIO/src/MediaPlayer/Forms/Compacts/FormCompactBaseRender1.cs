@@ -662,8 +662,8 @@ namespace MELSALIO.MediaPlayer.Forms.Compacts
         {
             try
             {
-                Graphics g = this.CreateGraphics();
-                Render(g, bCheckFocus);
+                using (Graphics g = this.CreateGraphics())
+                    Render(g, bCheckFocus);
             }
             catch
             {

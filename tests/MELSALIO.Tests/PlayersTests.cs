@@ -54,11 +54,24 @@ namespace MELSALIO.Tests
 			WaitFor(() => false, 200);
 			Assert.Equal(1, nEnded);
 
+			// Play after the end starts the file again.
+			Assert.True(m_oPlayer.Play());
+			WaitFor(() => false, 200);
+			Assert.InRange(m_oPlayer.Position, 100, 1000);
+
 			// A seek while stopped leaves the player stopped there.
 			Assert.True(m_oPlayer.Stop());
 			Assert.True(m_oPlayer.Seek(500));
 			WaitFor(() => false, 200);
 			Assert.Equal(500, m_oPlayer.Position);
+
+			// A video paused after Stop has not ended.
+			Assert.True(m_oPlayer.Open(WriteAvi(Path.Combine(m_strDir, "clip.avi"))));
+			Assert.True(m_oPlayer.Play());
+			Assert.True(m_oPlayer.Stop());
+			Assert.True(m_oPlayer.Pause());
+			WaitFor(() => false, 200);
+			Assert.Equal(1, nEnded);
 		}
 
 		[Fact]

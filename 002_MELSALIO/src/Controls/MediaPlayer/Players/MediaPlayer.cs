@@ -88,8 +88,8 @@ namespace MELSALIO.Controls.MediaPlayer.Players
                     {
                         // For WMP, an ended, stopped or ready state raises PlayEnded only when
                         // Open, Stop, Close or an end already raised did not set the manual-stop
-                        // flag.
-                        if (null != PlayEnded && !m_bStoppedManually)
+                        // flag, and no Pause holds the file.
+                        if (null != PlayEnded && !m_bStoppedManually && !m_oPlayerWMP.IsPaused)
                         {
                             m_bStoppedManually = true;
                             PlayEnded(this, null);

@@ -79,6 +79,8 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             }
             if (!m_bPlaybackPaused)
             {
+                // A device that ran to its end plays again from the start.
+                if (m_oFile.Position >= m_oFile.Duration) m_oCore.Send("seek " + m_oFile.Name + " to start");
                 return m_oCore.Send("play " + m_oFile.Name);
             }
             m_bPlaybackPaused = false;

@@ -162,6 +162,12 @@ namespace MELSALIO.Tests
 					Assert.False(oList.Items[2].Font.Bold);
 					oView.OnPlaylistNext(null, EventArgs.Empty);
 					Assert.Same(arItems[3], arOpened.Last());
+
+					// Without loop, a missing last file ends the list instead of going round to the first.
+					Options.Main.PlaylistLoop = false;
+					File.Delete(arItems[4].Path);
+					oView.OnPlaylistNext(null, EventArgs.Empty);
+					Assert.Same(arItems[3], arOpened.Last());
 				}
 			}
 			finally
@@ -185,6 +191,12 @@ namespace MELSALIO.Tests
 					Field<ListViewPlaylist>(oPlaylist, "listViewItems").SelectedIndex = 2;
 					oPlaylist.OnPlaylistOptionsSave(sFile, EventArgs.Empty);
 					Assert.Equal(2.25, Options.Main.PlaylistMediaPosition);
+
+					// Entries still waiting to be listed are saved as well.
+					oPlaylist.OnPlaylistAddItems(Items("queued", 60), false, false);
+					WaitFor(() => Field<ListViewPlaylist>(oPlaylist, "listViewItems").Items.Count >= 50, 5000);
+					oPlaylist.OnPlaylistOptionsSave(sFile, EventArgs.Empty);
+					Assert.Equal(60, File.ReadAllLines(sFile).Count(s => s.StartsWith("/missing/")));
 
 					// Nothing is open, so the player's part is 0 and the row stays.
 					oPlayer.OnPlayerOptionsSave(null, EventArgs.Empty);

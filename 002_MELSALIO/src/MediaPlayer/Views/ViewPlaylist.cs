@@ -329,6 +329,8 @@ namespace MELSALIO.MediaPlayer.Views
 					MediaItems oMedia = new MediaItems();
 					for (int i = 0; i < this.listViewItems.Items.Count; i++)
 						oMedia.Add((MediaItem) this.listViewItems.Items[i].Tag);
+					// Entries still queued by a batch being added are saved too.
+					oMedia.AddRange(this.m_oItemsAdd);
 
 					Classes.IO.SaveM3U(oMedia, path, false, true);
 				}
@@ -499,7 +501,11 @@ namespace MELSALIO.MediaPlayer.Views
 				// skipping missing files, because that skip can land back on the current row.
 				if (n < 0 || n >= this.listViewItems.Items.Count || n == this.listViewItems.SelectedIndex)
 					return;
+				int nWanted = n;
 				n = PlaylistAccurateFindNext(n, -1);
+				// Without loop or shuffle, skipping missing files does not wrap round to the end.
+				if (!Options.Main.PlaylistShuffle && !Options.Main.PlaylistLoop && n > nWanted)
+					return;
 				if (n < 0 || n >= this.listViewItems.Items.Count || n == this.listViewItems.SelectedIndex)
 					return;
 				this.listViewItems.SelectItem(n, false);
@@ -534,7 +540,11 @@ namespace MELSALIO.MediaPlayer.Views
 
 				if (n < 0 || n >= this.listViewItems.Items.Count || n == this.listViewItems.SelectedIndex)
 					return;
+				int nWanted = n;
 				n = PlaylistAccurateFindNext(n, +1);
+				// Without loop or shuffle, skipping missing files does not wrap round to the start.
+				if (!Options.Main.PlaylistShuffle && !Options.Main.PlaylistLoop && n < nWanted)
+					return;
 				if (n < 0 || n >= this.listViewItems.Items.Count || n == this.listViewItems.SelectedIndex)
 					return;
 				// Only shuffle moves are recorded, so Previous in shuffle mode can retrace them.

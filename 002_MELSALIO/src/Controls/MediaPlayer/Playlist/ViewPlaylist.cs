@@ -422,6 +422,9 @@ namespace MELSALIO.Controls.MediaPlayer.Playlist
                 if (SelectedIndexChanged != null)
                     SelectedIndexChanged(this, null);
             }
+            // Rows removed above the current item move it up by as many.
+            else if (nFocusIndex >= 0)
+                listViewItems.SelectedIndex = nFocusIndex - arrIndices.FindAll(n => n < nFocusIndex).Count;
 
             UpdateList();
             ShowNoItemsMessage();

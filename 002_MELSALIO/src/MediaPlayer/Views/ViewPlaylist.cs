@@ -326,11 +326,8 @@ namespace MELSALIO.MediaPlayer.Views
 					if (sender != null && sender.GetType() == typeof(string))
 						path = (string)sender;
 
-					MediaItems oMedia = new MediaItems();
-					for (int i = 0; i < this.listViewItems.Items.Count; i++)
-						oMedia.Add((MediaItem) this.listViewItems.Items[i].Tag);
 					// Entries still queued by a batch being added are saved too.
-					oMedia.AddRange(this.m_oItemsAdd);
+					MediaItems oMedia = this.GetAllListItems();
 
 					Classes.IO.SaveM3U(oMedia, path, false, true);
 				}

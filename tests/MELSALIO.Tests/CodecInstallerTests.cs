@@ -237,6 +237,14 @@ namespace MELSALIO.Tests
 			Assert.Equal(CodecStatus.Invalid, oFile.GetStatus());
 			oFile.Path = m_sVideo + ".missing";
 			Assert.Equal(CodecStatus.Unknown, oFile.GetStatus());
+
+			// A codec whose first filter file is missing is invalid, though the next one is installed.
+			oKey.SetValue("", m_sVideo);
+			CodecInfo oInfo = new CodecInfo();
+			oFile.Type = FileTypes.FilterAx;
+			oInfo.Files.Add(oFile);
+			oInfo.Files.Add(new CodecFileAx { Name = "DivX.ax", Path = m_sVideo, CLSID = VideoClsid, Type = FileTypes.FilterAx });
+			Assert.Equal(CodecStatus.Invalid, oInfo.GetStatus());
 		}
 	}
 }

@@ -84,6 +84,11 @@ namespace MELSALIO.Classes.COM
                 {
                     proc = Kernel32.GetProcAddress(hDll, "DllUnregisterServer");
                 }
+                // A DLL without the export cannot be registered or unregistered.
+                if (IntPtr.Zero == proc)
+                {
+                    return false;
+                }
 
                 // 调用DLL的注册或撤销注册的入口。
                 IntPtr nResult = User32.CallWindowProc(

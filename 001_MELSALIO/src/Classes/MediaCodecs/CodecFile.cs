@@ -373,6 +373,12 @@ namespace MELSALIO.Classes.MediaCodecs
                     //  COM 组件。
                     CodecFileAx oCodecFile = (CodecFileAx)Files[i];
                     CodecStatus eStatus_Item = oCodecFile.GetStatus();
+                    // A file of unknown status, such as one missing on disk, makes the set Invalid
+                    // even as its first file, where Unknown still means that none was counted.
+                    if (CodecStatus.Unknown == eStatus_Item)
+                    {
+                        eStatus_Item = CodecStatus.Invalid;
+                    }
                     eStatus = StatusAppend(eStatus, eStatus_Item);
                 }
 

@@ -52,7 +52,7 @@ namespace MELSALIO.Imports
         public const int WM_KEYUP = 0x0101;
         public const int WM_CHAR = 0x0102;
         public const int WM_VSCROLL = 0x0115;
-        public const int EM_SETTARGETDEVICE = (WM_USER + 0x0008);
+        public const int EM_SETTARGETDEVICE = (WM_USER + 72);
         public const int EM_GETSCROLLPOS = (WM_USER + 221);
         public const int EM_SETSCROLLPOS = (WM_USER + 222);
         public const int VK_CONTROL = 17;
@@ -64,10 +64,10 @@ namespace MELSALIO.Imports
         /// </summary>
         public const short KS_ON = 0x0001;
         /// <summary>
-        /// unchecked is needed because 0x80 is cast into a short constant; GetKeyState results are
-        /// tested against this bit for key down.
+        /// unchecked is needed because the high bit 0x8000 is cast into a short constant;
+        /// GetKeyState results are tested against this bit for key down.
         /// </summary>
-        public const short KS_KEYDOWN = unchecked((short)0x00000080);
+        public const short KS_KEYDOWN = unchecked((short)0x00008000);
         public const int HDI_FORMAT = 0x0004;
         public const int HDF_LEFT = 0x0000;
         public const int HDF_STRING = 0x4000;
@@ -99,11 +99,10 @@ namespace MELSALIO.Imports
         public static extern IntPtr GetDC(IntPtr hwnd);
         
         /// <summary>
-        /// Declared with only the device context, so the window handle parameter of the native
-        /// ReleaseDC is not passed.
+        /// The window handle given to GetDC, then the device context to release.
         /// </summary>
         [DllImport("user32")]
-        public static extern void ReleaseDC(IntPtr dc);
+        public static extern void ReleaseDC(IntPtr hwnd, IntPtr dc);
         
         [DllImport("user32")]
         public static extern int SendMessage(IntPtr hwnd, int wMsg, int wParam, int lParam);

@@ -89,6 +89,7 @@ namespace MELSALIO.Classes.Xml
                 XmlNode nodeX = oNode;
                 for (int i = 0; i < arrSplit.Length; i++)
                 {
+                    XmlNode nodeParent = nodeX;
                     for (int j = 0; j < nodeX.ChildNodes.Count; j++)
                     {
                         if (0 == string.Compare(
@@ -99,6 +100,11 @@ namespace MELSALIO.Classes.Xml
                             nodeX = nodeX.ChildNodes[j];
                             break;
                         }
+                    }
+                    // A name that no child has means the path does not exist.
+                    if (nodeParent == nodeX)
+                    {
+                        return null;
                     }
                 }
 
@@ -128,6 +134,7 @@ namespace MELSALIO.Classes.Xml
                 XmlNode nodeX = oNode;
                 for (int i = 0; i < arrSplit.Length; i++)
                 {
+                    XmlNode nodeParent = nodeX;
                     for (int j = 0; j < nodeX.ChildNodes.Count; j++)
                     {
                         if (0 == string.Compare(
@@ -145,6 +152,11 @@ namespace MELSALIO.Classes.Xml
                             }
                             oNodes.Add(nodeX.ChildNodes[j]);
                         }
+                    }
+                    // An intermediate name that no child has means the path does not exist.
+                    if (i != arrSplit.Length - 1 && nodeParent == nodeX)
+                    {
+                        return oNodes;
                     }
                 }
             }
@@ -271,9 +283,10 @@ namespace MELSALIO.Classes.Xml
                 return dDefValue;
             }
             double dValue = dDefValue;
+            // The exponent is allowed too, which SetDouble writes for very small or large values.
             if (false == Double.TryParse(
                 strValue,
-                NumberStyles.Number, NumberFormatInfo.InvariantInfo,
+                NumberStyles.Number | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo,
                 out dValue))
             {
                 return dDefValue;

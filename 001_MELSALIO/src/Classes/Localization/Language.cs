@@ -55,8 +55,9 @@ namespace MELSALIO.Classes.Localization
         {
             // A leaf is an element with no children or with a single text child; its path of
             // element names joined by '-' becomes the key, for example <Forms><Main><Close> gives
-            // "Forms-Main-Close".
-            if (oNode.ChildNodes.Count < 1 || (oNode.ChildNodes.Count == 1 && oNode.ChildNodes[0].NodeType == XmlNodeType.Text))
+            // "Forms-Main-Close". A CDATA section counts as text, and a comment is no phrase.
+            if (oNode.NodeType == XmlNodeType.Comment) return;
+            if (oNode.ChildNodes.Count < 1 || (oNode.ChildNodes.Count == 1 && (oNode.ChildNodes[0].NodeType == XmlNodeType.Text || oNode.ChildNodes[0].NodeType == XmlNodeType.CDATA)))
             {
                 // добавить значение
                 Add(sPrefix + oNode.Name, oNode.InnerText);

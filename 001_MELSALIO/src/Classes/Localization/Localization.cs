@@ -80,8 +80,8 @@ namespace MELSALIO.Classes.Localization
                     // leaf's Values list.
                     for (int y = 0; y < m_oNodes.Count; y++) sText += m_oNodes[y].ToXmlString(x, " ");
 
-                    // The name is written into the attribute without escaping.
-                    sText = "<language name=\"" + m_arLanguages[x].Name + "\">\r\n" + sText + "</language>";
+                    // The name is escaped for the attribute, so '&', '<' and quotes read back as written.
+                    sText = "<language name=\"" + System.Security.SecurityElement.Escape(m_arLanguages[x].Name) + "\">\r\n" + sText + "</language>";
 
                     // записать языковой файл
                     File.WriteAllText(sFolder + "\\" + m_arLanguages[x].File, sText, System.Text.Encoding.UTF8);
@@ -274,8 +274,12 @@ namespace MELSALIO.Classes.Localization
                 LangNode oNode = CreateNode(arNames[x]);
                 if (oNode != null)
                 {
-                    // заполнить значения
-                    for (int y = 0; y < m_arLanguages.Count; y++) oNode.Values.Add(m_arLanguages[y].Get(arNames[x], ""));
+                    // заполнить значения; a language may spell the name in another letter case
+                    for (int y = 0; y < m_arLanguages.Count; y++)
+                    {
+                        String sKey = m_arLanguages[y].GetNames().Find(s => String.Compare(s, arNames[x], true) == 0);
+                        oNode.Values.Add(m_arLanguages[y].Get(sKey ?? arNames[x], ""));
+                    }
                 }
             }
         }

@@ -37,21 +37,21 @@ namespace MELSALIO.Classes.Localization
             set
             {
                 // The selection is reset first, so an unknown or empty name leaves no language
-                // selected and Get returns the defaults.
+                // selected and Get returns the defaults, which the windows then show.
                 m_sCurLanguage = "";
                 m_oCurLanguage = null;
-                if (value == null || value.Length < 1) return;
+                if (value == null || value.Length < 1) { LocalizeWindows(); return; }
                 for (int x = 0; x < m_arLanguages.Count; x++)
                 {
                     if (String.Compare(value, m_arLanguages[x].Name, true) == 0)
                     {
                         m_sCurLanguage = value;
                         m_oCurLanguage = m_arLanguages[x];
-                        // обновить все зарегистрированные окна
-                        LocalizeWindows();
                         break;
                     }
                 }
+                // обновить все зарегистрированные окна
+                LocalizeWindows();
             }
         }
         /// <summary>

@@ -66,11 +66,13 @@ namespace MELSALIO.Classes.Localization
         /// <param name="sPrefix">prefix for store value</param>
         private void AddNode(XmlNode oNode, string sPrefix)
         {
+            // A comment is no phrase.
+            if (oNode.NodeType == XmlNodeType.Comment) return;
             if (oNode.ChildNodes.Count < 1 || 
-                (oNode.ChildNodes.Count == 1 && oNode.ChildNodes[0].NodeType == XmlNodeType.Text))
+                (oNode.ChildNodes.Count == 1 && (oNode.ChildNodes[0].NodeType == XmlNodeType.Text || oNode.ChildNodes[0].NodeType == XmlNodeType.CDATA)))
             {
-                // A leaf is an element with no children or only text; its key joins ancestor names
-                // with hyphens, e.g. menu > file > open gives "menu-file-open".
+                // A leaf is an element with no children or only text, a CDATA section included; its
+                // key joins ancestor names with hyphens, e.g. menu > file > open gives "menu-file-open".
                 Add(sPrefix + oNode.Name, oNode.InnerText);
             }
             else

@@ -149,9 +149,9 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         if (!this.transportToolStrip.Visible)
         {
             // check if the mouse is near the borders
-            System.Drawing.Point p = e.Location;
             // A 5-pixel band at either edge opens the toolbar. e.Location is in the sender's own
-            // coordinates, which for the full-window children lie close to the form's.
+            // coordinates, so it is taken into the form's first.
+            System.Drawing.Point p = this.PointToClient(((Control)sender).PointToScreen(e.Location));
             if (p.Y < 5)
             {
                 // mouse is at the top
@@ -167,7 +167,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
                 return;
             }
 
-            if (e.Location.Y > this.Height - 5)
+            if (p.Y > this.Height - 5)
             {
                 // mouse is at the bottom
                 this.transportToolStrip.Dock = DockStyle.Bottom;

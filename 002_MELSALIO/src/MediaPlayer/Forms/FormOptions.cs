@@ -143,6 +143,13 @@ namespace MELSALIO.MediaPlayer.Forms
       {
         components.Dispose();
       }
+      // Pages out of the panel are not among its controls, so they go here.
+      if (disposing)
+      {
+        m_oConfigMain.Dispose();
+        m_oConfigFormat.Dispose();
+        m_oConfigMessages.Dispose();
+      }
       base.Dispose(disposing);
     }
 

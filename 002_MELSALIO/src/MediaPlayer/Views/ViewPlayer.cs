@@ -692,6 +692,8 @@ namespace MELSALIO.MediaPlayer.Views
                 // Sent to back so the status overlay stays above it in z-order.
                 mediaPlayer1.SendToBack();
                 mediaPlayer1.ArrangeControls();
+                // The player is back in this panel, so the closed form goes without it.
+                m_oFormFullscreen.Dispose();
             }
             catch {}
 

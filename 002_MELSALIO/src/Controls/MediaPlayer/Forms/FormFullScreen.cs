@@ -301,9 +301,9 @@ namespace MELSALIO.Controls.MediaPlayer.Forms
 			}
 			else
 			{
-				// on to visible toolstrip?
-				Rectangle r = this.toolStripCustom1.RectangleToScreen(this.toolStripCustom1.Bounds);
-				if (r.Contains(e.Location))
+				// on to visible toolstrip? The bounds and the point are compared on the screen.
+				Rectangle r = this.RectangleToScreen(this.toolStripCustom1.Bounds);
+				if (r.Contains(((Control)sender).PointToScreen(e.Location)))
 				{
 					return;
 				

@@ -135,13 +135,15 @@ namespace MELSALIO.Classes
         //****************************************************************************
         public static void DrawRoundedRectangle(Graphics oGraphics, Pen oPen, Rectangle rect, int cornerRadius)
         {
-            GraphicsPath path = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rect, cornerRadius);
-            // The caller's smoothing mode is saved and restored, so the anti-aliasing does not
-            // leak out. The path is not disposed.
-            SmoothingMode oMode = oGraphics.SmoothingMode;
-            oGraphics.SmoothingMode = SmoothingMode.AntiAlias;
-            oGraphics.DrawPath(oPen, path);
-            oGraphics.SmoothingMode = oMode;
+            using (GraphicsPath path = MELSALIO.Classes.Paint.CreateRoundedRectanglePath(rect, cornerRadius))
+            {
+                // The caller's smoothing mode is saved and restored, so the anti-aliasing does not
+                // leak out.
+                SmoothingMode oMode = oGraphics.SmoothingMode;
+                oGraphics.SmoothingMode = SmoothingMode.AntiAlias;
+                oGraphics.DrawPath(oPen, path);
+                oGraphics.SmoothingMode = oMode;
+            }
         }
 
         //****************************************************************************

@@ -399,9 +399,12 @@ namespace MELSALIO.MediaPlayer.Controls
                 fmt.Alignment = bDrewImage ? StringAlignment.Center : StringAlignment.Near;
                 fmt.LineAlignment = StringAlignment.Far;
 
-                // The SolidBrush and StringFormat are created for each item on every paint and are
-                // never disposed.
-                oGraphics.DrawString(item.Text, base.Font, new SolidBrush(this.ForeColor), textRect, fmt);
+                // The SolidBrush and StringFormat are created for each item on every paint and
+                // disposed after drawing.
+                SolidBrush oBrush = new SolidBrush(this.ForeColor);
+                oGraphics.DrawString(item.Text, base.Font, oBrush, textRect, fmt);
+                oBrush.Dispose();
+                fmt.Dispose();
             }
         }
     }

@@ -96,6 +96,8 @@ namespace MELSALIO.Controls.MediaPlayer.Visualizations {
                         rcLabel.Y = rcLabel.Bottom;
                         rcText.Y = rcLabel.Y;
                     }
+                    brFore.Dispose();
+                    fmtEllipsis.Dispose();
                 }
             } catch {
             }

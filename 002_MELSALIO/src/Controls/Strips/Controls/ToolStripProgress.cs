@@ -58,6 +58,8 @@ namespace MELSALIO.Controls.Strips.Controls
                 // Narrowing by 2 keeps the right-aligned text off the border.
                 r.Width -= 2;
                 e.Graphics.DrawString(this.Text, this.Font, System.Drawing.SystemBrushes.ControlText, r, m_oStringFormat);
+                oPenHighlightBorder.Dispose();
+                oBrushHightlight.Dispose();
             }
             catch { }
         }

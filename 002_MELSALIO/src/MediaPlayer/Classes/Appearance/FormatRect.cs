@@ -56,7 +56,7 @@ namespace MELSALIO.MediaPlayer.Classes.Appearance
 
             oGraphics.SmoothingMode = SmoothingMode.AntiAlias;
 
-            // Brushes and pens are created on each call and are not disposed here.
+            // Brushes, pens and the path are created on each call and disposed after drawing.
             Brush oBrush = CreateBrush(oRectangle);
             if (null != oBrush)
                 oGraphics.FillPath(oBrush, oPath);
@@ -64,6 +64,10 @@ namespace MELSALIO.MediaPlayer.Classes.Appearance
             Pen oPen = CreatePen(oRectangle);
             if( null != oPen )
                 oGraphics.DrawPath(oPen, oPath);
+
+            if (null != oBrush) oBrush.Dispose();
+            if (null != oPen) oPen.Dispose();
+            oPath.Dispose();
         }
 
        

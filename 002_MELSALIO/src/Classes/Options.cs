@@ -124,15 +124,18 @@ namespace MELSALIO.Classes
 
 			try
 			{
-				XmlTextWriter oWriter = new XmlTextWriter(strFilePath, Encoding.UTF8);
-				oWriter.Formatting = Formatting.Indented;
+				// The writer is closed when a hook or the write throws as well.
+				using (XmlTextWriter oWriter = new XmlTextWriter(strFilePath, Encoding.UTF8))
+				{
+					oWriter.Formatting = Formatting.Indented;
 
-				// Runs after the file is opened but before the node is written, so hooks can
-				// change the tree that gets saved.
-				OnBeforeSave();
+					// Runs after the file is opened but before the node is written, so hooks can
+					// change the tree that gets saved.
+					OnBeforeSave();
 
-				m_oNode.WriteTo(oWriter);
-				oWriter.Close();
+					m_oNode.WriteTo(oWriter);
+					oWriter.Close();
+				}
 
 				return true;
 			}

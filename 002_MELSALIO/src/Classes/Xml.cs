@@ -104,6 +104,7 @@ namespace MELSALIO.Classes
                 // Descend through all but the last, collect matches of the last
                 for ( int a = 0; a < sAr.Length; a++ )
                 {
+                    XmlNode oParent = oTmp;
                     for ( int b = 0; b < oTmp.ChildNodes.Count; b++ )
                     {
                         if ( String.Compare( oTmp.ChildNodes[b].Name, sAr[a], true ) == 0 )
@@ -116,6 +117,8 @@ namespace MELSALIO.Classes
                             oList.Add( oTmp.ChildNodes[b] );
                         }
                     }
+                    // An intermediate name that no child has means the path does not exist.
+                    if ( a != sAr.Length - 1 && oParent == oTmp ) return oList;
                 }
 
             }

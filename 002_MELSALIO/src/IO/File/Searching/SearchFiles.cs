@@ -65,10 +65,11 @@ namespace MELSALIO.IO.File.Searching
         /// </summary>
         public bool FromFilePLS(string strFilePath)
         {
+            StreamReader oStreamReader = null;
             try
             {
                 string strMainFolder = Path.GetDirectoryName(strFilePath);
-                StreamReader oStreamReader = new StreamReader(strFilePath, System.Text.Encoding.Default);
+                oStreamReader = new StreamReader(strFilePath, System.Text.Encoding.Default);
                 if (null == oStreamReader) return false;
                 this.Clear();
                 while (oStreamReader.Peek() >= 0)
@@ -96,6 +97,11 @@ namespace MELSALIO.IO.File.Searching
             catch
             {
             }
+            finally
+            {
+                // The reader is closed on the error path too.
+                if (null != oStreamReader) oStreamReader.Close();
+            }
             return false;
         }
 
@@ -105,10 +111,11 @@ namespace MELSALIO.IO.File.Searching
         /// </summary>
         public bool FromFileM3U(string strFilePath)
         {
+            StreamReader oStreamReader = null;
             try
             {
                 string strMainFolder = System.IO.Path.GetDirectoryName(strFilePath);
-                StreamReader oStreamReader = new StreamReader(strFilePath, System.Text.Encoding.Default);
+                oStreamReader = new StreamReader(strFilePath, System.Text.Encoding.Default);
                 if (null == oStreamReader) return false;
                 this.Clear();
                 while (oStreamReader.Peek() >= 0)
@@ -128,6 +135,10 @@ namespace MELSALIO.IO.File.Searching
             }
             catch
             {
+            }
+            finally
+            {
+                if (null != oStreamReader) oStreamReader.Close();
             }
             return false;
         }

@@ -64,7 +64,8 @@ namespace MELSALIO.Controls.Strips {
 		}
 
 		public static ProfessionalColorTable GetCurrentColorTable() {
-			if (null == m_oRendererColorTable) m_oRendererColorTable = new ProfessionalColorTable();
+			// Built for the chosen style and colors, as GetCurrentRenderer builds it.
+			if (null == m_oRendererColorTable) CreateRenderer(RenderStyles.Default, RenderColors.Default);
 			return m_oRendererColorTable;
 		}
 		

@@ -704,6 +704,8 @@ namespace MELSALIO.Controls.MediaPlayer.Playlist
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            // The info timer is no component of the container.
+            if (disposing) m_oTimerUpdateInfo.Dispose();
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -250,7 +250,8 @@ namespace MELSALIO.Controls.MediaPlayer.Players.WMP
 	        if ((m_oPlayer != null) && (m_oPlayer.IsValid))
 		        return true;
 
-	        // Get the most recent version of the Windows Media Player
+	        // Get the most recent version of the Windows Media Player; an invalid one goes first
+	        if (null != m_oPlayer) { this.Controls.Remove(m_oPlayer); m_oPlayer.Dispose(); }
 	        m_oPlayer = null;
 
             // Tries ProgIDs from the last entry down to the first, and stops at the first that
@@ -291,8 +292,9 @@ namespace MELSALIO.Controls.MediaPlayer.Players.WMP
 
 			        // Hook a timer to remove the fullscreen window
 			        m_oTimerRemoveFullscreen.Interval = 40;
-	                // Subscribed only after a player is created successfully. If a later
-	                // recreation succeeds, the handler is added again and fires twice per tick.
+	                // Subscribed only after a player is created successfully, once: a later
+	                // recreation first takes the handler off.
+	                m_oTimerRemoveFullscreen.Tick -= new System.EventHandler(this.timerRemoveFullscreen_Tick);
 	                m_oTimerRemoveFullscreen.Tick += new System.EventHandler(this.timerRemoveFullscreen_Tick);
 	                m_oTimerRemoveFullscreen.Enabled = false;
                 }

@@ -47,9 +47,9 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             {
                 m_strLastCommand = strCommand;
                 StringBuilder sbReturn = new StringBuilder(128);
-                // The error code is ignored here. Failure shows up only as reply text that is not
-                // a number, which makes TryParse return false.
-                mciSendString(strCommand, sbReturn, 126, IntPtr.Zero);
+                // The error code is recorded as for Send. Failure also shows up as reply text that
+                // is not a number, which makes TryParse return false.
+                m_nLastError = mciSendString(strCommand, sbReturn, 126, IntPtr.Zero);
                 return ulong.TryParse(sbReturn.ToString(), NumberStyles.Integer, NumberFormatInfo.InvariantInfo, out nValue);
             }
             catch

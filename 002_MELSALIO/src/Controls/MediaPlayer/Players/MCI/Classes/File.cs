@@ -49,11 +49,13 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
                 if (!m_oCore.Send(webpageFormat)) return false;
                 // Milliseconds must be set before the length is read, otherwise Duration comes
                 // back in the device's default units.
-                if (!m_oCore.Send("set " + strName + " time format milliseconds")) return false;
-                if (!m_oCore.Send("set " + strName + " seek exactly on")) return false;
-                // On failure here the device is already open but Opened stays false, so Close will
-                // not send "close".
-                if (!m_oCore.Receive("status " + strName + " length", ref m_nDuration)) return false;
+                // On failure here the device is already open, so its alias is closed again.
+                if (!m_oCore.Send("set " + strName + " time format milliseconds") || !m_oCore.Send("set " + strName + " seek exactly on")
+                    || !m_oCore.Receive("status " + strName + " length", ref m_nDuration))
+                {
+                    m_oCore.Send("close " + strName);
+                    return false;
+                }
                 m_strName = strName;
                 m_strFilePath = strFilePath;
                 m_bOpened = true;

@@ -60,7 +60,7 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             // and the user did not pause.
             if (m_bPlaybackPlaying && !m_bPlaybackPaused)
             {
-                if (!m_oCore.Send("play " + m_oFile.Name)) return false;
+                if (!m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""))) return false;
             }
             return true;
         }
@@ -72,8 +72,7 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             if (!m_bPlaybackPlaying)
             {
                 m_bPlaybackPlaying = true;
-                // REPEAT applies only to the first play after opening or stopping. Later "play"
-                // commands go without it.
+                // Every "play" carries REPEAT while looping, so a resume or a seek keeps the loop.
                 if (m_bPlaybackLoop) return m_oCore.Send("play " + m_oFile.Name + " REPEAT");
                 else return m_oCore.Send("play " + m_oFile.Name);
             }
@@ -81,10 +80,10 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             {
                 // A device that ran to its end plays again from the start.
                 if (m_oFile.Position >= m_oFile.Duration) m_oCore.Send("seek " + m_oFile.Name + " to start");
-                return m_oCore.Send("play " + m_oFile.Name);
+                return m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""));
             }
             m_bPlaybackPaused = false;
-            return m_oCore.Send("play " + m_oFile.Name);
+            return m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""));
         }
 
         /// <summary>
@@ -100,7 +99,7 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
                 return m_oCore.Send("pause " + m_oFile.Name);
             }
             m_bPlaybackPaused = false;
-            return m_oCore.Send("play " + m_oFile.Name);
+            return m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""));
         }
 
         public bool Stop()

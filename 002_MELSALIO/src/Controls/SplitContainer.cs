@@ -41,6 +41,11 @@ namespace MELSALIO.Controls {
 			m_oContextMenu.ItemClicked	+= new ToolStripItemClickedEventHandler(contextMenu_ItemClicked);
 		}
 
+		protected override void Dispose(bool disposing) {
+			if (disposing) { m_oTip.Dispose(); m_oContextMenu.Dispose(); }
+			base.Dispose(disposing);
+		}
+
 		private bool								m_bSplitterDrag		= false;
 		private ToolTip								m_oTip				= null;
 		private Strips.ContextMenuStripCustom		m_oContextMenu		= null;

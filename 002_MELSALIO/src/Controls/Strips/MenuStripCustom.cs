@@ -19,6 +19,11 @@ namespace MELSALIO.Controls.Strips {
 			m_oTimerStyleChanged.Enabled	= true;
 		}
 
+		protected override void Dispose(bool disposing) {
+			if (disposing) m_oTimerStyleChanged.Dispose();
+			base.Dispose(disposing);
+		}
+
 		protected override void OnHandleCreated(EventArgs e) {
 			base.OnHandleCreated(e);
 			// Applies the current shared renderer as soon as the window exists rather than waiting

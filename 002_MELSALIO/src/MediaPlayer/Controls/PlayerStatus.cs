@@ -38,7 +38,7 @@ namespace MELSALIO.MediaPlayer.Controls
 
     public bool IsValid
     {
-      get { return (m_sPath != null); }
+      get { return (m_sPath != null && m_sPath.Length > 0); }
     }
 
     public PlayerStatus()
@@ -323,6 +323,9 @@ namespace MELSALIO.MediaPlayer.Controls
     {
       if (disposing && (components != null))
         components.Dispose();
+      // The tag timer is no component of the container.
+      if (disposing)
+        m_oTimerExtendedInfo.Dispose();
 
       base.Dispose(disposing);
     }

@@ -257,6 +257,8 @@ namespace MELSALIO.MediaPlayer.Views
             if (disposing && components != null) {
                 components.Dispose();
             }
+            // The status timer is no component of the container.
+            if (disposing) m_oTimerStatus.Dispose();
             base.Dispose(disposing);
         }
 

@@ -756,6 +756,9 @@ namespace MELSALIO.MediaPlayer.Views
 			{
 				components.Dispose();
 			}
+			// The add timer is no component of the container.
+			if( disposing )
+				m_oTimerAdd.Dispose();
 			base.Dispose( disposing );
 		}
 

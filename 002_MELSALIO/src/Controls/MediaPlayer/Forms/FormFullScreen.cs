@@ -38,6 +38,7 @@ namespace MELSALIO.Controls.MediaPlayer.Forms
 			{
 				if( components != null )
 					components.Dispose();
+				m_oTimerPlayback.Dispose();
 			}
 			base.Dispose( disposing );
 		}

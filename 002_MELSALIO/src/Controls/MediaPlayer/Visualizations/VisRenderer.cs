@@ -59,6 +59,10 @@ namespace MELSALIO.Controls.MediaPlayer.Visualizations {
             m_oTimer.Tick += new EventHandler(OnTimerRefresh);
             m_oTimer.Enabled = true;
         }
+        protected override void Dispose(bool disposing) {
+            if (disposing) m_oTimer.Dispose();
+            base.Dispose(disposing);
+        }
         private void OnTimerRefresh(object sender, EventArgs e) {
             if (null != m_oEffect)
                 m_oEffect.Update();

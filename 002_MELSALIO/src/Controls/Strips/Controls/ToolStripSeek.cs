@@ -26,6 +26,12 @@ namespace MELSALIO.Controls.Strips.Controls
             m_oTimer.Enabled = true;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) m_oTimer.Dispose();
+            base.Dispose(disposing);
+        }
+
         private void timer_Tick(object sender, EventArgs e)
         {
             if (!Visible) return;

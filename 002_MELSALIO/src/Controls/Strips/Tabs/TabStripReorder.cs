@@ -31,6 +31,12 @@ namespace MELSALIO.Controls.Strips.Tabs
       m_oTimerKeyboard.Enabled = true;
     }
 
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing) m_oTimerKeyboard.Dispose();
+      base.Dispose(disposing);
+    }
+
     #region Mouse Override
 
     protected override void OnMouseDown(MouseEventArgs mea)

@@ -1355,6 +1355,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			remotePopup.RequestPlayerStop -= new EventHandler(Stop);
 			remotePopup.RequestOpenFiles -= new EventHandler(OpenFiles);
 			remotePopup.RequestOpenFolder -= new EventHandler(OpenFolder);
+			remotePopup.Dispose();
 			remotePopup = null;
 			// Abort from the popup closes the whole application instead of returning to the full
 			// window.
@@ -1413,6 +1414,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		Localizer.Main.Windows.Add(dlg);
 		dlg.ShowDialog(this);
 		Localizer.Main.Windows.Remove(dlg);
+		dlg.Dispose();
 		// The options dialog may change these settings, so they are applied again once it closes.
 		notifyIcon1.Visible = Options.Main.WindowShowTray;
 		ShowInTaskbar = Options.Main.WindowShowTaskbar;

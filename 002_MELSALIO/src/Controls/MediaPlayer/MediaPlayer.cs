@@ -485,6 +485,7 @@ namespace MELSALIO.Controls.MediaPlayer
 
             // Add results to exiting playlist
             this.viewPlaylist1.SetItems(oSearch.Files, false);
+            oSearch.Dispose();
 
             // Select first item in list
             this.viewPlaylist1.SelectFirst();
@@ -791,6 +792,8 @@ namespace MELSALIO.Controls.MediaPlayer
             // Replace container
             m_oContainer.Controls.Add(this);
             this.UpdateSplitter();
+            // The player is back in its container, so the closed form goes without it.
+            oFormFullScreen.Dispose();
         }
 
         public Boolean ViewLayoutIsVertical()

@@ -85,6 +85,7 @@ namespace MELSALIO.MediaPlayer.Classes
                             {
                                 arrFiles.AddRange(oFormSearch.Files);
                             }
+                            oFormSearch.Dispose();
                         }
                     }
                     // Null rather than an empty list when nothing survived filtering.

@@ -195,8 +195,8 @@ namespace MELSALIO.Classes
 
             double d = dDefValue;
             // Invariant culture makes '.' the decimal separator on every locale. Exponent forms
-            // such as "1E3" fail and give dDefValue.
-            if ( !Double.TryParse( sTmp, NumberStyles.Number, NumberFormatInfo.InvariantInfo, out d ) ) return dDefValue;
+            // such as "1E-05", which SetDouble writes for very small or large values, read too.
+            if ( !Double.TryParse( sTmp, NumberStyles.Number | NumberStyles.AllowExponent, NumberFormatInfo.InvariantInfo, out d ) ) return dDefValue;
             return d;
         }
 

@@ -247,8 +247,9 @@ namespace MELSALIO.MediaPlayer.Views
 
                 int nShowStart = m_nInfoLastIndex;
                 // The rows from the last refreshed index up to the loader's current index are the
-                // ones newly loaded.
-                int nShowEnd = m_oInfoLoader.CurrentIndex;
+                // ones newly loaded. The index is read once, as the loader runs on meanwhile.
+                int nLoaderIndex = m_oInfoLoader.CurrentIndex;
+                int nShowEnd = nLoaderIndex;
 
                 if (nShowStart == nShowEnd)
                     return;
@@ -258,7 +259,7 @@ namespace MELSALIO.MediaPlayer.Views
                 if (nShowEnd == -1 && nShowStart >= 0)
                     nShowEnd = m_oLibrary.Count;
 
-                m_nInfoLastIndex = m_oInfoLoader.CurrentIndex;
+                m_nInfoLastIndex = nLoaderIndex;
                 this.listViewItems.MediaItemsUpdateView(nShowStart, nShowEnd);
                 return;
             }

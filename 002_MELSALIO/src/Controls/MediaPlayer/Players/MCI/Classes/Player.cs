@@ -72,6 +72,8 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             if (!m_bPlaybackPlaying)
             {
                 m_bPlaybackPlaying = true;
+                // A Pause before this first play held nothing that a resume would continue.
+                m_bPlaybackPaused = false;
                 // Every "play" carries REPEAT while looping, so a resume or a seek keeps the loop.
                 if (m_bPlaybackLoop) return m_oCore.Send("play " + m_oFile.Name + " REPEAT");
                 else return m_oCore.Send("play " + m_oFile.Name);

@@ -66,20 +66,19 @@ namespace MELSALIO.Classes
                 XmlNode oTmp = oNode;
                 for ( int a = 0; a < sAr.Length; a++ )
                 {
-                    XmlNode oChild = null;
+                    XmlNode oParent = oTmp;
                     for ( int b = 0; b < oTmp.ChildNodes.Count; b++ )
                     {
                         // Names compare case-insensitively, and only the first matching child is
                         // followed.
                         if ( String.Compare( oTmp.ChildNodes[b].Name, sAr[a], true ) == 0 )
                         {
-                            oChild = oTmp.ChildNodes[b];
+                            oTmp = oTmp.ChildNodes[b];
                             break;
                         }
                     }
                     // A name that no child has means the path does not exist.
-                    if ( null == oChild ) return null;
-                    oTmp = oChild;
+                    if ( oParent == oTmp ) return null;
                 }
                 return oTmp;
             }

@@ -267,6 +267,8 @@ namespace MELSALIO.Classes.Localization
         /// </summary>
         private void LoadNodes(List<String> arNames)
         {
+            // each language's own names, which may spell a name in another letter case
+            List<List<String>> arKeys = m_arLanguages.ConvertAll(oLang => oLang.GetNames());
             // добавить все узлы
             for (int x = 0; x < arNames.Count; x++)
             {
@@ -274,10 +276,10 @@ namespace MELSALIO.Classes.Localization
                 LangNode oNode = CreateNode(arNames[x]);
                 if (oNode != null)
                 {
-                    // заполнить значения; a language may spell the name in another letter case
+                    // заполнить значения
                     for (int y = 0; y < m_arLanguages.Count; y++)
                     {
-                        String sKey = m_arLanguages[y].GetNames().Find(s => String.Compare(s, arNames[x], true) == 0);
+                        String sKey = arKeys[y].Find(s => String.Compare(s, arNames[x], true) == 0);
                         oNode.Values.Add(m_arLanguages[y].Get(sKey ?? arNames[x], ""));
                     }
                 }

@@ -60,7 +60,7 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
             // and the user did not pause.
             if (m_bPlaybackPlaying && !m_bPlaybackPaused)
             {
-                if (!m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""))) return false;
+                if (!SendPlay()) return false;
             }
             return true;
         }
@@ -74,18 +74,16 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
                 m_bPlaybackPlaying = true;
                 // A Pause before this first play held nothing that a resume would continue.
                 m_bPlaybackPaused = false;
-                // Every "play" carries REPEAT while looping, so a resume or a seek keeps the loop.
-                if (m_bPlaybackLoop) return m_oCore.Send("play " + m_oFile.Name + " REPEAT");
-                else return m_oCore.Send("play " + m_oFile.Name);
+                return SendPlay();
             }
             if (!m_bPlaybackPaused)
             {
                 // A device that ran to its end plays again from the start.
                 if (m_oFile.Position >= m_oFile.Duration) m_oCore.Send("seek " + m_oFile.Name + " to start");
-                return m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""));
+                return SendPlay();
             }
             m_bPlaybackPaused = false;
-            return m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""));
+            return SendPlay();
         }
 
         /// <summary>
@@ -101,6 +99,14 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
                 return m_oCore.Send("pause " + m_oFile.Name);
             }
             m_bPlaybackPaused = false;
+            return SendPlay();
+        }
+
+        /// <summary>
+        /// Every "play" carries REPEAT while looping, so a resume or a seek keeps the loop.
+        /// </summary>
+        private bool SendPlay()
+        {
             return m_oCore.Send("play " + m_oFile.Name + (m_bPlaybackLoop ? " REPEAT" : ""));
         }
 

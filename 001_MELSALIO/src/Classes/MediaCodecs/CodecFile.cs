@@ -93,14 +93,14 @@ namespace MELSALIO.Classes.MediaCodecs
                 }
                 // "ax" in any case creates a COM filter entry. Any other or missing type creates a
                 // plain file. Entries that fail to parse yield null.
-                string strType_Current = Xml.Xml.GetString(oNode, "type", "");
-                if (0 == string.Compare(strType_Current, "ax", true))
+                string strType = Xml.Xml.GetString(oNode, "type", "");
+                if (0 == string.Compare(strType, "ax", true))
                 {
                     //  解析COM组件。
-                    CodecFileAx oCodecFile_Ax = new CodecFileAx();
-                    if (oCodecFile_Ax.FromXmlNode(oNode))
+                    CodecFileAx oCodecFileAx = new CodecFileAx();
+                    if (oCodecFileAx.FromXmlNode(oNode))
                     {
-                        return oCodecFile_Ax;
+                        return oCodecFileAx;
                     }
                 }
                 else
@@ -372,14 +372,14 @@ namespace MELSALIO.Classes.MediaCodecs
 
                     //  COM 组件。
                     CodecFileAx oCodecFile = (CodecFileAx)Files[i];
-                    CodecStatus eStatus_Item = oCodecFile.GetStatus();
+                    CodecStatus eStatusItem = oCodecFile.GetStatus();
                     // A file of unknown status, such as one missing on disk, makes the set Invalid
                     // even as its first file, where Unknown still means that none was counted.
-                    if (CodecStatus.Unknown == eStatus_Item)
+                    if (CodecStatus.Unknown == eStatusItem)
                     {
-                        eStatus_Item = CodecStatus.Invalid;
+                        eStatusItem = CodecStatus.Invalid;
                     }
-                    eStatus = StatusAppend(eStatus, eStatus_Item);
+                    eStatus = StatusAppend(eStatus, eStatusItem);
                 }
 
                 if (CodecStatus.Unknown == eStatus)
@@ -516,7 +516,7 @@ namespace MELSALIO.Classes.MediaCodecs
                 for (int i = 0; i < oNode.ChildNodes.Count; i++)
                 {
                     CodecInfo oCodecInfo = new CodecInfo();
-                    if (oCodecInfo.FromXmlNode((oNode.ChildNodes[i])))
+                    if (oCodecInfo.FromXmlNode(oNode.ChildNodes[i]))
                     {
                         Add(oCodecInfo);
                     }

@@ -357,18 +357,18 @@ namespace MELSALIO.Classes.Xml
         {
             try
             {
-                XmlNode srXml = oNode.SelectSingleNode(sName);
-                if (null == srXml)
+                XmlNode nodeX = oNode.SelectSingleNode(sName);
+                if (null == nodeX)
                 {
                     return oDefValue;
                 }
 
                 // All four attributes are required. A missing one throws, which is caught below
                 // and yields the default.
-                string strName = srXml.Attributes["name"].Value;
-                string strSize = srXml.Attributes["size"].Value;
-                string strStyle = srXml.Attributes["style"].Value;
-                string strUnit = srXml.Attributes["unit"].Value;
+                string strName = nodeX.Attributes["name"].Value;
+                string strSize = nodeX.Attributes["size"].Value;
+                string strStyle = nodeX.Attributes["style"].Value;
+                string strUnit = nodeX.Attributes["unit"].Value;
 
                 double dSize = 0;
                 if (false == Double.TryParse(

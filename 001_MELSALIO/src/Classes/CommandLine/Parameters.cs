@@ -67,7 +67,7 @@ namespace MELSALIO.Classes.CommandLine
 	        int nVal = GetInt(sName, 2);
 	        if (nVal == 2)
 	            return bDefValue;
-	        return (nVal == 1)? true : false;
+	        return (nVal == 1);
 		}
 	}
 }

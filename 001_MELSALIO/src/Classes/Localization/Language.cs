@@ -134,8 +134,7 @@ namespace MELSALIO.Classes.Localization
             List<String> arNames = new List<String>();
             try
             {
-                int nCount = this.Count;
-                String[] arKeys = new String[nCount];
+                String[] arKeys = new String[this.Count];
                 // The keys are copied into an array first, so callers can remove entries while
                 // walking the returned list.
                 this.Keys.CopyTo(arKeys, 0);

@@ -50,7 +50,6 @@ namespace MELSALIO.Classes.COM
             IntPtr proc = IntPtr.Zero;
             
             string strPATH = "";
-            string strPATH_Mod = "";
 
             try
             {
@@ -63,8 +62,7 @@ namespace MELSALIO.Classes.COM
                 strPATH = Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Process);
                 // Appended at the end, so existing PATH entries are still searched first and the
                 // DLL's own folder is the last resort for its dependencies.
-                strPATH_Mod = strPATH + ";" + Path.GetDirectoryName(strFilePath);
-                Environment.SetEnvironmentVariable("path", strPATH_Mod, EnvironmentVariableTarget.Process);
+                Environment.SetEnvironmentVariable("path", strPATH + ";" + Path.GetDirectoryName(strFilePath), EnvironmentVariableTarget.Process);
 
                 // 加载DLL文件。
                 hDll = Kernel32.LoadLibrary(strFilePath);
@@ -113,7 +111,7 @@ namespace MELSALIO.Classes.COM
                     // call runs code inside the loaded module.
                     if (IntPtr.Zero != hDll)
                     {
-                        MELSALIO.Imports.Kernel32.FreeLibrary(hDll);
+                        Kernel32.FreeLibrary(hDll);
                     }
 
                     if (0 < strPATH.Length)

@@ -11,7 +11,7 @@ namespace MELSALIO.CodecInstaller
 	/// Command line parameters:
 	///     -cx:X - X. screen position of target element
 	///     -cy:Y - Y. screen position of target element
-	///     -lang:"DIR1|DIR2|..." - Languages directories
+	///     -lang:NAME - name of the language to show
 	/// </summary>
 	internal static class Program
 	{
@@ -32,7 +32,7 @@ namespace MELSALIO.CodecInstaller
 			    // Get parameters
 			    Parameters clParams = new Parameters(arParams);
 			
-			    // Initialize the localizer for second language directory
+			    // Load the languages and select the one named
 			    string sLang = clParams.GetString("lang", "");
 			    // int.MinValue marks a missing or unparsable coordinate; both must be present to
 			    // position manually.

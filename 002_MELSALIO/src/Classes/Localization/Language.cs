@@ -142,7 +142,7 @@ namespace MELSALIO.Classes.Localization
                 XmlNode oNode = doc.FirstChild;
                 XmlAttribute oAttr = oNode.Attributes["name"];
                 if ((oAttr == null) ||
-                    ((object)oAttr.Value == null) ||
+                    (oAttr.Value == null) ||
                     (oAttr.Value.Length == 0)) return false;
 
                 Name = oAttr.Value;

@@ -54,22 +54,11 @@ namespace MELSALIO.MediaPlayer.Classes
                             arrFiles.RemoveAt(i);
                             // Paths that are neither a file nor a folder are simply discarded.
                             if (!Directory.Exists(strDir)) continue;
-                            string strExts = "*.cda;*.wav;*.mp3;*.mid;*.midi;*.rmi;*.mpa;*.mp2;*.wma;" +
-                                             "*.aif;*.aiff;*.aifc;*.aic;*.au;*.snd;*.kar;" +
-                                             "*.ac3;*.gsm;*.aac;*.alac;*.als;*.ape;*.flac;*.m4a;*.mac;" +
-                                             "*.mpc;*.tta;*.wv;" +
-                                             "*.it;*.mo3;*.mod;*.mtm;*.s3m;*.s3d;*.umx;*.xm;" +
-                                             "*.ogg;" +
-                                             "*.avi;*.mpg;*.mpe;*.mpeg;*.wmv;" +
-                                             "*.asf;*.mov;*.dv;*.dv-avi;*.dvr-ms;*.m1v;*.mp2v;" +
-                                             "*.mpv2;*.wm;*.wmx;*.wmd;*.wmz;" +
-                                             "*.divx;*.xvid;*.dat;" +
-                                             "*.ogm;" +
-                                             "*.mts;*.m2ts;*.ts;*.tp;*.tsbuffer;" +
-                                             "*.mp4;*.3gp;*.h264;" +
-                                             "*.vob;*.ifo;" +
-                                             "*.swf;" +
-                                             "*.flv;";
+                            string strExts = MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterAUDIO +
+                                             MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterVIDEO +
+                                             MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterDVD +
+                                             MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterSWF +
+                                             MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterFLV;
                             MELSALIO.IO.File.Searching.FormFileSearching oFormSearch = new MELSALIO.IO.File.Searching.FormFileSearching();
                             oFormSearch.Search(strDir, strExts);
                             oFormSearch.ShowDialog(oControl);
@@ -77,7 +66,7 @@ namespace MELSALIO.MediaPlayer.Classes
                             // files, so a folder with both yields just the media.
                             if (null == oFormSearch.Files || oFormSearch.Files.Count < 1)
                             {
-                                strExts = "*.pls;*.m3u;*.wpl;*.xspf;*.asx;*.wvx;*.wax;";
+                                strExts = MELSALIO.Controls.MediaPlayer.Players.MediaPlayer.c_sFilterPLAYLIST;
                                 oFormSearch.Search(strDir, strExts);
                                 oFormSearch.ShowDialog(oControl);
                             }

@@ -167,7 +167,7 @@ namespace MELSALIO.MediaPlayer.Views
 				if (null == o) return;
 
 				// The parsed drop result is passed as the event sender.
-				RequestPlaylistDrop((object)o, null);
+				RequestPlaylistDrop(o, null);
 			}
 			catch {}
 		}
@@ -195,7 +195,7 @@ namespace MELSALIO.MediaPlayer.Views
 					ListViewItem li = new ListViewItem(mItem.Title);
 					li.ImageIndex = (mItem.Type == MediaTypes.Audio ? 0 : 1);
 					li.SubItems.Add (System.IO.Path.GetDirectoryName(mItem.Path));
-					li.Tag = (object)mItem;
+					li.Tag = mItem;
 					this.listViewItems.Items.Add(li);
 				}
 			}
@@ -604,7 +604,7 @@ namespace MELSALIO.MediaPlayer.Views
 					n0 = ((bool)sender ? +1 : -1);
 
 				int nStarterIndex = -1;
-				if (null != (object)listViewItems.FocusedItem)
+				if (null != listViewItems.FocusedItem)
 					nStarterIndex = listViewItems.FocusedItem.Index;
 				else if (listViewItems.SelectedIndices.Count > 0)
 					nStarterIndex = listViewItems.SelectedIndices[0];

@@ -310,9 +310,8 @@ namespace MELSALIO.MediaPlayer.Controls
 		/// </summary>
 		private void CreateSubitem(ListViewItem oItem, string sValue)
 		{
-			// The object cast makes this a plain reference null check; null tag fields become
-			// empty cells.
-			if(null==(object)sValue)
+			// Null tag fields become empty cells.
+			if(null==sValue)
 				oItem.SubItems.Add("");
 			else
 				oItem.SubItems.Add( sValue );	

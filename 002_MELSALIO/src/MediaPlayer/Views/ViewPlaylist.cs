@@ -180,15 +180,15 @@ namespace MELSALIO.MediaPlayer.Views
 		{
 			// This is set before the try so the finally block sees 0 if reading the queue fails
 			// and removes nothing.
-			int tre = 0;
+			int nAddCount = 0;
 			try
 			{
 				// Rows are added at most 50 per tick at a 5 ms interval, so a large batch fills in
 				// gradually instead of blocking the UI thread in one go.
-				tre = Math.Min(m_nItemsAddAtTime, this.m_oItemsAdd.Count);
+				nAddCount = Math.Min(m_nItemsAddAtTime, this.m_oItemsAdd.Count);
 				this.listViewItems.BeginUpdate();
 
-				for (int i = 0; i < tre; i++)
+				for (int i = 0; i < nAddCount; i++)
 				{
 					// Add Items
 					MediaItem mItem = this.m_oItemsAdd[i];
@@ -204,9 +204,9 @@ namespace MELSALIO.MediaPlayer.Views
 			{
 				this.listViewItems.EndUpdate();
 				// The rows shown this tick are always the head of the queue, so dropping the first
-				// tre entries keeps queue order matching list order.
-				if (tre <= this.m_oItemsAdd.Count && tre > 0)
-					this.m_oItemsAdd.RemoveRange(0, tre);
+				// nAddCount entries keeps queue order matching list order.
+				if (nAddCount <= this.m_oItemsAdd.Count && nAddCount > 0)
+					this.m_oItemsAdd.RemoveRange(0, nAddCount);
 
 				ShowNoItemsMessage();
 
@@ -272,11 +272,11 @@ namespace MELSALIO.MediaPlayer.Views
 				return;
 			// This must stay the same usable-width formula as in ResizeListColumns, or the stored
 			// percentage will drift on every resize.
-			int v = listViewItems.Width - SystemInformation.VerticalScrollBarWidth - 4;
+			int nUsableWidth = listViewItems.Width - SystemInformation.VerticalScrollBarWidth - 4;
 
 			// The column width is turned into a percentage of the usable width and clamped to
 			// 10–90. With a usable width of 400 and column 0 at 100, this stores 25.
-			int n = (100 * listViewItems.Columns[e.ColumnIndex].Width) / v;
+			int n = (100 * listViewItems.Columns[e.ColumnIndex].Width) / nUsableWidth;
 			n = Math.Min(90, Math.Max(10, n));
 			if (e.ColumnIndex == 0)
 				m_nListColumnsWidth1 = n;
@@ -599,9 +599,9 @@ namespace MELSALIO.MediaPlayer.Views
 				List<string> arStrings = new List<string>();
 				if (arStrings.Count < 1)
 					return;
-				int n0 = 1;
+				int nStep = 1;
 				if (sender != null && sender.GetType() == typeof(bool))
-					n0 = ((bool)sender ? +1 : -1);
+					nStep = ((bool)sender ? +1 : -1);
 
 				int nStarterIndex = -1;
 				if (null != listViewItems.FocusedItem)
@@ -611,13 +611,13 @@ namespace MELSALIO.MediaPlayer.Views
 
 				// The search starts one row past the current one in the search direction. With
 				// nothing focused (-1) and a forward search, it starts at row 0.
-				nStarterIndex = (nStarterIndex + n0 + listViewItems.Items.Count) % listViewItems.Items.Count;
+				nStarterIndex = (nStarterIndex + nStep + listViewItems.Items.Count) % listViewItems.Items.Count;
 
 				for (int i = 0; i < listViewItems.Items.Count; i++)
 				{
-					// Adding 3 * count keeps the dividend positive when n0 is -1, so the index
+					// Adding 3 * count keeps the dividend positive when nStep is -1, so the index
 					// wraps around backwards.
-					int n = ((3 * listViewItems.Items.Count) + nStarterIndex + (n0 * i)) % listViewItems.Items.Count;
+					int n = ((3 * listViewItems.Items.Count) + nStarterIndex + (nStep * i)) % listViewItems.Items.Count;
 					try
 					{
 						if (listViewItems.Items[n].Tag == null)
@@ -922,9 +922,9 @@ namespace MELSALIO.MediaPlayer.Views
 			// stops that recursion.
 			m_bBusy = true;
 
-			int v = listViewItems.Width - SystemInformation.VerticalScrollBarWidth - 4;
+			int nUsableWidth = listViewItems.Width - SystemInformation.VerticalScrollBarWidth - 4;
 
-			int w0 = (v * m_nListColumnsWidth1) / 100, w1 = (v * (100 - m_nListColumnsWidth1)) / 100;
+			int w0 = (nUsableWidth * m_nListColumnsWidth1) / 100, w1 = (nUsableWidth * (100 - m_nListColumnsWidth1)) / 100;
 			if (w0 > 0)
 				listViewItems.Columns[0].Width = w0;
 			if (w1 > 0)

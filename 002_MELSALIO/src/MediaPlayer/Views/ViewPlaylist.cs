@@ -733,7 +733,7 @@ namespace MELSALIO.MediaPlayer.Views
 
 		#endregion
 
-		#region iscFunc
+		#region Misc
 
 		private void ShowNoItemsMessage()
 		{

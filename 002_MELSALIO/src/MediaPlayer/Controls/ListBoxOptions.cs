@@ -156,14 +156,14 @@ namespace MELSALIO.MediaPlayer.Controls
 
            // Reads the live cursor position rather than e.Location; the two can differ if the
            // mouse moved after the message was queued.
-           Point oPointF = this.PointToClient(Cursor.Position);
+           Point oPoint = this.PointToClient(Cursor.Position);
 
             // First item whose bounds contain the point wins. Bounds are only set by ComputeLayout
             // during paint, so before the first paint every item is empty and clicks select
             // nothing.
             for (int i = 0; i < m_oItems.Count; i++)
             {
-                if (!m_oItems[i].Bounds.Contains(oPointF))
+                if (!m_oItems[i].Bounds.Contains(oPoint))
                     continue;
 
                 this.SelectedIndex = i;

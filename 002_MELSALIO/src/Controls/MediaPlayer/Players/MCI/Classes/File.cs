@@ -45,8 +45,7 @@ namespace MELSALIO.Controls.MediaPlayer.Players.MCI.Classes
                 if (this.m_bOpened) if (!Close()) return false;
                 // With an owner window, video renders as a child of that handle.
                 string strParent = oOwnerWindow != null ? " parent " + oOwnerWindow.Handle.ToInt64().ToString() + " style child" : "";
-                string webpageFormat = "open \"" + strFilePath + "\" type mpegvideo alias " + strName + strParent;
-                if (!m_oCore.Send(webpageFormat)) return false;
+                if (!m_oCore.Send("open \"" + strFilePath + "\" type mpegvideo alias " + strName + strParent)) return false;
                 // Milliseconds must be set before the length is read, otherwise Duration comes
                 // back in the device's default units.
                 // On failure here the device is already open, so its alias is closed again.

@@ -120,7 +120,7 @@ namespace MELSALIO.Controls.MediaPlayer.Players.WMP.Classes
                 if (null == this.m_oPlayer) return;
                 try
                 {
-                    this.m_oPlayer.uiMode = (string)value;
+                    this.m_oPlayer.uiMode = value;
                 }
                 catch
                 {

@@ -122,8 +122,8 @@ namespace MELSALIO.Controls {
 			if (IsSplitterFixed) {
 				// If the left button is released without a mouse-up reaching this control, the
 				// fixed flag is cleared and the drag ends.
-				if (((object) e.Button).Equals(MouseButtons.Left)) {
-					if (((object) Orientation).Equals(Orientation.Vertical)) {
+				if (e.Button == MouseButtons.Left) {
+					if (Orientation == Orientation.Vertical) {
 						// Coordinates at or beyond either edge are ignored, so the splitter stays
 						// inside the control.
 						if (e.X > 0 && e.X < this.Width) {

@@ -117,7 +117,7 @@ namespace MELSALIO.Controls.MediaPlayer.Seek
     {
       // Forward mapping, e.g. value 50 in 0..200 gives 0.25, which becomes bar position 2500. A
       // span below 1 is treated as 1, and the cast truncates.
-      double dFraction = (m_dValue - m_dMinimum) / (double)Math.Max(1.0, m_dMaximum - m_dMinimum);
+      double dFraction = (m_dValue - m_dMinimum) / Math.Max(1.0, m_dMaximum - m_dMinimum);
       progressBarSeek.Value = 
         (int)(progressBarSeek.Minimum + 
         (progressBarSeek.Maximum - progressBarSeek.Minimum) * (dFraction));

@@ -91,7 +91,6 @@ namespace MELSALIO.Controls.Strips.Controls
             // minus Bounds.Left gives the item-relative X.
             if (MELSALIO.Classes.Hooks.UserActivityHook.IsPressedMouseLeft())
             {
-                System.Drawing.Point posScreen = System.Windows.Forms.Cursor.Position;
                 System.Drawing.Point posClient = Parent.PointToClient(System.Windows.Forms.Cursor.Position);
                 UpdateValue(posClient.X - Bounds.Left, true);
             }

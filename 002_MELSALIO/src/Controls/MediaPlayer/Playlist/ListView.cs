@@ -120,13 +120,13 @@ namespace MELSALIO.Controls.MediaPlayer.Playlist
       {
         // Take the target index before removing, so the dragged item ends at the drop item's old
         // index. Example: dragging index 1 over index 4 gives A C D E B F from A B C D E F.
-        int dragIndex = drop.Index;
+        int dropIndex = drop.Index;
 
         // If there already an item in the collection, remove it
         if(this.Items.IndexOf(m_oItemDrag) >= 0)
           this.Items.Remove(m_oItemDrag);
 
-        this.Items.Insert(dragIndex, m_oItemDrag);
+        this.Items.Insert(dropIndex, m_oItemDrag);
       }
       // Move the drag and drop items to the new locations
       else
@@ -137,12 +137,12 @@ namespace MELSALIO.Controls.MediaPlayer.Playlist
         if(group != null)
         {
           // Positions in the group's own collection, not in Items.
-          int indexX = group.Items.IndexOf(drop);
-          int indexY = group.Items.IndexOf(m_oItemDrag);
-          if((indexX >= 0) && (indexY >= 0) && (indexX != indexY))
+          int dropIndex = group.Items.IndexOf(drop);
+          int dragIndex = group.Items.IndexOf(m_oItemDrag);
+          if((dropIndex >= 0) && (dragIndex >= 0) && (dropIndex != dragIndex))
           {
-            group.Items.RemoveAt(indexY);
-            group.Items.Insert(indexX, m_oItemDrag);
+            group.Items.RemoveAt(dragIndex);
+            group.Items.Insert(dropIndex, m_oItemDrag);
           }
         }
       }

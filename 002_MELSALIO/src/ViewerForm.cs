@@ -384,7 +384,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         //
         // previousToolStripButton
         //
-        this.previousToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerPrev));
+        this.previousToolStripButton.Image = Resources.PlayerPrev;
         this.previousToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.previousToolStripButton.Name = ResourceStrings.Get(668203009);
         this.previousToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -392,7 +392,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         //
         // playToolStripButton
         //
-        this.playToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerPlay));
+        this.playToolStripButton.Image = Resources.PlayerPlay;
         this.playToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.playToolStripButton.Name = ResourceStrings.Get(668203048);
         this.playToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -400,7 +400,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         //
         // pauseToolStripButton
         //
-        this.pauseToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerPause));
+        this.pauseToolStripButton.Image = Resources.PlayerPause;
         this.pauseToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.pauseToolStripButton.Name = ResourceStrings.Get(668203071);
         this.pauseToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -408,7 +408,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         //
         // stopToolStripButton
         //
-        this.stopToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerStop));
+        this.stopToolStripButton.Image = Resources.PlayerStop;
         this.stopToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.stopToolStripButton.Name = ResourceStrings.Get(668203077);
         this.stopToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -416,7 +416,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         //
         // nextToolStripButton
         //
-        this.nextToolStripButton.Image = ((System.Drawing.Image)(Resources.PlayerNext));
+        this.nextToolStripButton.Image = Resources.PlayerNext;
         this.nextToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.nextToolStripButton.Name = ResourceStrings.Get(668203112);
         this.nextToolStripButton.Size = new System.Drawing.Size(23, 22);
@@ -436,7 +436,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
         // exitFullScreenToolStripButton
         //
         this.exitFullScreenToolStripButton.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-        this.exitFullScreenToolStripButton.Image = ((System.Drawing.Image)(Resources.ClosePanel));
+        this.exitFullScreenToolStripButton.Image = Resources.ClosePanel;
         this.exitFullScreenToolStripButton.ImageTransparentColor = System.Drawing.Color.Magenta;
         this.exitFullScreenToolStripButton.Name = ResourceStrings.Get(668204970);
         this.exitFullScreenToolStripButton.Size = new System.Drawing.Size(96, 22);

@@ -184,9 +184,9 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
             var source = sender as Control;
             // The sender may be any hooked child, so both the point and the toolbar bounds are
             // compared in screen coordinates.
-            System.Drawing.Point sp = source != null ? source.PointToScreen(e.Location) : e.Location;
-            System.Drawing.Rectangle rr = this.RectangleToScreen(this.transportToolStrip.Bounds);
-            if (!rr.Contains(sp))
+            System.Drawing.Point screenPoint = source != null ? source.PointToScreen(e.Location) : e.Location;
+            System.Drawing.Rectangle toolbarBounds = this.RectangleToScreen(this.transportToolStrip.Bounds);
+            if (!toolbarBounds.Contains(screenPoint))
             {
                 this.transportToolStrip.Visible = false;
             }
@@ -291,14 +291,14 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
     /// Recurses through all descendants. Controls added later are not covered until this runs
     /// again.
     /// </summary>
-    private void HookControlEvents(Control ctr, bool show)
+    private void HookControlEvents(Control ctr, bool hook)
     {
         if (ctr == null)
         {
             return;
         }
 
-        if (show)
+        if (hook)
         {
             // mouse moves + hotkeys
             ctr.KeyDown += this.HandleKeyDown;
@@ -312,7 +312,7 @@ public sealed class FormFullScreen : Form, ILocalizeWindow
 
         for (int i = 0; i < ctr.Controls.Count; i++)
         {
-            this.HookControlEvents(ctr.Controls[i], show);
+            this.HookControlEvents(ctr.Controls[i], hook);
         }
     }
 

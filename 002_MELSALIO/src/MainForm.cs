@@ -75,7 +75,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 	private ToolStripButton tstrPlaylistButtonRepeat;
 	private ToolStripButton tstrPlaylistButtonShuffle;
 	private ToolStripButton tstrPlaylistButtonFullMode;
-	private MELSALIO.MediaPlayer.Views.ViewPlaylist libraryView;
+	private MELSALIO.MediaPlayer.Views.ViewPlaylist playlistView;
 	private MELSALIO.MediaPlayer.Views.ViewPlayer playerView;
 	private ToolStripSeparator tstrPlaylistSeparatorButtonRight;
 	private ToolStripButton fileListButtonFolder;
@@ -93,7 +93,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 	private ToolStripMenuItem fullModeMenuItem;
 	private ToolStripSeparator toolStripSeparator4;
 	private ToolStripMenuItem showFileListMenuItem;
-	private ToolStripMenuItem showLibraryMenuItem;
+	private ToolStripMenuItem showPlaylistMenuItem;
 	private ToolStripDropDownButton tstrPlaylistDropSearch;
 	private ToolStripSplitButton tsplPlaylistButtonOpen;
 	private ToolStripMenuItem tstrPlaylistMenuOpenFiles;
@@ -166,7 +166,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		this.fullModeMenuItem = new ToolStripMenuItem();
 		this.toolStripSeparator4 = new ToolStripSeparator();
 		this.showFileListMenuItem = new ToolStripMenuItem();
-		this.showLibraryMenuItem = new ToolStripMenuItem();
+		this.showPlaylistMenuItem = new ToolStripMenuItem();
 		this.playMenu = new ToolStripMenuItem();
 		this.previousMenuItem = new ToolStripMenuItem();
 		this.playMenuItem = new ToolStripMenuItem();
@@ -201,7 +201,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		this.fileListToolStrip = new MELSALIO.Controls.Strips.ToolStripCustom();
 		this.fileListButtonFolder = new ToolStripButton();
 		this.playlistSplitMain = new MELSALIO.Controls.SplitContainer();
-		this.libraryView = new MELSALIO.MediaPlayer.Views.ViewPlaylist();
+		this.playlistView = new MELSALIO.MediaPlayer.Views.ViewPlaylist();
 		this.playerView = new MELSALIO.MediaPlayer.Views.ViewPlayer();
 		this.playlistToolStrip1 = new MELSALIO.Controls.Strips.ToolStripCustom();
 		this.tsplPlaylistButtonAdd = new ToolStripSplitButton();
@@ -306,7 +306,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		this.fullModeMenuItem,
 		this.toolStripSeparator4,
 		this.showFileListMenuItem,
-		this.showLibraryMenuItem});
+		this.showPlaylistMenuItem});
 		this.viewMenu.Name = ResourceStrings.Get(668179019);
 		this.viewMenu.Size = new Size(41, 20);
 		this.viewMenu.Text = ResourceStrings.Get(668179032);
@@ -339,14 +339,14 @@ public sealed class FormMain : Form, ILocalizeWindow
 		this.showFileListMenuItem.Size = new Size(176, 22);
 		this.showFileListMenuItem.Text = ResourceStrings.Get(668178877);
 		// 
-		// showLibraryMenuItem
+		// showPlaylistMenuItem
 		// 
-		this.showLibraryMenuItem.Checked = true;
-		this.showLibraryMenuItem.CheckOnClick = true;
-		this.showLibraryMenuItem.CheckState = CheckState.Checked;
-		this.showLibraryMenuItem.Name = ResourceStrings.Get(668178884);
-		this.showLibraryMenuItem.Size = new Size(176, 22);
-		this.showLibraryMenuItem.Text = ResourceStrings.Get(668178925);
+		this.showPlaylistMenuItem.Checked = true;
+		this.showPlaylistMenuItem.CheckOnClick = true;
+		this.showPlaylistMenuItem.CheckState = CheckState.Checked;
+		this.showPlaylistMenuItem.Name = ResourceStrings.Get(668178884);
+		this.showPlaylistMenuItem.Size = new Size(176, 22);
+		this.showPlaylistMenuItem.Text = ResourceStrings.Get(668178925);
 		// 
 		// playMenu
 		// 
@@ -625,7 +625,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		// 
 		// playlistSplitMain.Panel1
 		// 
-		this.playlistSplitMain.Panel1.Controls.Add(this.libraryView);
+		this.playlistSplitMain.Panel1.Controls.Add(this.playlistView);
 		// 
 		// playlistSplitMain.Panel2
 		// 
@@ -635,15 +635,15 @@ public sealed class FormMain : Form, ILocalizeWindow
 		this.playlistSplitMain.TabIndex = 0;
 		this.playlistSplitMain.TabStop = false;
 		// 
-		// libraryView
+		// playlistView
 		// 
-		this.libraryView.AllowDrop = true;
-		this.libraryView.Dock = DockStyle.Fill;
-		this.libraryView.Location = new Point(0, 0);
-		this.libraryView.Name = ResourceStrings.Get(668179885);
-		this.libraryView.Padding = new Padding(0, 1, 0, 1);
-		this.libraryView.Size = new Size(313, 186);
-		this.libraryView.TabIndex = 0;
+		this.playlistView.AllowDrop = true;
+		this.playlistView.Dock = DockStyle.Fill;
+		this.playlistView.Location = new Point(0, 0);
+		this.playlistView.Name = ResourceStrings.Get(668179885);
+		this.playlistView.Padding = new Padding(0, 1, 0, 1);
+		this.playlistView.Size = new Size(313, 186);
+		this.playlistView.TabIndex = 0;
 		// 
 		// playerView
 		// 
@@ -990,7 +990,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			// Monitoring stops before state is saved, so that no file events arrive while views
 			// are being persisted.
 			fileListPanel.OnLibraryClose();
-			libraryView.OnPlaylistOptionsSave(null, null);
+			playlistView.OnPlaylistOptionsSave(null, null);
 			playerView.OnPlayerOptionsSave(null, null);
 			playerView.OnPlayerClose();
 			fileListPanel.OnLibraryOptionsSave(null, null);
@@ -998,7 +998,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			// character when loaded.
 			Options.Main.LibraryFilters = SearchStrings.Join('|');
 			Options.Main.LibraryVisible = showFileListMenuItem.Checked;
-			Options.Main.PlaylistVisible = showLibraryMenuItem.Checked;
+			Options.Main.PlaylistVisible = showPlaylistMenuItem.Checked;
 			Options.Main.LibrarySplitter = playlistBaseSplit.GetSplitter();
 			Options.Main.PlaylistSplitter = playlistSplitMain.GetSplitter();
 		} catch { }
@@ -1051,7 +1051,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			miniModeMenuItem.Text = lng.Get(ResourceStrings.Get(668175262), ResourceStrings.Get(668175283));
 			fullModeMenuItem.Text = lng.Get(ResourceStrings.Get(668175300), ResourceStrings.Get(668175354));
 			showFileListMenuItem.Text = lng.Get(ResourceStrings.Get(668175104), ResourceStrings.Get(668178877));
-			showLibraryMenuItem.Text = lng.Get(ResourceStrings.Get(668175141), ResourceStrings.Get(668178925));
+			showPlaylistMenuItem.Text = lng.Get(ResourceStrings.Get(668175141), ResourceStrings.Get(668178925));
 			playMenu.Text = lng.Get(ResourceStrings.Get(668175193), ResourceStrings.Get(668176932));
 			previousMenuItem.Text = lng.Get(ResourceStrings.Get(668175224), ResourceStrings.Get(668177074));
 			playMenuItem.Text = lng.Get(ResourceStrings.Get(668175004), ResourceStrings.Get(668176932));
@@ -1121,7 +1121,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			saveFileDialog1.Title = lng.Get(ResourceStrings.Get(668184930), ResourceStrings.Get(668173513));
 		} catch { }
 		fileListPanel.OnLocalize();
-		libraryView.OnLocalize();
+		playlistView.OnLocalize();
 		playerView.OnLocalize();
 		StretchToolStripItems();
 		this.ResumeLayout();
@@ -1209,13 +1209,13 @@ public sealed class FormMain : Form, ILocalizeWindow
 	
 	private void Previous(object sender, EventArgs e) {
 		try {
-			libraryView.OnPlaylistPrevious(sender, e);
+			playlistView.OnPlaylistPrevious(sender, e);
 		} catch { }
 	}
 	
 	private void Next(object sender, EventArgs e) {
 		try {
-			libraryView.OnPlaylistNext(sender, e);
+			playlistView.OnPlaylistNext(sender, e);
 		} catch { }
 	}
 	
@@ -1224,15 +1224,15 @@ public sealed class FormMain : Form, ILocalizeWindow
 			// Only an exact MediaItems instance is accepted; subclasses are ignored by the GetType
 			// comparison.
 			if (sender == null || sender.GetType() != typeof(MediaItems)) return;
-			libraryView.OnPlaylistAddItems((MediaItems)sender, true, true);
+			playlistView.OnPlaylistAddItems((MediaItems)sender, true, true);
 		} catch { }
 	}
 	
 	private void QueuePlaylist(object sender, EventArgs e) {
 		try {
 			if (sender == null || sender.GetType() != typeof(MediaItems)) return;
-			// Queuing never starts playback and replaces only an empty library.
-			libraryView.OnPlaylistAddItems((MediaItems)sender, (libraryView.MediaItemsCount < 1), false);
+			// Queuing never starts playback and replaces only an empty playlist.
+			playlistView.OnPlaylistAddItems((MediaItems)sender, (playlistView.MediaItemsCount < 1), false);
 		} catch { }
 	}
 	
@@ -1260,7 +1260,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			if (sender.GetType() == typeof(bool)) check = (bool)sender;
 			else if (sender is ToolStripButton) check = ((ToolStripButton)sender).Checked;
 			else if (sender is ToolStripMenuItem) check = ((ToolStripMenuItem)sender).Checked;
-			libraryView.OnPlaylistLoop(check);
+			playlistView.OnPlaylistLoop(check);
 			// The menu item and the toolbar button are both updated, so either one stays in step
 			// with the other.
 			repeatMenuItem.Checked = check;
@@ -1275,14 +1275,14 @@ public sealed class FormMain : Form, ILocalizeWindow
 			if (sender.GetType() == typeof(bool)) check = (bool)sender;
 			else if (sender is ToolStripButton) check = ((ToolStripButton)sender).Checked;
 			else if (sender is ToolStripMenuItem) check = ((ToolStripMenuItem)sender).Checked;
-			libraryView.OnPlaylistShuffle(check);
+			playlistView.OnPlaylistShuffle(check);
 			shuffleMenuItem.Checked = check;
 			tstrPlaylistButtonShuffle.Checked = check;
 		} catch { }
 	}
 
-	private void LibraryView_FilesDropped(object sender, EventArgs e) {
-		OpenDroppedItems(libraryView, sender);
+	private void PlaylistView_FilesDropped(object sender, EventArgs e) {
+		OpenDroppedItems(playlistView, sender);
 	}
 
 	private void FileListPanel_FilesDropped(object sender, EventArgs e) {
@@ -1304,7 +1304,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			else if (sender is ToolStripButton) check = ((ToolStripButton)sender).Checked;
 			else if (sender is ToolStripMenuItem) check = ((ToolStripMenuItem)sender).Checked;
 			// Toolbar items tied to the file list follow its visibility. Add1 appears only when
-			// the file list is hidden and the library is shown; Open appears only when both are
+			// the file list is hidden and the playlist is shown; Open appears only when both are
 			// hidden.
 			playlistBaseSplit.Panel1Collapsed = !check;
 			tsplPlaylistButtonAdd.Visible = tstrPlaylistButtonRefresh.Visible = tstrPlaylistSeparatorButtonLeft.Visible = tstrPlaylistLabelSearch.Visible = tstrPlaylistComboSearch.Visible = tstrPlaylistDropSearch.Visible = !playlistBaseSplit.Panel1Collapsed;
@@ -1314,7 +1314,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		} catch { }
 	}
 	
-	private void ShowLibrary_CheckedChanged(object sender, EventArgs e) {
+	private void ShowPlaylist_CheckedChanged(object sender, EventArgs e) {
 		try {
 			if (sender == null) return;
 			bool check = false;
@@ -1326,7 +1326,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 			playlistSplitMain.Panel1Collapsed = !check;
 			tsplPlaylistButtonAdd1.Visible = playlistBaseSplit.Panel1Collapsed && !playlistSplitMain.Panel1Collapsed;
 			tsplPlaylistButtonOpen.Visible = playlistBaseSplit.Panel1Collapsed && playlistSplitMain.Panel1Collapsed;
-			showLibraryMenuItem.Checked = check;
+			showPlaylistMenuItem.Checked = check;
 		} catch { }
 	}
 	
@@ -1508,13 +1508,13 @@ public sealed class FormMain : Form, ILocalizeWindow
 		Repeat_CheckedChanged (Options.Main.PlaylistLoop, null);
 		Shuffle_CheckedChanged (Options.Main.PlaylistShuffle, null);
 		ShowFileList_CheckedChanged (Options.Main.LibraryVisible, null);
-		ShowLibrary_CheckedChanged (Options.Main.PlaylistVisible, null);
+		ShowPlaylist_CheckedChanged (Options.Main.PlaylistVisible, null);
 		playlistBaseSplit.SetSplitter (Options.Main.LibrarySplitter);
 		playlistSplitMain.SetSplitter (Options.Main.PlaylistSplitter);
 		notifyIcon1.Visible = Options.Main.WindowShowTray;
 		ShowInTaskbar = Options.Main.WindowShowTaskbar;
 		fileListPanel.OnLibraryOptionsLoad (null, null);
-		libraryView.OnPlaylistOptionsLoad (null, null);
+		playlistView.OnPlaylistOptionsLoad (null, null);
 	}
 	
 	private void SaveControlSizePos() {
@@ -1567,12 +1567,12 @@ public sealed class FormMain : Form, ILocalizeWindow
 		tstrPlaylistButtonAddFiles.Click += new EventHandler(fileListPanel.OnLibraryAddFiles);
 		tstrPlaylistButtonAddFolders.Click += new EventHandler(fileListPanel.OnLibraryAddFolder);
 		
-		// Add1 and Open start hidden. ShowFileList_CheckedChanged and ShowLibrary_CheckedChanged
+		// Add1 and Open start hidden. ShowFileList_CheckedChanged and ShowPlaylist_CheckedChanged
 		// later set their visibility from the panel layout.
 		tsplPlaylistButtonAdd1.Visible = false;
-		tsplPlaylistButtonAdd1.ButtonClick += new EventHandler(libraryView.OnPlaylistAddFiles);
-		tstrPlaylistMenuFiles1.Click += new EventHandler(libraryView.OnPlaylistAddFiles);
-		tstrPlaylistMenuFolders1.Click += new EventHandler(libraryView.OnPlaylistAddFolder);
+		tsplPlaylistButtonAdd1.ButtonClick += new EventHandler(playlistView.OnPlaylistAddFiles);
+		tstrPlaylistMenuFiles1.Click += new EventHandler(playlistView.OnPlaylistAddFiles);
+		tstrPlaylistMenuFolders1.Click += new EventHandler(playlistView.OnPlaylistAddFolder);
 		
 		tsplPlaylistButtonOpen.Visible = false;
 		tsplPlaylistButtonOpen.ButtonClick += new EventHandler(OpenFiles);
@@ -1609,9 +1609,9 @@ public sealed class FormMain : Form, ILocalizeWindow
 		miniModeMenuItem.Click += new EventHandler(ShowMiniMode);
 		fullModeMenuItem.Click += new EventHandler(ToggleFullScreen);
 		
-		showFileListMenuItem.Checked = showLibraryMenuItem.Checked = true;
+		showFileListMenuItem.Checked = showPlaylistMenuItem.Checked = true;
 		showFileListMenuItem.Click += new EventHandler(ShowFileList_CheckedChanged);
-		showLibraryMenuItem.Click += new EventHandler(ShowLibrary_CheckedChanged);
+		showPlaylistMenuItem.Click += new EventHandler(ShowPlaylist_CheckedChanged);
 		
 		previousMenuItem.Click += new EventHandler(Previous);
 		playMenuItem.Click += new EventHandler(Play);
@@ -1642,14 +1642,14 @@ public sealed class FormMain : Form, ILocalizeWindow
 		playerView.RequestPlayerFullscreen += new EventHandler(FullScreenChanged);
 		playerView.RequestPlayerDrop += new EventHandler(PlayerView_FilesDropped);
 		
-		libraryView.RequestOpenFiles += new EventHandler(OpenFiles);
-		libraryView.RequestOpenFolder += new EventHandler(OpenFolder);
-		libraryView.RequestPlayerOpen += new EventHandler(TrackChanged);
-		libraryView.RequestPlayerPlay += new EventHandler(Play);
-		libraryView.RequestPlayerPause += new EventHandler(Pause);
-		libraryView.RequestPlayerStop += new EventHandler(Stop);
-		libraryView.RequestPlaylistSave += new EventHandler(SavePlaylist);
-		libraryView.RequestPlaylistDrop += new EventHandler(LibraryView_FilesDropped);
+		playlistView.RequestOpenFiles += new EventHandler(OpenFiles);
+		playlistView.RequestOpenFolder += new EventHandler(OpenFolder);
+		playlistView.RequestPlayerOpen += new EventHandler(TrackChanged);
+		playlistView.RequestPlayerPlay += new EventHandler(Play);
+		playlistView.RequestPlayerPause += new EventHandler(Pause);
+		playlistView.RequestPlayerStop += new EventHandler(Stop);
+		playlistView.RequestPlaylistSave += new EventHandler(SavePlaylist);
+		playlistView.RequestPlaylistDrop += new EventHandler(PlaylistView_FilesDropped);
 		
 		fileListPanel.RequestOpenFiles += new EventHandler(OpenFiles);
 		fileListPanel.RequestOpenFolder += new EventHandler(OpenFolder);
@@ -1669,10 +1669,10 @@ public sealed class FormMain : Form, ILocalizeWindow
 		if (newbox.Count < 1) return;
 		fileListPanel.OnLibraryAddItems (newbox);
 		
-		// Only the "open" commands start playback and replace the library contents. Add commands
-		// and other senders append, unless the library is empty.
+		// Only the "open" commands start playback and replace the playlist contents. Add commands
+		// and other senders append, unless the playlist is empty.
 		bool play = sender == playerView || sender == openFileMenuItem || sender == openFolderMenuItem || sender == notifyMenuItemOpenFiles || sender == notifyMenuItemOpenFolder || sender == tsplPlaylistButtonOpen || sender == tstrPlaylistMenuOpenFiles || sender == tstrPlaylistMenuOpenFolder;
-		bool replace = play || libraryView.MediaItemsCount < 1;
+		bool replace = play || playlistView.MediaItemsCount < 1;
 		// A drop carries its own play and replace choice, which overrides the one derived from the
 		// sender.
 		if (sender != null && sender.GetType() == typeof(DropContext)) {
@@ -1681,9 +1681,9 @@ public sealed class FormMain : Form, ILocalizeWindow
 			replace = data.Replace;
 		}
 		// A plain add from the file list with nothing to play or replace stops after adding the
-		// files to the file list. Every other source is always forwarded to the library.
+		// files to the file list. Every other source is always forwarded to the playlist.
 		if (play || replace || sender != fileListPanel) {
-			libraryView.OnPlaylistAddItems (newbox, replace, play);
+			playlistView.OnPlaylistAddItems (newbox, replace, play);
 		}
 	}
 	
@@ -1703,12 +1703,12 @@ public sealed class FormMain : Form, ILocalizeWindow
 				if (list.Count < 1) return;
 				PreformOpenDialog(sender, list);
 			} else if (e.GetType() == typeof(MediaItems)) {
-				// A playlist dropped on the library is queued, while one dropped on the player
-				// replaces the library and plays. Drops on other targets are ignored.
-				if (sender == libraryView) {
-					libraryView.OnPlaylistAddItems((MediaItems)e, (libraryView.MediaItemsCount < 1), false);
+				// A playlist dropped on the playlist view is queued, while one dropped on the player
+				// replaces the playlist and plays. Drops on other targets are ignored.
+				if (sender == playlistView) {
+					playlistView.OnPlaylistAddItems((MediaItems)e, (playlistView.MediaItemsCount < 1), false);
 				} else if (sender == playerView) {
-					libraryView.OnPlaylistAddItems((MediaItems)e, true, true);
+					playlistView.OnPlaylistAddItems((MediaItems)e, true, true);
 				}
 			}
 		} catch { }

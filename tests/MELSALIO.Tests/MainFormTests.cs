@@ -93,7 +93,7 @@ namespace MELSALIO.Tests
 
 			RunMain(f => {
 				SplitContainer oBase = Field<SplitContainer>(f, "playlistBaseSplit"), oMain = Field<SplitContainer>(f, "playlistSplitMain");
-				arParents.AddRange(new Control[] { Field<ViewLibrary>(f, "fileListPanel").Parent, Field<ViewPlaylist>(f, "libraryView").Parent, Field<ViewPlayer>(f, "playerView").Parent });
+				arParents.AddRange(new Control[] { Field<ViewLibrary>(f, "fileListPanel").Parent, Field<ViewPlaylist>(f, "playlistView").Parent, Field<ViewPlayer>(f, "playerView").Parent });
 				arPanels.AddRange(new Control[] { oBase.Panel1, oMain.Panel1, oMain.Panel2 });
 				bRegistered = Localizer.Main.Windows.Contains(f);
 			});
@@ -110,7 +110,7 @@ namespace MELSALIO.Tests
 			using (FormMain oForm = new FormMain())
 			{
 				oForm.Show();
-				ViewPlaylist oPlaylist = Field<ViewPlaylist>(oForm, "libraryView");
+				ViewPlaylist oPlaylist = Field<ViewPlaylist>(oForm, "playlistView");
 				ViewPlayer oPlayer = Field<ViewPlayer>(oForm, "playerView");
 
 				Open(oForm, Field<ToolStripMenuItem>(oForm, "openFileMenuItem"), arFiles);
@@ -147,11 +147,11 @@ namespace MELSALIO.Tests
 			int nLibrary = 0, nPlaylist = 0;
 			string sHistory = null;
 			RunMain(f => {
-				WaitFor(() => Field<ViewPlaylist>(f, "libraryView").MediaItemsCount == 2, 2000);
+				WaitFor(() => Field<ViewPlaylist>(f, "playlistView").MediaItemsCount == 2, 2000);
 				rBoundsRead = f.Bounds;
 				dSplitter = Field<SplitContainer>(f, "playlistBaseSplit").GetSplitter();
 				nLibrary = typeof(ViewLibrary).GetField("m_oLibrary", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Field<ViewLibrary>(f, "fileListPanel")) is MediaLibrary oLibrary ? oLibrary.Count : -1;
-				nPlaylist = Field<ViewPlaylist>(f, "libraryView").MediaItemsCount;
+				nPlaylist = Field<ViewPlaylist>(f, "playlistView").MediaItemsCount;
 				sHistory = string.Join("|", Field<List<string>>(f, "SearchStrings"));
 			});
 

@@ -948,7 +948,7 @@ public sealed class FormMain : Form, ILocalizeWindow
 		this.tstrPlaylistSeparatorVolume.Name = ResourceStrings.Get(668174207);
 		this.tstrPlaylistSeparatorVolume.Size = new Size(6, 26);
 		// 
-		// MainForm
+		// FormMain
 		// 
 		this.AutoScaleDimensions = new SizeF(6F, 13F);
 		this.AutoScaleMode = AutoScaleMode.Font;
@@ -1145,10 +1145,9 @@ public sealed class FormMain : Form, ILocalizeWindow
 		if (folderBrowserDialog1.ShowDialog() != DialogResult.OK) return;
 		System.IO.Directory.SetCurrentDirectory (folderBrowserDialog1.SelectedPath);
 		
-		string Caption = ResourceStrings.Get(668184773);
 		MELSALIO.IO.File.Searching.FormFileSearching dlg = new MELSALIO.IO.File.Searching.FormFileSearching();
 		
-		dlg.Text = Caption;
+		dlg.Text = ResourceStrings.Get(668184773);
 		dlg.Search (folderBrowserDialog1.SelectedPath, Players.MediaPlayer.c_sFilterAUDIO + Players.MediaPlayer.c_sFilterVIDEO + Players.MediaPlayer.c_sFilterSWF + Players.MediaPlayer.c_sFilterFLV + Players.MediaPlayer.c_sFilterDVD);
 		dlg.ShowDialog();
 		// If the first search finds no media files, it is shown once more with a different

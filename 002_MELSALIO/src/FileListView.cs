@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using MELSALIO.MediaPlayer.Classes;
+using MELSALIO.MediaPlayer.Properties;
 
 /// <summary>
 /// Displays a list of playing queue items.
@@ -7,8 +9,8 @@ using System.Windows.Forms;
 public sealed class FileListView : ListView
 {
     private ListViewItem errorItem = null;
-    private ItemSorter sorter = new ItemSorter();
-    private Playlist entries = new Playlist();
+    private MediaLibrary library = new MediaLibrary();
+    private MediaItems entries = new MediaItems();
     private ImageList imageList = new ImageList();
 
     /// <summary>
@@ -21,8 +23,8 @@ public sealed class FileListView : ListView
         this.SetStyle(System.Windows.Forms.ControlStyles.ResizeRedraw, true);
         this.SetStyle(System.Windows.Forms.ControlStyles.OptimizedDoubleBuffer, true);
         // Image index 0 and 1 are chosen in OnRetrieveVirtualItem by file kind.
-        this.imageList.Images.Add(IconResources.vy());
-        this.imageList.Images.Add(IconResources.vz());
+        this.imageList.Images.Add(Resources.ListAudioFile16);
+        this.imageList.Images.Add(Resources.ListVideoFile16);
         this.CreateColumns();
         // Must follow CreateColumns, because the error item is sized by Columns.Count.
         this.CreateErrorItem();
@@ -41,7 +43,7 @@ public sealed class FileListView : ListView
     /// <summary>
     /// Gets the item with the keyboard focus.
     /// </summary>
-    public FileEntry GetSelectedEntry()
+    public MediaItem GetSelectedEntry()
     {
         try
         {
@@ -50,7 +52,7 @@ public sealed class FileListView : ListView
             var li = this.FocusedItem;
             if (li != null && li.Tag != null)
             {
-                return (FileEntry)li.Tag;
+                return (MediaItem)li.Tag;
             }
 
             if (this.SelectedIndices.Count < 1)
@@ -73,17 +75,17 @@ public sealed class FileListView : ListView
             // A new item is built on each request. It must end with 9 cells to match the columns:
             // text, directory, one more field, then 6 detail cells.
             var pli = this.entries[e.ItemIndex];
-            ListViewItem li = new ListViewItem(pli.zt);
-            this.AddSubItem(li, System.IO.Path.GetDirectoryName(pli.zs));
-            this.AddSubItem(li, pli.zu);
-            if (SettingsHost.aav.abf && pli.zw != null)
+            ListViewItem li = new ListViewItem(pli.Title);
+            this.AddSubItem(li, System.IO.Path.GetDirectoryName(pli.Path));
+            this.AddSubItem(li, pli.Duration);
+            if (Options.Main.LibraryLoadFileInfo && pli.Info != null)
             {
-                this.AddSubItem(li, pli.zw.zk);
-                this.AddSubItem(li, pli.zw.zl);
-                this.AddSubItem(li, pli.zw.zm);
-                this.AddSubItem(li, pli.zw.zn);
-                this.AddSubItem(li, pli.zw.zo);
-                this.AddSubItem(li, pli.zw.zp);
+                this.AddSubItem(li, pli.Info.Artist);
+                this.AddSubItem(li, pli.Info.Album);
+                this.AddSubItem(li, pli.Info.Year);
+                this.AddSubItem(li, pli.Info.Track);
+                this.AddSubItem(li, pli.Info.Title);
+                this.AddSubItem(li, pli.Info.Genre);
             }
             else
             {
@@ -96,7 +98,7 @@ public sealed class FileListView : ListView
                 this.AddSubItem(li, string.Empty);
                 this.AddSubItem(li, string.Empty);
             }
-            li.ImageIndex = (pli.zv == FileKind.aiu ? 0 : 1);
+            li.ImageIndex = (pli.Type == MediaTypes.Audio ? 0 : 1);
             li.Tag = pli;
             e.Item = li;
         }
@@ -109,11 +111,11 @@ public sealed class FileListView : ListView
     }
 
     /// <summary>
-    /// Sets the sorter used to read the item values.
+    /// Sets the library that gives each item its index.
     /// </summary>
-    public void SetSorter(ItemSorter value)
+    public void SetLibrary(MediaLibrary value)
     {
-        this.sorter = value;
+        this.library = value;
     }
 
     #region Functions
@@ -123,7 +125,7 @@ public sealed class FileListView : ListView
         return this.entries.Count;
     }
 
-    public FileEntry GetEntryAt(int index)
+    public MediaItem GetEntryAt(int index)
     {
         return this.entries[index];
     }
@@ -136,7 +138,7 @@ public sealed class FileListView : ListView
         this.entries.Clear();
     }
 
-    public void AddEntry(FileEntry item)
+    public void AddEntry(MediaItem item)
     {
         // This does not change VirtualListSize; callers must call RefreshVirtualSize afterwards.
         this.entries.Add(item);
@@ -147,7 +149,7 @@ public sealed class FileListView : ListView
         this.entries.RemoveAt(index);
     }
 
-    public void RemoveEntries(Playlist items)
+    public void RemoveEntries(MediaItems items)
     {
         this.BeginUpdate();
         for (int i = 0; i < items.Count; i++)
@@ -169,11 +171,11 @@ public sealed class FileListView : ListView
     }
 
     /// <summary>
-    /// Invalidates items if some have a rating value in the given range, inclusive on both ends.
+    /// Invalidates items if some have a library index in the given range, inclusive on both ends.
     /// 
-    /// Call this to minimize redraw cost after modifying a rating.
+    /// Call this to minimize redraw cost after modifying library items.
     /// </summary>
-    public void InvalidateRange(int minrt, int maxrt)
+    public void InvalidateRange(int minIndex, int maxIndex)
     {
         try
         {
@@ -203,22 +205,22 @@ public sealed class FileListView : ListView
             ibot = System.Math.Max(0, System.Math.Min(this.entries.Count - 1, ibot));
 
             // get the values of the top and bottom items
-            int mintop = this.sorter.cfh(this.GetEntryAt(itop));
-            int maxbot = this.sorter.cfh(this.GetEntryAt(ibot));
+            int mintop = this.library.IndexOf(this.GetEntryAt(itop));
+            int maxbot = this.library.IndexOf(this.GetEntryAt(ibot));
 
             // exit if the given range doesn't intersect the current range
-            if (mintop > maxrt || maxbot < minrt)
+            if (mintop > maxIndex || maxbot < minIndex)
             {
                 return;
             }
 
             bool invalidate = false;
-            if (!invalidate && minrt <= mintop && mintop <= maxrt)
+            if (!invalidate && minIndex <= mintop && mintop <= maxIndex)
             {
                 invalidate = true;
             }
 
-            if (!invalidate && minrt <= maxbot && maxbot <= maxrt)
+            if (!invalidate && minIndex <= maxbot && maxbot <= maxIndex)
             {
                 invalidate = true;
             }
@@ -230,8 +232,8 @@ public sealed class FileListView : ListView
                 // tested above.
                 for (int i = itop + 1; i < ibot; i++)
                 {
-                    int value = this.sorter.cfh(this.GetEntryAt(i));
-                    if (minrt <= value && value <= maxrt)
+                    int value = this.library.IndexOf(this.GetEntryAt(i));
+                    if (minIndex <= value && value <= maxIndex)
                     {
                         invalidate = true;
                         break;
@@ -239,7 +241,7 @@ public sealed class FileListView : ListView
                 }
             }
 
-            // Invalidate if the current range intersect the [minrt..maxrt] interval
+            // Invalidate if the current range intersect the [minIndex..maxIndex] interval
             if (invalidate)
             {
                 this.Invalidate();
@@ -253,9 +255,9 @@ public sealed class FileListView : ListView
     /// <summary>
     /// Gets the list of selected items.
     /// </summary>
-    public Playlist GetSelectedEntries()
+    public MediaItems GetSelectedEntries()
     {
-        Playlist items = new Playlist();
+        MediaItems items = new MediaItems();
         var ix = new int[this.SelectedIndices.Count];
         this.SelectedIndices.CopyTo(ix, 0);
 
@@ -280,15 +282,15 @@ public sealed class FileListView : ListView
     private void CreateColumns()
     {
         this.Columns.Clear();
-        this.Columns.Add(ResourceStrings.bht(668187182), 200);
-        this.Columns.Add(ResourceStrings.bht(668187223), 200);
-        this.Columns.Add(ResourceStrings.bht(668187024), 60, HorizontalAlignment.Right);
-        this.Columns.Add(ResourceStrings.bht(668187103), 60, HorizontalAlignment.Left);
-        this.Columns.Add(ResourceStrings.bht(668186905), 60, HorizontalAlignment.Left);
-        this.Columns.Add(ResourceStrings.bht(668186945), 40, HorizontalAlignment.Left);
-        this.Columns.Add(ResourceStrings.bht(668186761), 24, HorizontalAlignment.Right);
-        this.Columns.Add(ResourceStrings.bht(668186812), 60, HorizontalAlignment.Left);
-        this.Columns.Add(ResourceStrings.bht(668186855), 60, HorizontalAlignment.Left);
+        this.Columns.Add(ResourceStrings.Get(668187182), 200);
+        this.Columns.Add(ResourceStrings.Get(668187223), 200);
+        this.Columns.Add(ResourceStrings.Get(668187024), 60, HorizontalAlignment.Right);
+        this.Columns.Add(ResourceStrings.Get(668187103), 60, HorizontalAlignment.Left);
+        this.Columns.Add(ResourceStrings.Get(668186905), 60, HorizontalAlignment.Left);
+        this.Columns.Add(ResourceStrings.Get(668186945), 40, HorizontalAlignment.Left);
+        this.Columns.Add(ResourceStrings.Get(668186761), 24, HorizontalAlignment.Right);
+        this.Columns.Add(ResourceStrings.Get(668186812), 60, HorizontalAlignment.Left);
+        this.Columns.Add(ResourceStrings.Get(668186855), 60, HorizontalAlignment.Left);
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace MELSALIO.Classes
 
 		public bool IsValid
 		{
-			get { return (m_oDocument != null && m_oNode != null) ? true : false; }
+			get { return (m_oDocument != null && m_oNode != null); }
 		}
 
 		public XmlDocument XmlDocument
@@ -429,7 +429,7 @@ namespace MELSALIO.Classes
 			string strValue = GetValue(strKey, strDefault);
 
 			// Only exactly "1" counts as true; "true", "yes" or any other text reads as false.
-			return (strValue == "1") ? true : false;
+			return (strValue == "1");
 		}
 
 		public void SetValueBool(string strKey, bool bValue)

@@ -39,7 +39,7 @@ namespace MELSALIO.MediaPlayer.Views
         /// True only while the fullscreen form is showing; ViewFullscreen clears the field after
         /// ShowDialog returns.
         /// </summary>
-        public bool IsFullscreen { get { return (null != m_oFormFullscreen) ? true : false; } }
+        public bool IsFullscreen { get { return (null != m_oFormFullscreen); } }
 
         private MediaTypes m_eStatusType = MediaTypes.Unknown;
         private long m_nStatusTime = 0;
